@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IndexHeroController : MonoBehaviour {
+    public int indexType;
+    public int indexrandomHero;
+}

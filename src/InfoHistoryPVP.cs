@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// One match entry: opponent name, rank, country and the outcome flags read by SetHistory.
+/// </summary>
+public class InfoHistoryPVP : MonoBehaviour {
+
+	public string nameComperit;
+	public int rankComperit;
+	public string countryComperit;
+	public int victory;
+	public int isAttack;
+
+	/// <summary>
+	/// Built with new, so none of the MonoBehaviour lifecycle applies to it.
+	/// </summary>
+	public InfoHistoryPVP(string nameComperit, int rankComperit, string countryComperit, int victory, int isAttack){
+		this.nameComperit = nameComperit;
+		this.rankComperit = rankComperit;
+		this.countryComperit = countryComperit;
+		this.victory = victory;
+		this.isAttack = isAttack;
+	}
+}
