@@ -75,7 +75,7 @@ namespace UnityEngine
             if (was != activeInHierarchy && !asset) Engine.ActiveChanged(this, value);
         }
 
-        public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type);
