@@ -15,6 +15,8 @@ namespace HedgehogTeam.EasyTouch
         public static event TouchDownHandler On_TouchDown;
         public static event DoubleTapHandler On_DoubleTap;
 
+        internal static void Clear() { On_TouchDown = null; On_DoubleTap = null; }
+
         internal static void Raise(GameObject picked, bool doubleTap)
         {
             var g = new Gesture { pickedObject = picked };

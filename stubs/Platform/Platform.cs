@@ -30,7 +30,7 @@ namespace GoogleMobileAds.Api
     // Rewarded video: loads at once; shown, it plays to the end and reports the reward.
     public class RewardBasedVideoAd
     {
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
         bool loaded;
         public event EventHandler<Reward> OnAdRewarded;
         public void LoadAd(AdRequest request, string adUnitId) { loaded = true; }
@@ -57,7 +57,7 @@ namespace GoogleMobileAds.Api
 public class UniRate
 {
     public delegate void OnUserAttemptToRateDelegate();
-    public static UniRate Instance { get; } = new UniRate();
+    public static UniRate Instance { get; internal set; } = new UniRate();
     public event OnUserAttemptToRateDelegate OnUserAttemptToRate;
     public void PromptIfNetworkAvailable() { Debug.Log("UniRate: rating prompt"); }
     public void RateIfNetworkAvailable()

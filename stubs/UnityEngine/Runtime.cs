@@ -135,6 +135,10 @@ namespace UnityEngine
             Time.timeScale = 1f; Time.time = 0; Time.frameCount = 0;
             Input.held = Input.released = false;
             DG.Tweening.DOTween.KillAll();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance = new GoogleMobileAds.Api.RewardBasedVideoAd();
+            UniRate.Instance = new UniRate();
+            HedgehogTeam.EasyTouch.EasyTouch.Clear();
+            UnityEngine.Purchasing.StandInStore.Pays = false;
         }
 
         // Builds objects as a scene does: Awake and OnEnable run once the whole build has been made.

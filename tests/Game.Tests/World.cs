@@ -1,0 +1,79 @@
+// Test helpers: a fresh world for each test (engine, the game's static state, a temp save folder) and the server stand-in.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class World
+{
+    static WebProxy proxy;
+
+    static System.Collections.Generic.List<(FieldInfo field, object value)> first;
+
+    static object Copy(object v)
+    {
+        if (v is Array a)
+        {
+            var c = (Array)a.Clone();
+            for (int i = 0; i < c.Length; i++) c.SetValue(Copy(c.GetValue(i)), i);
+            return c;
+        }
+        if (v is System.Collections.IList list && v.GetType().IsGenericType)
+        {
+            var l = (System.Collections.IList)Activator.CreateInstance(v.GetType());
+            foreach (var e in list) l.Add(e);
+            return l;
+        }
+        return v;
+    }
+
+    // A new player start: empty engine, every static of the game at its first value, an empty save folder.
+    public static void Fresh()
+    {
+        Host.Reset();
+        first ??= typeof(GameManager).Assembly.GetTypes().Where(t => !t.Name.Contains('<'))
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Copy(f.GetValue(null)))).ToList();
+        foreach (var (field, value) in first) field.SetValue(null, Copy(value));
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+        Host.Seed(1);
+        Scenes.Register();
+    }
+
+    // Starts the server stand-in on a free loopback port once, and points the game's URLs at it.
+    public static void Server()
+    {
+        if (proxy != null) return;
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        GameServer.Start("http://127.0.0.1:" + port);
+        proxy = new WebProxy("http://127.0.0.1:" + port);
+        HttpClient.DefaultProxy = proxy;
+    }
+
+    public static T Make<T>(int length = 8, params (string, int)[] lengths) where T : MonoBehaviour
+    {
+        return Scenes.Add<T>(typeof(T).Name, length, lengths);
+    }
+
+    public static void Click(GameObject target, string method, int index = -1)
+    {
+        var button = new GameObject(method);
+        Assert.True(Scenes.Button(button, target, method, index).SimulateClick(), method + " was not delivered");
+        UnityEngine.Object.Destroy(button);
+    }
+
+    public static void NoErrors()
+    {
+        Assert.Empty(Host.Errors);
+    }
+}
