@@ -7,7 +7,9 @@ public static class Scenes
     // A new object holding the component, its inspector fields filled with blank art and child objects.
     public static T Add<T>(string name, int length = 8, params (string field, int length)[] lengths) where T : MonoBehaviour
     {
-        return Host.Blank(new GameObject(name).AddComponent<T>(), length, lengths);
+        T component = null;
+        Host.Build(() => component = Host.Blank(new GameObject(name).AddComponent<T>(), length, lengths));
+        return component;
     }
 
     // A button: a collider and a tk2dUIItem that sends its click by name to the target.

@@ -48,7 +48,8 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true, persistent, asset, awoken;
+        internal bool persistent, asset, awoken;
+        public bool activeSelf { get; internal set; } = true;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }

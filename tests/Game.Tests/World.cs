@@ -35,16 +35,40 @@ public static class World
     }
 
     // A new player start: empty engine, every static of the game at its first value, an empty save folder.
-    public static void Fresh()
+    public static void Fresh(bool keepSave = false)
     {
+        string save = Application.persistentDataPath;
         Host.Reset();
         first ??= typeof(GameManager).Assembly.GetTypes().Where(t => !t.Name.Contains('<'))
             .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Copy(f.GetValue(null)))).ToList();
         foreach (var (field, value) in first) field.SetValue(null, Copy(value));
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+        Application.persistentDataPath = keepSave ? save : Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
         Host.Seed(1);
         Scenes.Register();
+        Prefabs.Register();
+    }
+
+    // The player's start: LoadingShop, its loading bar, then the Shop scene with its objects started.
+    public static MenuShopController Boot()
+    {
+        Host.LoadScene("LoadingShop");
+        Assert.True(Host.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Shop", 5));
+        Host.Step();
+        Host.Step();
+        return UnityEngine.Object.FindObjectOfType<MenuShopController>();
+    }
+
+    public static T Find<T>() where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    // The notice on screen (NotificeController.type), -1 if none.
+    public static int Notice()
+    {
+        var n = Find<NotificeController>();
+        return n == null ? -1 : n.type;
     }
 
     // Starts the server stand-in on a free loopback port once, and points the game's URLs at it.
