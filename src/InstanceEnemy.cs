@@ -62,7 +62,7 @@ public class InstanceEnemy : MonoBehaviour
     {
         isSpawning = true;
         int map = (GameManager.isEndless ? GameManager.stageEndless : GameManager.stage) / 10;
-        for (int wave = 0; !GameManager.isEndless || wave < numberWaveEndless; wave++)
+        for (int wave = 0; ; wave++)
         {
             if (GameManager.isWin || GameManager.isLose)
             {
@@ -72,6 +72,10 @@ public class InstanceEnemy : MonoBehaviour
             {
                 int[] types = typeOfMap[map];
                 Spawn(types[UnityEngine.Random.Range(0, types.Length)], pointInstance.position + new Vector3(i, 0, 0));
+            }
+            if (GameManager.isEndless && wave == numberWaveEndless - 1)
+            {
+                break;
             }
             yield return new WaitForSeconds(timeWave);
         }

@@ -47,10 +47,12 @@ namespace Spine
         }
 
         // Advances the animation: events whose time is passed fire, then Complete at each end of the animation.
+        // A non-looping animation that ended at the previous update leaves its track, as in Spine 2.x.
         public void Update(float delta)
         {
             var e = current;
-            if (e == null || e.length <= 0 || (!e.loop && e.time >= e.length)) return;
+            if (e == null) return;
+            if (!e.loop && e.time >= e.length) { current = null; return; }
             float last = e.time, now = last + delta;
             e.time = now;
             int lastLoop = (int)(last / e.length), nowLoop = (int)(now / e.length);

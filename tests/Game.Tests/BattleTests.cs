@@ -1,0 +1,209 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J5 fight, J6 win, J7 lose, J8 pause, J9 endless.
+public class BattleTests
+{
+    static GameObject Shoot(Vector3 from, int damage)
+    {
+        var bullet = Object.Instantiate(Resources.Load("GamePlay/bullet1"), from, Quaternion.identity) as GameObject;
+        bullet.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 400);
+        bullet.GetComponent<BulletController>().damageBl = damage;
+        return bullet;
+    }
+
+    [Fact]
+    public void TheHeroKillsTheSpawnedEnemiesWithHisAttackEvents()
+    {
+        Battle.Start(0);
+        var first = GameManager.Enemy.ToList();
+        Assert.Equal(2, first.Count);
+        World.Click(Battle.Player.gameObject, "OnclickAuto");
+        Assert.True(Host.RunUntil(() => GameManager.countEnemy >= 2, 30));
+        Assert.True(Host.RunUntil(() => first.All(e => !e && !GameManager.Enemy.Contains(e)), 3));
+        Assert.True(GameManager.progressMissionStage[0] >= 2);
+        World.NoErrors();
+    }
+
+    [Fact]
+    public void EnemiesWalkToTheHeroAndHurtHim()
+    {
+        Battle.Start(0);
+        Assert.True(Host.RunUntil(() => Battle.Player.textMeshHealthProgress.text != "2497", 15));
+        Assert.True(GameManager.Enemy.Any(e => e.transform.position.x < 5));
+    }
+
+    [Fact]
+    public void AUnitCardSummonsItsUnitAfterTheFirstCooldownAndThenCoolsDown()
+    {
+        Battle.Start(0);
+        var card = Battle.Cards[0].GetComponent<tk2dUIItem>();
+        Assert.False(card.SimulateClick());
+        Host.Run(40.2f, 0.1f);
+        Assert.True(card.SimulateClick());
+        Assert.Single(GameManager.AllUnit);
+        Assert.Equal("Unit0(Clone)", GameManager.AllUnit[0].name);
+        Assert.Equal(1, GameManager.progressMision[20]);
+        Assert.False(card.SimulateClick());
+        Assert.False(Battle.Cards[1].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void APotionHealsOnlyWhileThePlayerHasOne()
+    {
+        Battle.Start(0);
+        Battle.Player.get_hitEnemy(1000, null);
+        Host.Step();
+        string hurt = Battle.Player.textMeshHealthProgress.text;
+        World.Click(Battle.Player.gameObject, "OnclickHealth");
+        Host.Step();
+        Assert.Equal(hurt, Battle.Player.textMeshHealthProgress.text);
+        GameManager.numberItems[2] = 1;
+        World.Click(Battle.Player.gameObject, "OnclickHealth");
+        Host.Step();
+        Assert.Equal("2497", Battle.Player.textMeshHealthProgress.text);
+        Assert.Equal(0, GameManager.numberItems[2]);
+        Assert.Equal("0", Battle.UI.textMeshHealth.text);
+    }
+
+    [Fact]
+    public void TheUltimateStopsTheBattleAndEndsAfterItsTime()
+    {
+        Battle.Start(0);
+        World.Click(Battle.Player.gameObject, "OnclickUltimate");
+        Assert.True(GameManager.isStop);
+        Assert.Equal(8, Battle.Player.transform.position.y);
+        Host.Run(7.5f);
+        Assert.True(GameManager.isStop);
+        Host.Run(1);
+        Assert.False(GameManager.isStop);
+        Assert.Equal(1, GameManager.progressMision[19]);
+    }
+
+    [Fact]
+    public void ABulletDamagesTheFortWhoseFallWinsAndGrantsTheFirstClearRewards()
+    {
+        Battle.Start(0);
+        Shoot(new Vector3(27, -1, 0), 1000);
+        Assert.True(Host.RunUntil(() => GameManager.isWin, 2));
+        Assert.True(Host.RunUntil(() => World.Find<SystemWinControler>() != null, 3));
+        Host.Step();
+        Assert.Equal(1, GameManager.key_stage);
+        Assert.Equal(1, GameManager.stage);
+        Assert.Equal(3, GameManager.star[0]);
+        Assert.Equal(GameManager.BonusCoinStage[0] * 2, GameManager.totalCoin);
+        Assert.Equal(0, GameManager.BonusFirstStage[0]);
+        Assert.Equal(2, GameManager.numberCraft[0]);
+        Assert.Equal(2, GameManager.levelPlayer);
+        Assert.Equal(GameManager.BonusEXPStage[0] * 2, GameManager.EXPUnit[0]);
+        Assert.Equal(GameManager.totalCoin, ES2.Load<int>("totalCoin"));
+        World.Click(World.Find<SystemWinControler>().gameObject, "OnclickNext");
+        Host.Step();
+        Assert.Equal("LoadingGamePlay", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, GameManager.stage);
+    }
+
+    [Fact]
+    public void AReplayByAVipDoublesOnlyForVip()
+    {
+        Battle.Start(0);
+        GameManager.isVip = true;
+        GameManager.BonusFirstStage[0] = 0;
+        Battle.Fort.get_hit(1000);
+        Assert.True(Host.RunUntil(() => World.Find<SystemWinControler>() != null, 3));
+        Host.Step();
+        Assert.Equal(GameManager.BonusCoinStage[0] * 2, GameManager.totalCoin);
+    }
+
+    [Fact]
+    public void AFallenHouseLosesAndTheNextBattleStartsFresh()
+    {
+        Battle.Start(0);
+        Battle.House.get_hit(1000);
+        Assert.True(GameManager.isLose);
+        Assert.Equal(1, GameManager.progressMision[17]);
+        Assert.True(Host.RunUntil(() => World.Find<SystemLoseController>() != null, 2));
+        World.Click(World.Find<SystemLoseController>().gameObject, "OnclickReStart");
+        Host.Step();
+        Assert.Equal("LoadingGamePlay", SceneManager.GetActiveScene().name);
+        Host.LoadScene("GamePlay");
+        Host.Step();
+        Assert.False(GameManager.isLose);
+        Assert.Equal(2, GameManager.Enemy.Count);
+    }
+
+    [Fact]
+    public void TheHerosDeathAsksToReviveFor50Gems()
+    {
+        Battle.Start(0);
+        Battle.Player.get_hitEnemy(100000, null);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Battle.UI.Question.activeSelf);
+        GameManager.totalGem = 49;
+        World.Click(Battle.UI.gameObject, "OnclickOK");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(49, GameManager.totalGem);
+        GameManager.totalGem = 50;
+        World.Click(Battle.UI.gameObject, "OnclickOK");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(0, GameManager.totalGem);
+        Assert.False(Battle.UI.Question.activeSelf);
+        Host.Step();
+        Assert.Equal("2497", Battle.Player.textMeshHealthProgress.text);
+    }
+
+    [Fact]
+    public void RefusingToReviveShowsTheLosePopup()
+    {
+        Battle.Start(0);
+        Battle.Player.get_hitEnemy(100000, null);
+        World.Click(Battle.UI.gameObject, "OnclickNO");
+        Assert.True(GameManager.isLose);
+        Assert.Equal(1, GameManager.progressMision[17]);
+        Assert.True(Host.RunUntil(() => World.Find<SystemLoseController>() != null, 2));
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndItsButtonsContinueRestartOrLeave()
+    {
+        Battle.Start(0);
+        World.Click(Battle.UI.gameObject, "OnclickPause");
+        Assert.Equal(0, Time.timeScale);
+        var pause = World.Find<SystemPauseController>();
+        var x = GameManager.Enemy[0].transform.position.x;
+        Host.Run(1);
+        Assert.Equal(x, GameManager.Enemy[0].transform.position.x);
+        World.Click(pause.gameObject, "OnclickContinue");
+        Assert.Equal(1, Time.timeScale);
+        Host.Step();
+        Assert.Null(World.Find<SystemPauseController>());
+        World.Click(Battle.UI.gameObject, "OnclickPause");
+        World.Click(World.Find<SystemPauseController>().gameObject, "OnclickBack");
+        Host.Step();
+        Assert.Equal("LoadingShop", SceneManager.GetActiveScene().name);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Shop", 3));
+    }
+
+    [Fact]
+    public void AnEndlessRoundIsWonWhenAllItsWavesAreKilled()
+    {
+        Battle.Start(0, endless: true);
+        var seen = new System.Collections.Generic.HashSet<GameObject>();
+        Assert.True(Host.RunUntil(() =>
+        {
+            foreach (var e in GameManager.Enemy.Where(e => e && seen.Contains(e)).ToList()) e.GetComponent<EnemyController>().get_hit(1000000, 0, 1);
+            seen.UnionWith(GameManager.Enemy);
+            return GameManager.isWin;
+        }, 40, 0.5f));
+        Assert.True(Host.RunUntil(() => World.Find<SystemWinEndlessController>() != null, 3));
+        Host.Step();
+        Assert.Equal(9, GameManager.countEnemy);
+        Assert.Equal(1, GameManager.key_endless);
+        Assert.Equal(1, GameManager.stageEndless);
+        Assert.Equal(GameManager.BonusCoinEndless[0], GameManager.totalCoin);
+        Assert.Equal(5, GameManager.totalStone);
+        Assert.Equal(GameManager.totalStone, ES2.Load<int>("totalStone"));
+    }
+}
