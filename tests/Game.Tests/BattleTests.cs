@@ -206,4 +206,48 @@ public class BattleTests
         Assert.Equal(5, GameManager.totalStone);
         Assert.Equal(GameManager.totalStone, ES2.Load<int>("totalStone"));
     }
+
+    [Fact]
+    public void EndlessMapsUnlockByProgressAndARoundOpensBattleInEndlessMode()
+    {
+        World.Fresh();
+        GameManager.Tutorial = 10;
+        GameManager.key_endless = 12;
+        var menu = World.Boot();
+        World.Click(menu.gameObject, "OnclickbtnRight", 6);
+        var endless = World.Find<EndLessController>();
+        Host.Step();
+        Assert.True(endless.Map[1].enabled);
+        Assert.False(endless.Map[2].enabled);
+        Assert.True(endless.AllStageMap[1].activeSelf);
+        var stage = Scenes.Add<StageEndlessController>("StageEndless12");
+        stage.gameObject.AddComponent<tk2dSprite>();
+        stage.IdStageEndless = 12;
+        Scenes.Button(stage.gameObject, stage.gameObject, "OnclickStage");
+        Host.Step();
+        Assert.True(stage.GetComponent<tk2dUIItem>().SimulateClick());
+        Assert.True(GameManager.isEndless);
+        Assert.Equal(12, GameManager.stageEndless);
+        Host.Step();
+        Assert.Equal(GameManager.BonusCoinEndless[12].ToString(), World.Find<BattleController>().textMeshBonusCoin.text);
+    }
+
+    [Fact]
+    public void ResettingEndlessNeeds100Gems()
+    {
+        World.Fresh();
+        GameManager.key_endless = 12;
+        var menu = World.Boot();
+        World.Click(menu.gameObject, "OnclickbtnRight", 6);
+        var endless = World.Find<EndLessController>();
+        GameManager.totalGem = 99;
+        World.Click(endless.gameObject, "OnclickResetEndless");
+        Assert.True(endless.Question.activeSelf);
+        World.Click(endless.gameObject, "OnclickOK");
+        Assert.Equal(12, GameManager.key_endless);
+        GameManager.totalGem = 100;
+        World.Click(endless.gameObject, "OnclickResetEndless");
+        World.Click(endless.gameObject, "OnclickOK");
+        Assert.Equal(0, GameManager.key_endless);
+    }
 }

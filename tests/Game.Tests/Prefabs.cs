@@ -26,6 +26,13 @@ public static class Prefabs
             b.Bg_Notifice.SetActive(false);
             return b.gameObject;
         });
+        Host.Prefab("Menu/6", () =>
+        {
+            var e = Scenes.Add<EndLessController>("Endless", 6);
+            for (int i = 1; i < 6; i++) e.Map[i].enabled = false;
+            e.Question.SetActive(false);
+            return e.gameObject;
+        });
         Host.Scene("LoadingGamePlay", () => Scenes.Add<LoadingGamePlayController>("LoadingGamePlay", 4));
     }
 }
