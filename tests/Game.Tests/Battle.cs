@@ -35,14 +35,9 @@ public static class Battle
         return c;
     }
 
-    static void Empty(params string[] paths)
-    {
-        foreach (var p in paths) Host.Prefab(p, () => new GameObject(p));
-    }
-
     public static void Register()
     {
-        Empty("GamePlay/Map1", "GamePlay/Map2", "GamePlay/Map3", "GamePlay/Map4", "GamePlay/Map5", "GamePlay/Map6",
+        Prefabs.Empty("GamePlay/Map1", "GamePlay/Map2", "GamePlay/Map3", "GamePlay/Map4", "GamePlay/Map5", "GamePlay/Map6",
             "GamePlay/EffHit", "Menu/skill4YU", "Uplevel");
         Host.Prefab("systemBlood", () => Scenes.Add<TextmeshBlood>("systemBlood").gameObject);
         for (int type = 0; type < 40; type++)

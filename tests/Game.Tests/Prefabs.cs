@@ -8,6 +8,19 @@ public static class Prefabs
         Host.Prefab(path, () => Scenes.Add<T>(path, length, lengths).gameObject);
     }
 
+    public static void Empty(params string[] paths)
+    {
+        foreach (var p in paths) Host.Prefab(p, () => new GameObject(p));
+    }
+
+    // An item tile of the bag or upgrade screen: its item id, drawn through its ItemInUse.
+    public static InfoItemController Tile(GameObject tile, int id)
+    {
+        tile.AddComponent<IndexController>().index = id;
+        Host.Blank(tile.AddComponent<ItemInUse>(), 3);
+        return tile.AddComponent<InfoItemController>();
+    }
+
     public static void Register()
     {
         Add<NotificeController>("Notifice");
@@ -33,6 +46,44 @@ public static class Prefabs
             e.Question.SetActive(false);
             return e.gameObject;
         });
+        Host.Prefab("Menu/0", () =>
+        {
+            var skill = Scenes.Add<SkillController>("Skill", 8, ("BtnOn", 3), ("btnOFF", 3), ("systemSkill", 3));
+            skill.Player.AddComponent<SkeletonAnimation>();
+            for (int i = 0; i < 8; i++) Scenes.Button(skill.boxSkill[i].gameObject, skill.gameObject, "OnclickSkill", i);
+            var unit = Host.Blank(skill.systemSkill[1].AddComponent<SystemUnitController>(), 3);
+            unit.SkillCon = skill;
+            Host.Blank(unit.unit.AddComponent<UnitShopAnimController>()).skeletonUnit.gameObject.AddComponent<SkeletonAnimation>();
+            var talent = Host.Blank(skill.systemSkill[2].AddComponent<SystemTalentController>(), 3, ("talent1", 8), ("talent2", 8), ("talent3", 8));
+            talent.skillcon = skill;
+            foreach (var tree in new[] { talent.talent1, talent.talent2, talent.talent3 })
+                for (int i = 0; i < 8; i++) Host.Blank(tree[i].AddComponent<TalentController>(), 6).idtalent = i;
+            talent.BGNotifice.SetActive(false);
+            skill.systemSkill[1].SetActive(false);
+            skill.systemSkill[2].SetActive(false);
+            return skill.gameObject;
+        });
+        Host.Prefab("Menu/UpgradeEXP", () => Scenes.Add<UpgradeEXPController>("UpgradeEXP", 8, ("tick", 2), ("textMeshnumberItem", 2)).gameObject);
+        Host.Prefab("Menu/1", () =>
+        {
+            var equip = Scenes.Add<SystemEquipController>("Equip", 12, ("BG_item", 5));
+            equip.skeletonPlayer.gameObject.AddComponent<SkeletonAnimation>();
+            equip.dialog = Host.Blank(new GameObject("Dialog").AddComponent<DialogItemController>(), 3, ("textMeshBase", 5), ("textMeshNumber", 5));
+            equip.dialog.transform.parent = equip.transform;
+            equip.dialog.systemEquip = equip;
+            foreach (var slot in equip.BG_item) Host.Blank(slot.AddComponent<ItemInUse>(), 3).Dialog = equip.dialog.gameObject;
+            equip.dialog.gameObject.SetActive(false);
+            return equip.gameObject;
+        });
+        Host.Prefab("Menu/2", () =>
+        {
+            var upgrade = Scenes.Add<SystemUpgradeController>("Upgrade", 2, ("BoxAllItem", 40));
+            for (int i = 0; i < 40; i++) Tile(upgrade.BoxAllItem[i], i);
+            upgrade.dialogShop.SetActive(false);
+            return upgrade.gameObject;
+        });
+        Host.Prefab("ItemUpgrade", () => Scenes.Add<ItemUpgradeAndCraft>("ItemUpgrade", 3).gameObject);
+        Empty("Menu/EffEXP", "Menu/skill6YU", "Menu/FakeYU", "Hand");
         Host.Scene("LoadingGamePlay", () => Scenes.Add<LoadingGamePlayController>("LoadingGamePlay", 4));
     }
 }
