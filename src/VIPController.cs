@@ -16,7 +16,7 @@ public class VIPController : MonoBehaviour
 
     void OnclickBuyVIP()
     {
-        InappController.Buy("com.ffs.sword.warrior.vip");
+        InappController.Buy(InappController.item_Vip);
     }
     void OnclickRestore()
     {

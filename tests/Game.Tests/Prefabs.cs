@@ -84,6 +84,19 @@ public static class Prefabs
         });
         Host.Prefab("ItemUpgrade", () => Scenes.Add<ItemUpgradeAndCraft>("ItemUpgrade", 3).gameObject);
         Empty("Menu/EffEXP", "Menu/skill6YU", "Menu/FakeYU", "Hand");
+        Host.Prefab("Menu/5", () =>
+        {
+            var shop = Scenes.Add<ShopController>("Shop", 9, ("BtnOn", 5), ("btnOFF", 5), ("systemShop", 5));
+            Host.Blank(shop.systemShop[1].AddComponent<ShopUnitController>());
+            var items = Host.Blank(shop.systemShop[2].AddComponent<ShopItemController>(), 40, ("textMeshBase", 2), ("textMeshNumber", 2));
+            items._shopController = shop;
+            Host.Blank(shop.systemShop[3].AddComponent<ShopSupportItemController>(), 4)._shopController = shop;
+            shop.systemShop[4].AddComponent<ShopGoldGemController>();
+            foreach (var tab in shop.systemShop) tab.SetActive(false);
+            return shop.gameObject;
+        });
+        Add<VIPController>("Menu/VIP");
+        Add<GiftController>("Menu/Gift");
         Host.Scene("LoadingGamePlay", () => Scenes.Add<LoadingGamePlayController>("LoadingGamePlay", 4));
     }
 }

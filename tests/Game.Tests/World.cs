@@ -96,6 +96,17 @@ public static class World
         UnityEngine.Object.Destroy(button);
     }
 
+    // What the game printed to its log while doing the action.
+    public static string Log(Action action)
+    {
+        var before = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(before); }
+        return log.ToString();
+    }
+
     public static void NoErrors()
     {
         Assert.Empty(Host.Errors);

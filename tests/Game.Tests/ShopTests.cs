@@ -1,0 +1,176 @@
+using System;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+// J15 shop, J16 in-app purchase, J17 VIP, J18 ad gift, J19 missions, J26 rating and leaderboard.
+public class ShopTests
+{
+    static MenuShopController Menu;
+
+    static ShopController Shop(int tab)
+    {
+        World.Fresh();
+        GameManager.Tutorial = 10;
+        Menu = World.Boot();
+        GameManager.indexShop = tab;
+        World.Click(Menu.gameObject, "OnclickbtnRight", 5);
+        Host.Step();
+        return World.Find<ShopController>();
+    }
+
+    [Fact]
+    public void HeroesAreBoughtWithCoinsOrGemsAndAnOwnedOneIsPicked()
+    {
+        var shop = Shop(0);
+        GameManager.totalCoin = 10000;
+        World.Click(shop.gameObject, "OnclickBuyPlayer", 1);
+        Assert.Equal(0, GameManager.key_Player[1]);
+        Assert.Equal(0, GameManager.totalCoin);
+        Assert.Equal("PICK", shop.textMeshBuyPlayer[1].text);
+        GameManager.totalGem = 129;
+        World.Click(shop.gameObject, "OnclickBuyPlayer", 3);
+        Assert.Equal(-1, GameManager.key_Player[3]);
+        Assert.Equal(129, GameManager.totalGem);
+        World.Click(shop.gameObject, "OnclickBuyPlayer", 1);
+        Assert.Equal(1, GameManager.idPlayer);
+        Assert.False(shop.btnBuy[1].activeSelf);
+    }
+
+    [Fact]
+    public void AnItemIsOwnedOnItsFirstPurchaseAndLaterGivesFragments()
+    {
+        var shop = Shop(2);
+        var items = shop.systemShop[2].GetComponent<ShopItemController>();
+        GameManager.totalCoin = 50000;
+        World.Click(items.gameObject, "OnclickItem", 0);
+        World.Click(items.gameObject, "OnclickBuyItem");
+        Assert.Equal(0, GameManager.IdItem[0]);
+        Assert.True(items.manhghep[0].activeSelf);
+        World.Click(items.gameObject, "OnclickBuyItem");
+        Assert.Equal(5, GameManager.numberCraft[0]);
+        Assert.Equal(0, GameManager.totalCoin);
+        World.Click(items.gameObject, "OnclickBuyItem");
+        Assert.Equal(5, GameManager.numberCraft[0]);
+        Host.Step();
+        Assert.Equal(0, Menu.textMeshCoin.color.g);
+    }
+
+    [Fact]
+    public void SupportItemsAddStonesExpItemsOrPotionsForTheirPrice()
+    {
+        var shop = Shop(3);
+        var support = shop.systemShop[3].GetComponent<ShopSupportItemController>();
+        GameManager.totalCoin = 100000;
+        GameManager.totalGem = 120;
+        World.Click(support.gameObject, "OnclickBuySupportItem");
+        World.Click(support.gameObject, "OnclickSupportItem", 3);
+        World.Click(support.gameObject, "OnclickBuySupportItem");
+        World.Click(support.gameObject, "OnclickSupportItem", 2);
+        World.Click(support.gameObject, "OnclickBuySupportItem");
+        Assert.Equal(100, GameManager.totalStone);
+        Assert.Equal(15, GameManager.numberItems[2]);
+        Assert.Equal(0, GameManager.numberItems[0]);
+        Assert.Equal(0, GameManager.totalGem);
+        Assert.Equal(120, GameManager.progressMision[16]);
+    }
+
+    [Fact]
+    public void AGemPackIsGrantedOnlyWhenTheStorePaysAndIsSaved()
+    {
+        var shop = Shop(4);
+        var packs = shop.systemShop[4];
+        World.Click(packs, "OnclickBuyGem", 0);
+        Assert.Equal(0, GameManager.totalGem);
+        StandInStore.Pays = true;
+        World.Click(packs, "OnclickBuyGem", 0);
+        World.Click(packs, "OnclickBuyCoin", 4);
+        Assert.Equal(100, GameManager.totalGem);
+        Assert.Equal(4500000, GameManager.totalCoin);
+        Assert.Equal(100, ES2.Load<int>("totalGem"));
+        InappController.Buy("com.welritec.sword.warrior.unknown");
+        Assert.Equal(100, GameManager.totalGem);
+    }
+
+    static VIPController Vip()
+    {
+        World.Fresh();
+        GameManager.Tutorial = 10;
+        Menu = World.Boot();
+        Host.Run(2.5f);
+        var map = World.Find<CameraSelectMapController>();
+        Assert.True(map.btnVIP.activeSelf);
+        World.Click(map.gameObject, "OnclickVIP");
+        return World.Find<VIPController>();
+    }
+
+    [Fact]
+    public void VipBoughtThroughTheStoreUnlocksHero6AndGrantsItsBonuses()
+    {
+        var vip = Vip();
+        World.Click(vip.gameObject, "OnclickBuyVIP");
+        Assert.False(GameManager.isVip);
+        StandInStore.Pays = true;
+        World.Click(vip.gameObject, "OnclickBuyVIP");
+        Assert.True(GameManager.isVip);
+        Assert.Equal(0, GameManager.key_Player[6]);
+        Assert.Equal(500, GameManager.totalStone);
+        Assert.Equal(200, GameManager.totalGem);
+        Assert.Equal(50000, GameManager.totalCoin);
+        Assert.False(World.Find<CameraSelectMapController>().btnVIP.activeSelf);
+        Assert.True(ES2.Load<bool>("isVip"));
+    }
+
+    [Fact]
+    public void WatchingTheAdGrantsTheOfferedGift()
+    {
+        World.Fresh();
+        GameManager.key_stage = 20;
+        Menu = World.Boot();
+        World.Click(Menu.gameObject, "OnclickGift");
+        Host.Step();
+        var gift = World.Find<GiftController>();
+        bool coins = GameManager.BonusGift == 0;
+        World.Click(gift.gameObject, "OnclickWatch");
+        Assert.Equal(coins ? 6000 : 0, GameManager.totalCoin);
+        Assert.Equal(coins ? 0 : 10, GameManager.totalGem);
+        if (coins) Assert.Equal("x 6000", gift.textMeshCoin.text);
+    }
+
+    [Fact]
+    public void ACompletedMissionShowsTheRedDotAndItsRewardIsReceivedOnce()
+    {
+        World.Fresh();
+        GameManager.levelPlayer = 10;
+        Menu = World.Boot();
+        Assert.True(Menu.pointRed.activeSelf);
+        var row = Scenes.Add<BonusMissionController>("Mission0");
+        row.maxClip = 10;
+        row.CoinReceive = 500;
+        row.gameObject.SetActive(false);
+        row.gameObject.SetActive(true);
+        Assert.True(row.buttonReceive.activeSelf);
+        Assert.Equal("Reach hero level 10", row.texhMeshnameMission.text);
+        var receive = Scenes.Button(row.buttonReceive, row.gameObject, "OnclickReceive");
+        Assert.True(receive.SimulateClick());
+        Assert.False(receive.SimulateClick());
+        Assert.Equal(500, GameManager.totalCoin);
+        Assert.True(row.received.activeSelf);
+        Host.Step();
+        Assert.False(Menu.pointRed.activeSelf);
+    }
+
+    [Fact]
+    public void RatingSetsRateAndTheLeaderboardNeedsSignIn()
+    {
+        World.Fresh();
+        Menu = World.Boot();
+        Assert.Contains("UniRate: rate the game", World.Log(() => World.Click(Menu.gameObject, "OnclickRate")));
+        Assert.Equal(1, GameManager.rate);
+        Environment.SetEnvironmentVariable("PLAY_GAMES_USER_ID", null);
+        Assert.DoesNotContain("leaderboard", World.Log(() => World.Click(Menu.gameObject, "OnClickRank")));
+        Environment.SetEnvironmentVariable("PLAY_GAMES_USER_ID", "g123");
+        Assert.Contains("leaderboard YOUR_LEADERBOARD_ID shown", World.Log(() => World.Click(Menu.gameObject, "OnClickRank")));
+        Environment.SetEnvironmentVariable("PLAY_GAMES_USER_ID", null);
+    }
+}
