@@ -85,8 +85,8 @@ public class GameServer
             {
                 if (me.history.Count == 0) return null;
                 return new JsonObject { ["History"] = new JsonArray(me.history.Select(h => (JsonNode)new JsonObject {
-                    ["User"] = new JsonObject { ["name"] = h.other.name, ["rank"] = h.other.rank, ["country"] = h.other.country },
-                    ["victory"] = h.victory, ["attack"] = h.attack }).ToArray()) }.ToJsonString();
+                    ["User"] = new JsonObject { ["name"] = h.other.name, ["rank"] = h.other.rank, ["country"] = h.other.country, ["victory"] = h.victory, ["attack"] = h.attack }
+                }).ToArray()) }.ToJsonString();
             }
             if (has("RankUser"))
                 return new JsonObject { ["Success"] = new JsonObject { ["rankReward"] = me.rank, ["isReward"] = me.rewardReceived ? 0 : 1 } }.ToJsonString();

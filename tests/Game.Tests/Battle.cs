@@ -13,7 +13,7 @@ public static class Battle
     public static InstanceEnemy Spawner;
     public static UnitCardController[] Cards;
 
-    static SkeletonDataAsset Art(params (string animation, float length, string[] events)[] extra)
+    public static SkeletonDataAsset Art(params (string animation, float length, string[] events)[] extra)
     {
         var art = new SkeletonDataAsset().Add("idle", 1).Add("run", 1).Add("dead", 0.5f).Add("dead2", 0.5f).Add("dead3", 0.5f).Add("shengli", 1);
         foreach (var (animation, length, events) in extra)
@@ -25,7 +25,7 @@ public static class Battle
         return art;
     }
 
-    static T Body<T>(string name, string tag, string layer, float x) where T : MonoBehaviour
+    public static T Body<T>(string name, string tag, string layer, float x) where T : MonoBehaviour
     {
         var c = Scenes.Add<T>(name, 3);
         c.tag = tag;
@@ -37,9 +37,6 @@ public static class Battle
 
     public static void Register()
     {
-        Prefabs.Empty("GamePlay/Map1", "GamePlay/Map2", "GamePlay/Map3", "GamePlay/Map4", "GamePlay/Map5", "GamePlay/Map6",
-            "GamePlay/EffHit", "Menu/skill4YU", "Uplevel");
-        Host.Prefab("systemBlood", () => Scenes.Add<TextmeshBlood>("systemBlood").gameObject);
         for (int type = 0; type < 40; type++)
         {
             int t = type;
@@ -84,7 +81,6 @@ public static class Battle
         Host.Prefab("GamePlay/SystemWinEndless", () => Scenes.Add<SystemWinEndlessController>("SystemWinEndless").gameObject);
         Host.Prefab("GamePlay/SystemLose", () => Scenes.Add<SystemLoseController>("SystemLose").gameObject);
         Host.Prefab("GamePlay/SystemPause", () => Scenes.Add<SystemPauseController>("SystemPause").gameObject);
-        for (int i = 0; i < 8; i++) { int id = i; Host.Prefab("UnitSkeleton/" + id, () => Art()); }
         Host.Scene("GamePlay", Scene);
     }
 

@@ -13,6 +13,12 @@ public static class Prefabs
         foreach (var p in paths) Host.Prefab(p, () => new GameObject(p));
     }
 
+    // A flag or picture beside a PVP player.
+    public static void Flag(GameObject go)
+    {
+        Host.Blank(go.AddComponent<FlagPVPController>());
+    }
+
     // An item tile of the bag or upgrade screen: its item id, drawn through its ItemInUse.
     public static InfoItemController Tile(GameObject tile, int id)
     {
@@ -83,7 +89,10 @@ public static class Prefabs
             return upgrade.gameObject;
         });
         Host.Prefab("ItemUpgrade", () => Scenes.Add<ItemUpgradeAndCraft>("ItemUpgrade", 3).gameObject);
-        Empty("Menu/EffEXP", "Menu/skill6YU", "Menu/FakeYU", "Hand");
+        Empty("Menu/EffEXP", "Menu/skill6YU", "Menu/FakeYU", "Hand", "GamePlay/Map1", "GamePlay/Map2", "GamePlay/Map3", "GamePlay/Map4",
+            "GamePlay/Map5", "GamePlay/Map6", "GamePlay/EffHit", "Menu/skill4YU", "Uplevel");
+        Host.Prefab("systemBlood", () => Scenes.Add<TextmeshBlood>("systemBlood").gameObject);
+        for (int i = 0; i < 8; i++) Host.Prefab("UnitSkeleton/" + i, () => Battle.Art());
         Host.Prefab("Menu/5", () =>
         {
             var shop = Scenes.Add<ShopController>("Shop", 9, ("BtnOn", 5), ("btnOFF", 5), ("systemShop", 5));

@@ -1,0 +1,270 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J22 sign-in and name, J23 opponents, J24 the PVP battle, J25 ranking and history.
+public class PvpTests
+{
+    static MenuShopController Menu;
+
+    static void Shop(string userId = null, bool login = false, int level = 15)
+    {
+        World.Fresh();
+        Pvp.Register();
+        Environment.SetEnvironmentVariable("PLAY_GAMES_USER_ID", userId);
+        GameManager.Tutorial = 10;
+        GameManager.levelPlayer = level;
+        if (login)
+        {
+            GameManager.UserID = userId;
+            GameManager.isLogin = true;
+        }
+        Menu = World.Boot();
+    }
+
+    static string CreateOnServer(string id, string name, string country = "VN")
+    {
+        Pvp.Post(("CreateUser", ""), ("userID", id), ("userName", name), ("level", "15"), ("country", country), ("timeZone", "UTC"));
+        return id;
+    }
+
+    [Fact]
+    public void PvpNeedsLevel15()
+    {
+        Shop(level: 14);
+        World.Click(Menu.gameObject, "OnclickPVP");
+        Assert.Equal(13, World.Notice());
+        Assert.Null(World.Find<DotaSave>());
+    }
+
+    [Fact]
+    public void AKnownUserSignedInWithGoogleOpensTheBoard()
+    {
+        string name = Pvp.NewName();
+        string id = CreateOnServer(Pvp.NewId(), name);
+        Shop(id);
+        World.Click(Menu.gameObject, "OnclickPVP");
+        World.Click(World.Find<LoginController>().gameObject, "OnclickLoginGoogle");
+        Host.Run(0.2f);
+        Assert.True(GameManager.isLogin);
+        Assert.Equal(id, GameManager.UserID);
+        Assert.Equal(name, GameManager.Myname);
+        Assert.Equal("VN", GameManager.MyCountry);
+        Assert.Equal(10, GameManager.numberBattle);
+        Assert.Equal(Pvp.Rank(id), GameManager.MyRanking);
+        Assert.Equal(name, World.Find<BoardPVPController>().textmeshMyName.text);
+        Assert.Null(World.Find<DotaSave>());
+    }
+
+    [Fact]
+    public void AFailedSignInSaysLoginFail()
+    {
+        Shop();
+        World.Click(Menu.gameObject, "OnclickPVP");
+        string log = World.Log(() => World.Click(World.Find<LoginController>().gameObject, "OnclickLoginGoogle"));
+        Assert.Contains("Login Fail", log);
+        Assert.False(GameManager.isLogin);
+    }
+
+    [Fact]
+    public void ANewUserChoosesAValidNameWhichCreatesTheUser()
+    {
+        Shop();
+        World.Click(Menu.gameObject, "OnclickPVP");
+        World.Click(World.Find<LoginController>().gameObject, "OnclickLoginFacebook");
+        Assert.Equal("g00000000000000000001", GameManager.UserID);
+        Host.Run(0.2f);
+        var enter = World.Find<EnterNamePVP>();
+        Assert.Equal(RegionInfo.CurrentRegion.TwoLetterISORegionName, GameManager.MyCountry);
+        foreach (var (text, notice) in new[] { ("", 9), ("abc", 8), ("abcdefghijk", 8), ("ab$cd", 10) })
+        {
+            enter.textIP.Text = text;
+            World.Click(enter.gameObject, "OnclickAccept");
+            Assert.Equal(notice, World.Notice());
+            Assert.Equal("", enter.texhMeshCode.text);
+            Host.Run(2);
+        }
+        Assert.False(GameManager.isLogin);
+        string name = Pvp.NewName();
+        enter.textIP.Text = name;
+        World.Click(enter.gameObject, "OnclickAccept");
+        Host.Run(0.2f);
+        Assert.True(GameManager.isLogin);
+        Assert.Equal(name, GameManager.Myname);
+        Assert.Equal(Pvp.Rank("g00000000000000000001"), GameManager.MyRanking);
+        Assert.NotNull(World.Find<BoardPVPController>());
+        Assert.Equal(20, World.Notice());
+    }
+
+    static BoardPVPController Board(string id)
+    {
+        Shop(id, login: true);
+        World.Click(Menu.gameObject, "OnclickPVP");
+        Host.Run(0.2f);
+        return World.Find<BoardPVPController>();
+    }
+
+    [Fact]
+    public void EnergyIsResetOnlyAtZeroAndFor80Gems()
+    {
+        string id = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        var board = Board(id);
+        World.Click(board.gameObject, "OnclickResetTurn");
+        Assert.Equal(12, World.Notice());
+        Host.Run(2);
+        GameManager.numberBattle = 0;
+        GameManager.totalGem = 79;
+        World.Click(board.gameObject, "OnclickResetTurn");
+        Assert.Equal(7, World.Notice());
+        GameManager.totalGem = 80;
+        World.Click(board.gameObject, "OnclickResetTurn");
+        Assert.True(board.Bg_Notifice.activeSelf);
+        World.Click(board.gameObject, "OnclickOK");
+        Host.Run(0.2f);
+        Assert.Equal(0, GameManager.totalGem);
+        Assert.Equal(10, GameManager.numberBattle);
+        Assert.Equal("10", board.textMeshnumberBattle.text);
+    }
+
+    // A player whose profile reached the server on arrival in Shop, as SaveServerController sends it.
+    static (string id, string name) Opponent()
+    {
+        string name = Pvp.NewName();
+        string id = CreateOnServer(Pvp.NewId(), name, "FR");
+        World.Fresh();
+        Pvp.Register();
+        GameManager.UserID = id;
+        GameManager.isLogin = true;
+        GameManager.levelPlayer = 22;
+        GameManager.levelTalent1[0] = 3;
+        GameManager.unitBattle = new[] { 0, -1 };
+        World.Boot();
+        DataController.ItemBags[5].isUse = 1;
+        Host.LoadScene("Shop");
+        Host.Step();
+        return (id, name);
+    }
+
+    [Fact]
+    public void FindingOpponentsDownloadsTheirProfilesSpendsEnergyAndAPickStartsTheMatch()
+    {
+        var (enemyId, enemyName) = Opponent();
+        string me = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        var board = Board(me);
+        World.Click(board.gameObject, "OnclickSelectTaget");
+        var select = World.Find<SelectTargetPVPController>();
+        Assert.True(Host.RunUntil(() => GameManager.numberBattle == 9, 2));
+        Host.Step();
+        Assert.Equal("9", board.textMeshnumberBattle.text);
+        int index = Enumerable.Range(0, 3).First(i => select.boardEnemy[i].activeSelf && select.boardEnemy[i].GetComponent<SetInfoPlayerAndUnitPVP>().textmeshName.text == enemyName);
+        Assert.Equal("LV 22", select.boardEnemy[index].GetComponent<SetInfoPlayerAndUnitPVP>().textmeshLevelPlayer.text);
+        World.Click(select.gameObject, "OnclickGame", index);
+        Assert.Equal(enemyName, GameManager.yourNamePVP);
+        Assert.Equal("FR", GameManager.yourCountryPVP);
+        Assert.Equal(3, GameManager.levelTalent1EnemyPVP[0]);
+        Assert.Equal(22, GameManager.levelPlayerEnemy);
+        Assert.Equal(Pvp.Rank(enemyId), GameManager.rankPlayerEnemy);
+        Assert.True(GameManager.DamageEnemyPVP > 0);
+        Host.Step();
+        Assert.Equal("LoadingGamePVP", SceneManager.GetActiveScene().name);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "GamePVP", 3));
+        Host.Step();
+        Assert.Single(GameManager.AllUnit);
+        Assert.Equal(2, GameManager.Enemy.Count);
+    }
+
+    // A match against an opponent ranked above the player, the opponent's stats as SetWearPVP leaves them.
+    static (string me, string enemy) Match(float hp, float enemyHp)
+    {
+        string enemy = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        string me = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        World.Fresh();
+        Pvp.Register();
+        GameManager.UserID = me;
+        GameManager.unitBattle = new[] { -1, -1 };
+        GameManager.HpPlayer = hp;
+        GameManager.DamagePlayer = 200;
+        GameManager.HpEnemyPVP = enemyHp;
+        GameManager.DamageEnemyPVP = 200;
+        GameManager.rankPlayerEnemy = Pvp.Rank(enemy);
+        GameManager.yourCountryPVP = "FR";
+        Host.LoadScene("LoadingShop");
+        Host.LoadScene("GamePVP");
+        Host.Step();
+        return (me, enemy);
+    }
+
+    [Fact]
+    public void WinningAMatchTakesTheOpponentsBetterRankAndBothHistoriesRecordIt()
+    {
+        var (me, enemy) = Match(5000, 500);
+        int myRank = Pvp.Rank(me), enemyRank = Pvp.Rank(enemy);
+        Assert.True(Host.RunUntil(() => GameManager.isWin, 20));
+        Assert.True(Host.RunUntil(() => World.Find<SystemWinPVPController>() != null, 3));
+        Host.Run(0.2f);
+        Assert.True(World.Find<SystemWinPVPController>().systemButton.activeSelf);
+        Assert.Equal(enemyRank, Pvp.Rank(me));
+        Assert.Equal(myRank, Pvp.Rank(enemy));
+        var history = Pvp.Get("History&userID=" + enemy)["History"][0]["User"];
+        Assert.Equal(0, history["victory"].AsInt);
+        World.Click(World.Find<SystemWinPVPController>().gameObject, "OnclickHome");
+        Host.Step();
+        Assert.Equal("LoadingShop", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void LosingAMatchKeepsTheRankAndIsCounted()
+    {
+        var (me, enemy) = Match(500, 5000);
+        int myRank = Pvp.Rank(me);
+        Assert.True(Host.RunUntil(() => GameManager.isLose, 20));
+        Assert.True(Host.RunUntil(() => World.Find<SystemLosePVPController>() != null, 3));
+        Host.Run(0.2f);
+        Assert.Equal(1, GameManager.progressMision[17]);
+        Assert.Equal(myRank, Pvp.Rank(me));
+        Assert.Equal(1, Pvp.Get("History&userID=" + me)["History"].Count);
+    }
+
+    [Fact]
+    public void TheRankingShowsTheTopAndItsRewardIsReceivedOnce()
+    {
+        string id = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        Shop(id, login: true);
+        GameManager.MyRanking = Pvp.Rank(id);
+        var ranking = (UnityEngine.Object.Instantiate(Resources.Load("Menu/RankingPVP")) as GameObject).GetComponent<RankingPVPController>();
+        Host.Run(0.5f);
+        string first = Pvp.Get("Top")["Top"][0]["userName"].Value;
+        Assert.Equal(first, ranking.textMeshnameTop[0].text);
+        int gems = GameManager.MyRanking < 11 ? (GameManager.MyRanking < 4 ? new[] { 0, 100, 80, 70 }[GameManager.MyRanking] : 50) : GameManager.MyRanking < 51 ? 30 : GameManager.MyRanking < 101 ? 20 : 10;
+        Assert.Equal(gems.ToString(), ranking.textMeshDiamon.text);
+        World.Click(ranking.gameObject, "OnclickReceiveBonusRank");
+        Host.Run(0.2f);
+        Assert.Equal(gems, GameManager.totalGem);
+        Assert.False(ranking.btnReceive.activeSelf);
+        World.Click(ranking.gameObject, "OnclickReceiveBonusRank");
+        Host.Run(0.2f);
+        Assert.Equal(gems, GameManager.totalGem);
+    }
+
+    [Fact]
+    public void TheHistoryListsTheMatchesOrSaysThereIsNone()
+    {
+        string enemy = CreateOnServer(Pvp.NewId(), Pvp.NewName(), "FR");
+        string id = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        Shop(id, login: true);
+        var empty = (UnityEngine.Object.Instantiate(Resources.Load("Menu/HistoryPVP")) as GameObject).GetComponent<HistoryPVPController>();
+        Host.Run(0.2f);
+        Assert.Equal(20, World.Notice());
+        Assert.False(empty.HistoryBoard[0].activeSelf);
+        Pvp.Post(("LoseMatch", ""), ("userID", id), ("rankCompretitor", Pvp.Rank(enemy).ToString()));
+        var history = (UnityEngine.Object.Instantiate(Resources.Load("Menu/HistoryPVP")) as GameObject).GetComponent<HistoryPVPController>();
+        Host.Run(0.2f);
+        Assert.True(history.HistoryBoard[0].activeSelf);
+        Assert.False(history.HistoryBoard[1].activeSelf);
+        Assert.Equal("PvPRecord_Lose", history.spriteWin[0].spriteName);
+        Assert.Equal("Flag_FR", history.Flag[0].GetComponent<FlagPVPController>().spriteFlag.spriteName);
+    }
+}
