@@ -78,6 +78,8 @@ public static class Prefabs
             equip.dialog.transform.parent = equip.transform;
             equip.dialog.systemEquip = equip;
             foreach (var slot in equip.BG_item) Host.Blank(slot.AddComponent<ItemInUse>(), 3).Dialog = equip.dialog.gameObject;
+            var starters = new[] { equip.btnItem1, equip.btnItem2, equip.btnItem3, equip.btnItem4, equip.btnItem5 };
+            for (int i = 0; i < 5; i++) Tile(starters[i], i).Dialog = equip.dialog.gameObject;
             equip.dialog.gameObject.SetActive(false);
             return equip.gameObject;
         });
@@ -105,6 +107,8 @@ public static class Prefabs
             return shop.gameObject;
         });
         Add<VIPController>("Menu/VIP");
+        Add<InfoCharacterController>("Menu/InfoCharacter", 2, ("sprite3Skill", 3), ("textMesh3Skill", 3), ("textMesh3DesSkill", 3),
+            ("textMesh4Skill", 4), ("textMesh4DesSkill", 4), ("textMeshSkill", 4), ("spriteIconItem", 5));
         Add<GiftController>("Menu/Gift");
         Host.Scene("LoadingGamePlay", () => Scenes.Add<LoadingGamePlayController>("LoadingGamePlay", 4));
     }
