@@ -124,6 +124,12 @@ public static class Battle
         ultimate.BGUltimate.SetActive(false);
         ultimate.FIRE.SetActive(false);
         Player.ultimate = ultimate;
+        Scenes.Add<BtnAttackController>("BtnAttack").Player = Player;
+        var right = Scenes.Add<BtnMoveController>("BtnRight");
+        right.Player = Player.gameObject;
+        right.tag = "Right";
+        right.gameObject.AddComponent<BoxCollider>();
+        right.transform.position = new Vector3(5, 3, 0);
         Cards = new UnitCardController[2];
         for (int i = 0; i < 2; i++)
         {

@@ -28,6 +28,28 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheHeroAttacksOnTouchRunsWhileTheButtonIsHeldAndDashesOnADoubleTap()
+    {
+        Battle.Start(0);
+        var skeleton = Battle.Player.GetComponentInChildren<SkeletonAnimation>();
+        Host.Touch(World.Find<BtnAttackController>().gameObject);
+        Host.Step();
+        Assert.Equal("attack", skeleton.AnimationName);
+        Host.Run(1);
+        var right = World.Find<BtnMoveController>().gameObject;
+        Host.Mouse(new Vector3(Screen.width / 2f + 5 * Screen.height / 10f, Screen.height / 2f + 3 * Screen.height / 10f, 0), true);
+        Host.Run(0.5f);
+        Assert.Equal("run", skeleton.AnimationName);
+        Assert.InRange(Battle.Player.transform.position.x, 1.3f, 1.7f);
+        Host.Mouse(Vector3.zero, false);
+        Host.Step();
+        float x = Battle.Player.transform.position.x;
+        Host.Touch(right, doubleTap: true);
+        Host.Run(0.6f);
+        Assert.InRange(Battle.Player.transform.position.x, x + 4.4f, x + 4.6f);
+    }
+
+    [Fact]
     public void EnemiesWalkToTheHeroAndHurtHim()
     {
         Battle.Start(0);
