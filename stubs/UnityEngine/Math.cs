@@ -84,6 +84,6 @@ namespace UnityEngine
     public static class Random
     {
         public static int Range(int min, int max) { return max <= min ? min : Engine.random.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)Engine.random.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + (float)(Engine.random.Next() / (double)(int.MaxValue - 1)) * (max - min); }
     }
 }

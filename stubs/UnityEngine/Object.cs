@@ -107,7 +107,6 @@ namespace UnityEngine
         {
             return Engine.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
-        public static T FindObjectOfType<T>() where T : Object { return Object.FindObjectOfType<T>(); }
     }
 
     public class Component : Object
