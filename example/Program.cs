@@ -14,10 +14,12 @@ public static class Program
         Host.LoadScene("LoadingShop");
         var input = Task.Run(() => { while (Console.ReadLine() != null) { } });
         string scene = "";
-        for (int frame = 0; !input.IsCompleted; frame++)
+        for (int frame = 0, shown = 1; !input.IsCompleted; frame++)
         {
             Host.Step(1 / 30f);
-            if (SceneManager.GetActiveScene().name != scene || frame % 30 == 0) Screen(ref scene);
+            // A new scene is shown once its objects have started, then every second.
+            if (SceneManager.GetActiveScene().name != scene) { scene = SceneManager.GetActiveScene().name; shown = frame + 2; }
+            if (frame == shown || frame % 30 == 0) Screen(scene);
             Thread.Sleep(33);
         }
         Host.Quit();
@@ -25,9 +27,8 @@ public static class Program
     }
 
     // One line of what is on screen now.
-    static void Screen(ref string scene)
+    static void Screen(string scene)
     {
-        scene = SceneManager.GetActiveScene().name;
         var loading = UnityEngine.Object.FindObjectOfType<LoadingShopController>();
         var menu = UnityEngine.Object.FindObjectOfType<MenuShopController>();
         if (loading != null)
