@@ -369,7 +369,7 @@ public class PlayerEnemyPVP : MonoBehaviour
 			RatearmorLittle = 1f - Armorlittle * 7E-05f / (Armorlittle * 0.0007f + 1.2f);
 		}
 		currentHealth = healthMaxPlayer;
-		if (GameManager.levelTalent2[5] > 0)
+		if (GameManager.levelTalent2EnemyPVP[5] > 0)
 		{
 			HealthCooldown = (int)(currentHealth * GameManager.InfoTalent2[5][GameManager.levelTalent2EnemyPVP[5]]);
 			recoverHealth();

@@ -216,6 +216,23 @@ public class PvpTests
     }
 
     [Fact]
+    public void TheOpponentRegeneratesByItsOwnTalentNotThePlayers()
+    {
+        World.Fresh();
+        Pvp.Register();
+        Host.Prefab("Menu/skill4YU", () => Scenes.Add<DestroySomething>("skill4YU").gameObject);
+        GameManager.unitBattle = new[] { -1, -1 };
+        GameManager.HpPlayer = GameManager.HpEnemyPVP = 5000;
+        GameManager.levelTalent2EnemyPVP[5] = 1;
+        Host.LoadScene("LoadingShop");
+        Host.LoadScene("GamePVP");
+        Host.Step();
+        var heal = World.Find<DestroySomething>();
+        Assert.NotNull(heal);
+        Assert.InRange(heal.transform.position.x, 2.5f, 3.5f);
+    }
+
+    [Fact]
     public void LosingAMatchKeepsTheRankAndIsCounted()
     {
         var (me, enemy) = Match(500, 5000);
