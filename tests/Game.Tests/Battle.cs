@@ -104,6 +104,7 @@ public static class Battle
         Player.gameObject.AddComponent<Rigidbody2D>();
         Player.attack.localPosition = new Vector3(0.5f, 0.5f, 0);
         foreach (var icon in Player.iconSkill) icon.AddComponent<tk2dSprite>();
+        foreach (var mask in Player.layerMaskBlack) mask.AddComponent<tk2dClippedSprite>();
         var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
         skeleton.transform.parent = Player.transform;
         skeleton.skeletonDataAsset = Art(("attack", 0.6f, new[] { "attack1" }));

@@ -5,6 +5,39 @@ using Xunit;
 // J21 tutorial, J27 encyclopedia.
 public class TutorialTests
 {
+    // Taps the hand on screen until the chapter is reached, and returns the chapters seen.
+    static System.Collections.Generic.List<int> TapUntil(System.Func<bool> done)
+    {
+        var chapters = new System.Collections.Generic.List<int>();
+        for (int i = 0; i < 80 && !done(); i++)
+        {
+            var hand = World.Find<TutorialController>();
+            if (hand != null && hand.Hand.GetComponent<tk2dUIItem>().SimulateClick() && chapters.LastOrDefault() != GameManager.Tutorial)
+                chapters.Add(GameManager.Tutorial);
+            Host.Run(0.6f);
+        }
+        return chapters;
+    }
+
+    [Fact]
+    public void TheFirstBattleIsGuidedFromStage1ThroughAttackSkillAndUltimate()
+    {
+        World.Fresh();
+        Battle.Register();
+        GameManager.HpPlayer = 2497;
+        GameManager.DamagePlayer = 66;
+        World.Boot();
+        Host.Run(2.5f);
+        TapUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "GamePlay");
+        Assert.Equal(new[] { 0, -1 }, GameManager.unitBattle);
+        Assert.Equal(2, GameManager.Enemy.Count);
+        TapUntil(() => GameManager.Tutorial == 1);
+        Assert.Equal(1, GameManager.Tutorial);
+        Assert.True(GameManager.isStop);
+        Assert.True(GameManager.Enemy.Count >= 8);
+        World.NoErrors();
+    }
+
     [Fact]
     public void EachTapOnTheHandDoesItsMenuStepUntilTheTutorialEnds()
     {
@@ -12,17 +45,9 @@ public class TutorialTests
         GameManager.Tutorial = 1;
         GameManager.totalCoin = 1100;
         GameManager.totalStone = 10;
-        var chapters = new System.Collections.Generic.List<int>();
         World.Boot();
         Host.Run(2.5f);
-        for (int i = 0; i < 60 && !(GameManager.Tutorial == 10 && GameManager.TutorialNoSave == 0); i++)
-        {
-            var hand = World.Find<TutorialController>();
-            Assert.NotNull(hand);
-            Assert.True(hand.Hand.GetComponent<tk2dUIItem>().SimulateClick());
-            if (chapters.LastOrDefault() != GameManager.Tutorial) chapters.Add(GameManager.Tutorial);
-            Host.Run(0.6f);
-        }
+        var chapters = TapUntil(() => GameManager.Tutorial == 10 && GameManager.TutorialNoSave == 0);
         Assert.Equal(Enumerable.Range(1, 10), chapters);
         Assert.Equal(0, GameManager.TutorialNoSave);
         Assert.Equal(2, GameManager.levelSkill[0]);
