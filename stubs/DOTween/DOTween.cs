@@ -27,13 +27,6 @@ namespace DG.Tweening
         internal Action<float> apply;
         internal TweenCallback onComplete;
 
-        public void Kill(bool complete = false)
-        {
-            if (killed) return;
-            killed = true;
-            if (complete) { apply?.Invoke(1f); onComplete?.Invoke(); }
-        }
-
         internal void Tick(float dt)
         {
             if (!begun)
@@ -75,12 +68,12 @@ namespace DG.Tweening
             return Add(null, duration, () => { float s = getter(); return (p => setter(s + (endValue - s) * p), Math.Abs(endValue - s)); });
         }
 
-        public static int KillAll(bool complete = false)
+        public static int KillAll()
         {
-            var all = tweens.ToList();
+            foreach (var t in tweens) t.killed = true;
+            int count = tweens.Count;
             tweens.Clear();
-            foreach (var t in all) t.Kill(complete);
-            return all.Count;
+            return count;
         }
 
         internal static void Tick(float scaled, float unscaled)

@@ -258,7 +258,6 @@ namespace UnityEngine
         {
             inFrame = true;
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Physics2D.Step();

@@ -28,21 +28,16 @@ namespace UnityEngine
     }
     public class BoxCollider2D : Collider2D { }
 
-    public enum ForceMode2D { Force, Impulse }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1f;
-        public float gravityScale = 1f;
-        public void AddForce(Vector2 force) { velocity += force * (Time.fixedDeltaTime / mass); }
+        // A force acts for one physics step of 0.02 s on a body of mass 1, as Unity's default.
+        public void AddForce(Vector2 force) { velocity += force * 0.02f; }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
@@ -55,9 +50,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics2D
@@ -91,7 +83,7 @@ namespace UnityEngine
                 float t = Enter(origin, direction, c.Min - half, c.Max + half);
                 if (t < 0 || t > distance || t >= best) continue;
                 best = t;
-                hit = new RaycastHit2D { collider = c, distance = t, point = origin + direction * t };
+                hit = new RaycastHit2D { collider = c };
             }
             return hit;
         }
@@ -156,7 +148,7 @@ namespace UnityEngine
                 float t = Math.Max(0, p.z - c.size.z / 2 - ray.origin.z);
                 if (t > maxDistance || t >= best) continue;
                 best = t;
-                hitInfo = new RaycastHit { collider = c, distance = t, point = new Vector3(ray.origin.x, ray.origin.y, ray.origin.z + t) };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }

@@ -7,9 +7,8 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, time;
+        public static float deltaTime, time;
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
     }
 
@@ -27,7 +26,7 @@ namespace UnityEngine
     }
 
     public enum SystemLanguage { English, Vietnamese }
-    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer, LinuxPlayer }
+    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer }
 
     public static class Application
     {
@@ -38,7 +37,7 @@ namespace UnityEngine
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch { public TouchPhase phase; public Vector2 position; }
+    public struct Touch { public TouchPhase phase; }
 
     public static class Input
     {
