@@ -49,6 +49,41 @@ public class BattleTests
         Assert.InRange(Battle.Player.transform.position.x, x + 4.4f, x + 4.6f);
     }
 
+    static void KillBoss(int type)
+    {
+        var boss = GameManager.Enemy.First(e => e && e.GetComponent<EnemyController>().typeOfEnemy == type);
+        Host.Step();
+        boss.GetComponent<EnemyController>().get_hit(10000000, 0, 1);
+    }
+
+    [Fact]
+    public void ABoxStagesBossOpensTheBoxAndTheStageGoesOnWithItsWaves()
+    {
+        Battle.Start(13);
+        Assert.Single(GameManager.Enemy);
+        Assert.Equal("Boss", GameManager.Enemy[0].tag);
+        KillBoss(14);
+        Assert.True(Battle.Fort.Box.activeSelf);
+        Assert.False(GameManager.isWin);
+        Host.Step();
+        Assert.Equal(3, GameManager.Enemy.Count(e => e));
+    }
+
+    [Fact]
+    public void TheLastStagesBossesFollowOneAnotherAndTheLastOneWins()
+    {
+        Battle.Start(59);
+        KillBoss(16);
+        Host.Run(2.1f);
+        KillBoss(17);
+        Host.Run(2.1f);
+        Assert.Contains(GameManager.Enemy, e => e && e.GetComponent<EnemyController>().typeOfEnemy == 18);
+        Assert.False(GameManager.isWin);
+        Battle.Start(9);
+        KillBoss(13);
+        Assert.True(GameManager.isWin);
+    }
+
     [Fact]
     public void EnemiesWalkToTheHeroAndHurtHim()
     {
