@@ -84,7 +84,7 @@ namespace DG.Tweening
                 if (t.killed) { tweens.Remove(t); continue; }
                 float dt = t.unscaled ? unscaled : scaled;
                 try { t.Tick(dt); }
-                catch (Exception e) { t.killed = true; Console.WriteLine("Exception: " + e); Host.Errors.Add(e.ToString()); }
+                catch (Exception e) { t.killed = true; Engine.Report(e); }
                 if (t.killed) tweens.Remove(t);
             }
         }

@@ -216,8 +216,7 @@ public class HeroTests
     {
         var upgrade = Upgrade(1);
         World.Click(upgrade.gameObject, "OnclickItemUpgrade", 5);
-        upgrade.Invoke("OnClickCraft", 0);
-        Host.Step();
+        World.Click(upgrade.gameObject, "OnClickCraft");
         Assert.Equal(16, World.Notice());
         Assert.Equal(2, GameManager.indexShop);
         Host.Run(2);
