@@ -1,5 +1,9 @@
-// The start: does Unity's part for the game (scenes, frames, quit) and prints what the screen shows, until input ends.
+// The start: does Unity's part for the game (scenes, frames, the player's input, quit) and prints what the screen shows.
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -7,36 +11,162 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
+    const float Frame = 1 / 30f;
+
     public static void Main()
     {
         Console.WriteLine("Save folder: " + Application.persistentDataPath + (ES2.Exists("FirstTimeStartGame") ? " (saved progress found)" : " (no save: new game)"));
         Scenes.Register();
         Host.LoadScene("LoadingShop");
-        var input = Task.Run(() => { while (Console.ReadLine() != null) { } });
+        var lines = new ConcurrentQueue<string>();
+        var input = Task.Run(() => { for (string line; (line = Console.ReadLine()) != null;) lines.Enqueue(line); });
         string scene = "";
-        for (int frame = 0, shown = 1; !input.IsCompleted; frame++)
+        int waiting = 0;
+        for (int frame = 0, shown = 1; !input.IsCompleted || !lines.IsEmpty || waiting > 0; frame++)
         {
-            Host.Step(1 / 30f);
-            // A new scene is shown once its objects have started, then every second.
+            Host.Step(Frame);
+            // A new scene is shown once its objects have started, then every second and after each action.
             if (SceneManager.GetActiveScene().name != scene) { scene = SceneManager.GetActiveScene().name; shown = frame + 2; }
-            if (frame == shown || frame % 30 == 0) Screen(scene);
-            Thread.Sleep(33);
+            if (frame == shown || frame % 30 == 0) Console.WriteLine(Screen());
+            if (waiting > 0) { waiting--; continue; }
+            if (lines.TryDequeue(out var line) && line.Trim() != "")
+            {
+                string said = Act(line.Trim(), out waiting);
+                if (said != null) Console.WriteLine("> " + said);
+                Console.WriteLine(Screen());
+            }
+            else Thread.Sleep(33);
         }
         Host.Quit();
         Console.WriteLine("Quit: progress saved.");
     }
 
-    // One line of what is on screen now.
-    static void Screen(string scene)
+    // One typed line: the player's action, delivered as Unity delivers it. Returns why it could not be, or null.
+    public static string Act(string line, out int waitFrames)
     {
-        var loading = UnityEngine.Object.FindObjectOfType<LoadingShopController>();
-        var menu = UnityEngine.Object.FindObjectOfType<MenuShopController>();
-        if (loading != null)
-            Console.WriteLine("[LoadingShop] loading bar " + (1 + loading.clipBar.ClipRect.x).ToString("P0"));
-        else if (menu != null)
-            Console.WriteLine("[Shop] coins " + menu.textMeshCoin.text + ", gems " + menu.textMeshGem.text + ", items in bag " + DataController.ItemBags.Count
-                + ", stage " + GameManager.key_stage + ", hero level " + GameManager.levelPlayer + ", first start done " + GameManager.FirstTimeStartGame);
-        else
-            Console.WriteLine("[" + scene + "]");
+        waitFrames = 0;
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string verb = words[0].ToLowerInvariant();
+        var target = words.Length > 1 ? Find(words[1]) : null;
+        if (verb == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+        {
+            waitFrames = (int)Math.Round(seconds / Frame);
+            return null;
+        }
+        if (verb == "release") { Host.Mouse(Input.mousePosition, false); return null; }
+        if (verb == "swipe") return Swipe();
+        if (words.Length < 2) return "say what: tap, touch, doubletap, hold, release, type, swipe or wait (see README)";
+        if (target == null) return "nothing named " + words[1] + " is on screen";
+        switch (verb)
+        {
+            case "tap":
+                if (words.Length == 2)
+                {
+                    var button = target.GetComponent<tk2dUIItem>();
+                    if (button == null) return words[1] + " is not a button: say the method to send it";
+                    return button.SimulateClick() ? null : words[1] + " is locked (its collider is off)";
+                }
+                int index = -1;
+                if (words.Length > 3 && !int.TryParse(words[3], out index)) return "the index must be a number";
+                return Tap(target, words[2], index);
+            case "touch":
+            case "doubletap":
+                Host.Touch(target, verb == "doubletap");
+                return null;
+            case "hold":
+                Host.Mouse(OnScreen(target.transform.position), true);
+                return null;
+            case "type":
+                var field = target.GetComponent<tk2dUITextInput>();
+                if (field == null) return words[1] + " is not a text input";
+                field.Text = string.Join(" ", words.Skip(2));
+                return null;
+        }
+        return "unknown action " + words[0];
+    }
+
+    // A tap on a button that sends the method to the target, carrying the IndexController index where it has one:
+    // the button the scene holds for it, else one made as the editor makes it.
+    public static string Tap(GameObject target, string method, int index = -1)
+    {
+        var held = Host.Objects().Select(g => g.GetComponent<tk2dUIItem>()).FirstOrDefault(b => b != null && b.sendMessageTarget == target
+            && b.SendMessageOnClickMethodName == method && (index < 0 || b.GetComponent<IndexController>()?.index == index));
+        if (held != null) return held.SimulateClick() ? null : method + " on " + target.name + " is locked (its collider is off)";
+        var button = new GameObject(method);
+        bool sent = Scenes.Button(button, target, method, index).SimulateClick();
+        UnityEngine.Object.Destroy(button);
+        return sent ? null : target.name + " has no " + method;
+    }
+
+    // The ultimate's slash: the finger sweeps across the screen and the trail follows it, touching what it passes.
+    static string Swipe()
+    {
+        var trail = UnityEngine.Object.FindObjectOfType<TrailController>();
+        if (trail == null || !GameManager.isStop) return "nothing to swipe: the ultimate is not on";
+        float x = Camera.main.transform.position.x;
+        for (float dx = -10; dx <= 10; dx += 0.5f)
+        {
+            trail.transform.position = new Vector3(x + dx, -0.8f, 0);
+            Host.Step(Frame);
+        }
+        trail.transform.position = new Vector3(x, 5, 0);
+        return null;
+    }
+
+    // An active object by its name, a scene's own first, a prefab's copy by its path too ("Menu/Battle" for "Menu/Battle(Clone)").
+    static GameObject Find(string name)
+    {
+        var all = Host.Objects().Where(g => g.name == name || g.name == name + "(Clone)").ToList();
+        return all.FirstOrDefault(g => g.transform.parent == null) ?? all.FirstOrDefault();
+    }
+
+    // Where a point of the world is on the screen of the main camera (Camera.ScreenToWorldPoint the other way).
+    static Vector3 OnScreen(Vector3 p)
+    {
+        var camera = Camera.main;
+        float unit = camera.orthographicSize * 2 / UnityEngine.Screen.height;
+        var c = camera.transform.position;
+        return new Vector3((p.x - c.x) / unit + UnityEngine.Screen.width / 2f, (p.y - c.y) / unit + UnityEngine.Screen.height / 2f, 0);
+    }
+
+    static string X(Component c)
+    {
+        return c == null ? "" : c.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture);
+    }
+
+    // One line of what the screen shows now.
+    public static string Screen()
+    {
+        string scene = SceneManager.GetActiveScene().name;
+        var parts = new List<string>();
+        var bar = UnityEngine.Object.FindObjectOfType<LoadingShopController>()?.clipBar ?? UnityEngine.Object.FindObjectOfType<LoadingGamePlayController>()?.clipBar;
+        if (bar != null) parts.Add("loading " + (1 + bar.ClipRect.x).ToString("P0", CultureInfo.InvariantCulture));
+        if (scene == "Shop")
+            parts.Add("stage " + GameManager.key_stage + ", hero level " + GameManager.levelPlayer);
+        if (scene == "GamePlay")
+        {
+            var player = UnityEngine.Object.FindObjectOfType<PlayerController>();
+            var house = UnityEngine.Object.FindObjectOfType<MyHouseController>();
+            var fort = UnityEngine.Object.FindObjectOfType<MonsterHouseController>();
+            var prison = UnityEngine.Object.FindObjectOfType<PrisonController>();
+            var enemies = GameManager.Enemy.Where(e => e).Select(e => e.transform.position.x).ToList();
+            parts.Add("hero " + player?.textMeshHealthProgress.text + " at x " + X(player) + ", house " + house?.healthMaxHouse + ", fort " + (fort == null ? "fallen" : fort.healthMaxHouse.ToString())
+                + (prison != null ? ", cart at x " + X(prison) : "") + ", enemies " + enemies.Count
+                + (enemies.Count > 0 ? " (nearest at x " + enemies.Min().ToString("0.0", CultureInfo.InvariantCulture) + ")" : "") + (GameManager.isStop ? ", ultimate on" : ""));
+            var ui = UnityEngine.Object.FindObjectOfType<UIGamePlayController>();
+            if (ui != null && ui.Question.activeSelf) parts.Add("the hero fell: revive for 50 gems? (UIGamePlay OnclickOK or OnclickNO)");
+        }
+        if (scene == "GamePVP")
+            parts.Add("hero " + UnityEngine.Object.FindObjectOfType<PlayerPVPController>()?.textMeshHealthProgress.text
+                + ", enemy hero " + UnityEngine.Object.FindObjectOfType<PlayerEnemyPVP>()?.textMeshHealthProgress.text);
+        if ((scene == "GamePlay" || scene == "GamePVP") && (GameManager.isWin || GameManager.isLose)) parts.Add(GameManager.isWin ? "won" : "lost");
+        if (scene != "LoadingShop") parts.Add("coins " + GameManager.totalCoin + ", gems " + GameManager.totalGem);
+        var popups = Host.Objects().Where(g => g.name.EndsWith("(Clone)") && (g.name.StartsWith("Menu/") || g.name.StartsWith("GamePlay/System")))
+            .Select(g => g.name.Substring(0, g.name.Length - 7)).ToList();
+        if (popups.Count > 0) parts.Add("popups: " + string.Join(", ", popups));
+        if (UnityEngine.Object.FindObjectOfType<TutorialController>() != null) parts.Add("tutorial hand on screen (tap Hand)");
+        var notice = UnityEngine.Object.FindObjectOfType<NotificeController>();
+        if (notice != null) parts.Add("notice " + notice.type + ": " + notice.textmesh.text);
+        return "[" + scene + "] " + string.Join(" | ", parts);
     }
 }

@@ -1,4 +1,4 @@
-// Unity's part for the first scenes: what the editor put in LoadingShop and Shop, built with the game's classes.
+// Unity's part for the scenes: what the editor put in each scene, built with the game's classes.
 using System;
 using UnityEngine;
 
@@ -28,10 +28,13 @@ public static class Scenes
         return new GameObject(tag) { tag = tag };
     }
 
+    // Every scene the game loads and every path it passes to Resources.Load.
     public static void Register()
     {
         Host.Scene("LoadingShop", LoadingShop);
         Host.Scene("Shop", Shop);
+        Host.Scene("LoadingGamePlay", () => Loading("LoadingGamePlay", 0));
+        Host.Scene("LoadingGamePVP", () => Loading("LoadingGamePVP", 1));
         Host.Prefab("Tutorial", () =>
         {
             var tutorial = Add<TutorialController>("Tutorial");
@@ -39,16 +42,27 @@ public static class Scenes
             return tutorial.gameObject;
         });
         Host.Prefab("Menu/ArrowStage", () => Add<ArrowStageController>("ArrowStage").gameObject);
+        Prefabs.Register();
+        Battle.Register();
+        Pvp.Register();
     }
 
     static void LoadingShop()
     {
         Add<AudioController>("AudioController");
-        Add<SaveGameController>("SaveGameController");
+        // SaveServerController shares the save object, whose duplicate guard also removes its copy on each return.
+        var save = Add<SaveGameController>("SaveGameController");
+        save.gameObject.AddComponent<SaveServerController>();
         Add<InappController>("InappController");
-        Add<SaveServerController>("SaveServerController");
         var loading = Add<LoadingShopController>("LoadingShop", 8, ("sprite3Skill", 3), ("textMesh2Skill", 2), ("textMesh2DesSkill", 2),
             ("textMesh3Skill", 3), ("textMesh3DesSkill", 3), ("textMesh4Skill", 4), ("textMesh4DesSkill", 4));
+        loading.clipBar.ClipRect = new Rect(-1, 0, 1, 1);
+    }
+
+    static void Loading(string name, int type)
+    {
+        var loading = Add<LoadingGamePlayController>(name, 4);
+        loading.typeLoading = type;
         loading.clipBar.ClipRect = new Rect(-1, 0, 1, 1);
     }
 
@@ -66,6 +80,9 @@ public static class Scenes
         var map = Host.Blank(camera.AddComponent<CameraSelectMapController>(), 6, ("AllBtn", 0));
         map.MenuShop = menu;
         map.posMiddle = mid;
+        // The VIP button shows once the map intro has ended (CameraSelectMapController.Finish).
+        map.btnVIP.SetActive(false);
+        Button(map.btnVIP, map.gameObject, "OnclickVIP");
         map.AllBtn = new GameObject[60];
         for (int i = 0; i < 60; i++)
         {

@@ -65,7 +65,8 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Add(null, duration, () => { float s = getter(); return (p => setter(s + (endValue - s) * p), Math.Abs(endValue - s)); });
+            // The target is the object whose member is tweened, so that its destruction kills the tween (safe mode).
+            return Add(setter.Target as UnityEngine.Object, duration, () => { float s = getter(); return (p => setter(s + (endValue - s) * p), Math.Abs(endValue - s)); });
         }
 
         public static int KillAll()

@@ -17,7 +17,7 @@ public class BattleTests
     [Fact]
     public void TheHeroKillsTheSpawnedEnemiesWithHisAttackEvents()
     {
-        Battle.Start(0);
+        World.Fight(0);
         var first = GameManager.Enemy.ToList();
         Assert.Equal(2, first.Count);
         World.Click(Battle.Player.gameObject, "OnclickAuto");
@@ -30,7 +30,7 @@ public class BattleTests
     [Fact]
     public void TheHeroAttacksOnTouchRunsWhileTheButtonIsHeldAndDashesOnADoubleTap()
     {
-        Battle.Start(0);
+        World.Fight(0);
         var skeleton = Battle.Player.GetComponentInChildren<SkeletonAnimation>();
         Host.Touch(World.Find<BtnAttackController>().gameObject);
         Host.Step();
@@ -59,7 +59,7 @@ public class BattleTests
     [Fact]
     public void ABoxStagesBossOpensTheBoxAndTheStageGoesOnWithItsWaves()
     {
-        Battle.Start(13);
+        World.Fight(13);
         Assert.Single(GameManager.Enemy);
         Assert.Equal("Boss", GameManager.Enemy[0].tag);
         KillBoss(14);
@@ -72,14 +72,14 @@ public class BattleTests
     [Fact]
     public void TheLastStagesBossesFollowOneAnotherAndTheLastOneWins()
     {
-        Battle.Start(59);
+        World.Fight(59);
         KillBoss(16);
         Host.Run(2.1f);
         KillBoss(17);
         Host.Run(2.1f);
         Assert.Contains(GameManager.Enemy, e => e && e.GetComponent<EnemyController>().typeOfEnemy == 18);
         Assert.False(GameManager.isWin);
-        Battle.Start(9);
+        World.Fight(9);
         KillBoss(13);
         Assert.True(GameManager.isWin);
     }
@@ -87,7 +87,7 @@ public class BattleTests
     [Fact]
     public void EnemiesWalkToTheHeroAndHurtHim()
     {
-        Battle.Start(0);
+        World.Fight(0);
         Assert.True(Host.RunUntil(() => Battle.Player.textMeshHealthProgress.text != "2497", 15));
         Assert.True(GameManager.Enemy.Any(e => e.transform.position.x < 5));
     }
@@ -95,13 +95,14 @@ public class BattleTests
     [Fact]
     public void AUnitCardSummonsItsUnitAfterTheFirstCooldownAndThenCoolsDown()
     {
-        Battle.Start(0);
+        World.Fight(0);
+        World.Click(Battle.Player.gameObject, "OnclickAuto");
         var card = Battle.Cards[0].GetComponent<tk2dUIItem>();
         Assert.False(card.SimulateClick());
         Host.Run(40.2f, 0.1f);
         Assert.True(card.SimulateClick());
         Assert.Single(GameManager.AllUnit);
-        Assert.Equal("Unit0(Clone)", GameManager.AllUnit[0].name);
+        Assert.Equal("Unit/0(Clone)", GameManager.AllUnit[0].name);
         Assert.Equal(1, GameManager.progressMision[20]);
         Assert.False(card.SimulateClick());
         Assert.False(Battle.Cards[1].gameObject.activeSelf);
@@ -110,7 +111,7 @@ public class BattleTests
     [Fact]
     public void APotionHealsOnlyWhileThePlayerHasOne()
     {
-        Battle.Start(0);
+        World.Fight(0);
         Battle.Player.get_hitEnemy(1000, null);
         Host.Step();
         string hurt = Battle.Player.textMeshHealthProgress.text;
@@ -128,7 +129,7 @@ public class BattleTests
     [Fact]
     public void TheUltimateStopsTheBattleAndEndsAfterItsTime()
     {
-        Battle.Start(0);
+        World.Fight(0);
         World.Click(Battle.Player.gameObject, "OnclickUltimate");
         Assert.True(GameManager.isStop);
         Assert.Equal(8, Battle.Player.transform.position.y);
@@ -142,7 +143,7 @@ public class BattleTests
     [Fact]
     public void ABulletDamagesTheFortWhoseFallWinsAndGrantsTheFirstClearRewards()
     {
-        Battle.Start(0);
+        World.Fight(0);
         Shoot(new Vector3(27, -1, 0), 1000);
         Assert.True(Host.RunUntil(() => GameManager.isWin, 2));
         Assert.True(Host.RunUntil(() => World.Find<SystemWinControler>() != null, 3));
@@ -165,7 +166,7 @@ public class BattleTests
     [Fact]
     public void AReplayByAVipDoublesOnlyForVip()
     {
-        Battle.Start(0);
+        World.Fight(0);
         GameManager.isVip = true;
         GameManager.BonusFirstStage[0] = 0;
         Battle.Fort.get_hit(1000);
@@ -177,7 +178,7 @@ public class BattleTests
     [Fact]
     public void AFallenHouseLosesAndTheNextBattleStartsFresh()
     {
-        Battle.Start(0);
+        World.Fight(0);
         Battle.House.get_hit(1000);
         Assert.True(GameManager.isLose);
         Assert.Equal(1, GameManager.progressMision[17]);
@@ -194,7 +195,7 @@ public class BattleTests
     [Fact]
     public void TheHerosDeathAsksToReviveFor50Gems()
     {
-        Battle.Start(0);
+        World.Fight(0);
         Battle.Player.get_hitEnemy(100000, null);
         Assert.Equal(0, Time.timeScale);
         Assert.True(Battle.UI.Question.activeSelf);
@@ -214,7 +215,7 @@ public class BattleTests
     [Fact]
     public void RefusingToReviveShowsTheLosePopup()
     {
-        Battle.Start(0);
+        World.Fight(0);
         Battle.Player.get_hitEnemy(100000, null);
         World.Click(Battle.UI.gameObject, "OnclickNO");
         Assert.True(GameManager.isLose);
@@ -225,7 +226,7 @@ public class BattleTests
     [Fact]
     public void PauseStopsTimeAndItsButtonsContinueRestartOrLeave()
     {
-        Battle.Start(0);
+        World.Fight(0);
         World.Click(Battle.UI.gameObject, "OnclickPause");
         Assert.Equal(0, Time.timeScale);
         var pause = World.Find<SystemPauseController>();
@@ -246,7 +247,7 @@ public class BattleTests
     [Fact]
     public void AnEndlessRoundIsWonWhenAllItsWavesAreKilled()
     {
-        Battle.Start(0, endless: true);
+        World.Fight(0, endless: true);
         var seen = new System.Collections.Generic.HashSet<GameObject>();
         Assert.True(Host.RunUntil(() =>
         {
@@ -277,12 +278,8 @@ public class BattleTests
         Assert.True(endless.Map[1].enabled);
         Assert.False(endless.Map[2].enabled);
         Assert.True(endless.AllStageMap[1].activeSelf);
-        var stage = Scenes.Add<StageEndlessController>("StageEndless12");
-        stage.gameObject.AddComponent<tk2dSprite>();
-        stage.IdStageEndless = 12;
-        Scenes.Button(stage.gameObject, stage.gameObject, "OnclickStage");
-        Host.Step();
-        Assert.True(stage.GetComponent<tk2dUIItem>().SimulateClick());
+        Assert.NotNull(Program.Act("tap StageEndless11", out _));
+        World.Act("tap StageEndless12");
         Assert.True(GameManager.isEndless);
         Assert.Equal(12, GameManager.stageEndless);
         Host.Step();

@@ -65,8 +65,11 @@ public class HeroTests
     [Fact]
     public void UnitsAreBoughtInTheShopAndLevelledWithExpItems()
     {
-        Shop();
-        var shopUnit = Scenes.Add<ShopUnitController>("ShopUnit");
+        World.Fresh();
+        GameManager.Tutorial = 10;
+        GameManager.indexShop = 1;
+        Menu = World.Boot();
+        var shopUnit = Open<ShopController>(5).systemShop[1].GetComponent<ShopUnitController>();
         GameManager.totalCoin = 70000;
         World.Click(shopUnit.gameObject, "OnclickBuyUnit", 1);
         Assert.Equal(1, GameManager.levelUnit[1]);
@@ -134,17 +137,13 @@ public class HeroTests
     {
         Shop();
         var equip = Open<SystemEquipController>(1);
-        var sword = Prefabs.Tile(new GameObject("item5"), 5);
-        var copper = Prefabs.Tile(new GameObject("item0"), 0);
-        sword.Dialog = copper.Dialog = equip.dialog.gameObject;
-        Host.Step();
-        sword.OnclickItem();
+        World.Act("tap Item5");
         Assert.True(equip.dialog.BtnEquip.activeSelf);
         equip.dialog.OnclickEquip();
         Assert.Equal(5, GameManager.indexPosItem[0]);
         Assert.Equal(1, DataController.ItemBags[5].isUse);
         Assert.Equal(GameManager.DataInfoItem[5][0] + 66, GameManager.DamagePlayer);
-        copper.OnclickItem();
+        World.Act("tap Item0");
         equip.dialog.OnclickEquip();
         Assert.Equal(0, GameManager.indexPosItem[0]);
         Assert.Equal(0, DataController.ItemBags[5].isUse);

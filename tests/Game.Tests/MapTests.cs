@@ -117,10 +117,10 @@ public class MapTests
         AudioController.Instance.audioSource.isPlaying = false;
         AudioController.Instance.SoundBtnAll();
         Assert.False(AudioController.Instance.audioSource.isPlaying);
-        var ui = World.Make<UIGamePlayController>();
-        Assert.True(ui.BGMusic_GamePlay.mute);
         World.Click(setting.gameObject, "OnclickSound");
         AudioController.Instance.SoundBtnAll();
         Assert.True(AudioController.Instance.audioSource.isPlaying);
+        Host.LoadScene("GamePlay");
+        Assert.True(Battle.UI.BGMusic_GamePlay.mute);
     }
 }

@@ -13,7 +13,7 @@ public class PvpTests
     static void Shop(string userId = null, bool login = false, int level = 15)
     {
         World.Fresh();
-        Pvp.Register();
+        World.Server();
         Environment.SetEnvironmentVariable("PLAY_GAMES_USER_ID", userId);
         GameManager.Tutorial = 10;
         GameManager.levelPlayer = level;
@@ -27,7 +27,7 @@ public class PvpTests
 
     static string CreateOnServer(string id, string name, string country = "VN")
     {
-        Pvp.Post(("CreateUser", ""), ("userID", id), ("userName", name), ("level", "15"), ("country", country), ("timeZone", "UTC"));
+        Online.Post(("CreateUser", ""), ("userID", id), ("userName", name), ("level", "15"), ("country", country), ("timeZone", "UTC"));
         return id;
     }
 
@@ -43,8 +43,8 @@ public class PvpTests
     [Fact]
     public void AKnownUserSignedInWithGoogleOpensTheBoard()
     {
-        string name = Pvp.NewName();
-        string id = CreateOnServer(Pvp.NewId(), name);
+        string name = Online.NewName();
+        string id = CreateOnServer(Online.NewId(), name);
         Shop(id);
         World.Click(Menu.gameObject, "OnclickPVP");
         World.Click(World.Find<LoginController>().gameObject, "OnclickLoginGoogle");
@@ -54,7 +54,7 @@ public class PvpTests
         Assert.Equal(name, GameManager.Myname);
         Assert.Equal("VN", GameManager.MyCountry);
         Assert.Equal(10, GameManager.numberBattle);
-        Assert.Equal(Pvp.Rank(id), GameManager.MyRanking);
+        Assert.Equal(Online.Rank(id), GameManager.MyRanking);
         Assert.Equal(name, World.Find<BoardPVPController>().textmeshMyName.text);
         Assert.Null(World.Find<DotaSave>());
     }
@@ -88,13 +88,13 @@ public class PvpTests
             Host.Run(2);
         }
         Assert.False(GameManager.isLogin);
-        string name = Pvp.NewName();
+        string name = Online.NewName();
         enter.textIP.Text = name;
         World.Click(enter.gameObject, "OnclickAccept");
         Host.Run(0.2f);
         Assert.True(GameManager.isLogin);
         Assert.Equal(name, GameManager.Myname);
-        Assert.Equal(Pvp.Rank("g00000000000000000001"), GameManager.MyRanking);
+        Assert.Equal(Online.Rank("g00000000000000000001"), GameManager.MyRanking);
         Assert.NotNull(World.Find<BoardPVPController>());
         Assert.Equal(20, World.Notice());
     }
@@ -110,7 +110,7 @@ public class PvpTests
     [Fact]
     public void EnergyIsResetOnlyAtZeroAndFor80Gems()
     {
-        string id = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        string id = CreateOnServer(Online.NewId(), Online.NewName());
         var board = Board(id);
         World.Click(board.gameObject, "OnclickResetTurn");
         Assert.Equal(12, World.Notice());
@@ -132,10 +132,10 @@ public class PvpTests
     // A player whose profile reached the server on arrival in Shop, as SaveServerController sends it.
     static (string id, string name) Opponent()
     {
-        string name = Pvp.NewName();
-        string id = CreateOnServer(Pvp.NewId(), name, "FR");
+        string name = Online.NewName();
+        string id = CreateOnServer(Online.NewId(), name, "FR");
         World.Fresh();
-        Pvp.Register();
+        World.Server();
         GameManager.UserID = id;
         GameManager.isLogin = true;
         GameManager.levelPlayer = 22;
@@ -152,7 +152,7 @@ public class PvpTests
     public void FindingOpponentsDownloadsTheirProfilesSpendsEnergyAndAPickStartsTheMatch()
     {
         var (enemyId, enemyName) = Opponent();
-        string me = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        string me = CreateOnServer(Online.NewId(), Online.NewName());
         var board = Board(me);
         World.Click(board.gameObject, "OnclickSelectTaget");
         var select = World.Find<SelectTargetPVPController>();
@@ -166,7 +166,7 @@ public class PvpTests
         Assert.Equal("FR", GameManager.yourCountryPVP);
         Assert.Equal(3, GameManager.levelTalent1EnemyPVP[0]);
         Assert.Equal(22, GameManager.levelPlayerEnemy);
-        Assert.Equal(Pvp.Rank(enemyId), GameManager.rankPlayerEnemy);
+        Assert.Equal(Online.Rank(enemyId), GameManager.rankPlayerEnemy);
         Assert.True(GameManager.DamageEnemyPVP > 0);
         Host.Step();
         Assert.Equal("LoadingGamePVP", SceneManager.GetActiveScene().name);
@@ -179,17 +179,17 @@ public class PvpTests
     // A match against an opponent ranked above the player, the opponent's stats as SetWearPVP leaves them.
     static (string me, string enemy) Match(float hp, float enemyHp)
     {
-        string enemy = CreateOnServer(Pvp.NewId(), Pvp.NewName());
-        string me = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        string enemy = CreateOnServer(Online.NewId(), Online.NewName());
+        string me = CreateOnServer(Online.NewId(), Online.NewName());
         World.Fresh();
-        Pvp.Register();
+        World.Server();
         GameManager.UserID = me;
         GameManager.unitBattle = new[] { -1, -1 };
         GameManager.HpPlayer = hp;
         GameManager.DamagePlayer = 200;
         GameManager.HpEnemyPVP = enemyHp;
         GameManager.DamageEnemyPVP = 200;
-        GameManager.rankPlayerEnemy = Pvp.Rank(enemy);
+        GameManager.rankPlayerEnemy = Online.Rank(enemy);
         GameManager.yourCountryPVP = "FR";
         Host.LoadScene("LoadingShop");
         Host.LoadScene("GamePVP");
@@ -201,14 +201,14 @@ public class PvpTests
     public void WinningAMatchTakesTheOpponentsBetterRankAndBothHistoriesRecordIt()
     {
         var (me, enemy) = Match(5000, 500);
-        int myRank = Pvp.Rank(me), enemyRank = Pvp.Rank(enemy);
+        int myRank = Online.Rank(me), enemyRank = Online.Rank(enemy);
         Assert.True(Host.RunUntil(() => GameManager.isWin, 20));
         Assert.True(Host.RunUntil(() => World.Find<SystemWinPVPController>() != null, 3));
         Host.Run(0.2f);
         Assert.True(World.Find<SystemWinPVPController>().systemButton.activeSelf);
-        Assert.Equal(enemyRank, Pvp.Rank(me));
-        Assert.Equal(myRank, Pvp.Rank(enemy));
-        var history = Pvp.Get("History&userID=" + enemy)["History"][0]["User"];
+        Assert.Equal(enemyRank, Online.Rank(me));
+        Assert.Equal(myRank, Online.Rank(enemy));
+        var history = Online.Get("History&userID=" + enemy)["History"][0]["User"];
         Assert.Equal(0, history["victory"].AsInt);
         World.Click(World.Find<SystemWinPVPController>().gameObject, "OnclickHome");
         Host.Step();
@@ -219,8 +219,7 @@ public class PvpTests
     public void TheOpponentRegeneratesByItsOwnTalentNotThePlayers()
     {
         World.Fresh();
-        Pvp.Register();
-        Host.Prefab("Menu/skill4YU", () => Scenes.Add<DestroySomething>("skill4YU").gameObject);
+        World.Server();
         GameManager.unitBattle = new[] { -1, -1 };
         GameManager.HpPlayer = GameManager.HpEnemyPVP = 5000;
         GameManager.levelTalent2EnemyPVP[5] = 1;
@@ -236,24 +235,24 @@ public class PvpTests
     public void LosingAMatchKeepsTheRankAndIsCounted()
     {
         var (me, enemy) = Match(500, 5000);
-        int myRank = Pvp.Rank(me);
+        int myRank = Online.Rank(me);
         Assert.True(Host.RunUntil(() => GameManager.isLose, 20));
         Assert.True(Host.RunUntil(() => World.Find<SystemLosePVPController>() != null, 3));
         Host.Run(0.2f);
         Assert.Equal(1, GameManager.progressMision[17]);
-        Assert.Equal(myRank, Pvp.Rank(me));
-        Assert.Equal(1, Pvp.Get("History&userID=" + me)["History"].Count);
+        Assert.Equal(myRank, Online.Rank(me));
+        Assert.Equal(1, Online.Get("History&userID=" + me)["History"].Count);
     }
 
     [Fact]
     public void TheRankingShowsTheTopAndItsRewardIsReceivedOnce()
     {
-        string id = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        string id = CreateOnServer(Online.NewId(), Online.NewName());
         Shop(id, login: true);
-        GameManager.MyRanking = Pvp.Rank(id);
+        GameManager.MyRanking = Online.Rank(id);
         var ranking = (UnityEngine.Object.Instantiate(Resources.Load("Menu/RankingPVP")) as GameObject).GetComponent<RankingPVPController>();
         Host.Run(0.5f);
-        string first = Pvp.Get("Top")["Top"][0]["userName"].Value;
+        string first = Online.Get("Top")["Top"][0]["userName"].Value;
         Assert.Equal(first, ranking.textMeshnameTop[0].text);
         int gems = GameManager.MyRanking < 11 ? (GameManager.MyRanking < 4 ? new[] { 0, 100, 80, 70 }[GameManager.MyRanking] : 50) : GameManager.MyRanking < 51 ? 30 : GameManager.MyRanking < 101 ? 20 : 10;
         Assert.Equal(gems.ToString(), ranking.textMeshDiamon.text);
@@ -269,14 +268,14 @@ public class PvpTests
     [Fact]
     public void TheHistoryListsTheMatchesOrSaysThereIsNone()
     {
-        string enemy = CreateOnServer(Pvp.NewId(), Pvp.NewName(), "FR");
-        string id = CreateOnServer(Pvp.NewId(), Pvp.NewName());
+        string enemy = CreateOnServer(Online.NewId(), Online.NewName(), "FR");
+        string id = CreateOnServer(Online.NewId(), Online.NewName());
         Shop(id, login: true);
         var empty = (UnityEngine.Object.Instantiate(Resources.Load("Menu/HistoryPVP")) as GameObject).GetComponent<HistoryPVPController>();
         Host.Run(0.2f);
         Assert.Equal(20, World.Notice());
         Assert.False(empty.HistoryBoard[0].activeSelf);
-        Pvp.Post(("LoseMatch", ""), ("userID", id), ("rankCompretitor", Pvp.Rank(enemy).ToString()));
+        Online.Post(("LoseMatch", ""), ("userID", id), ("rankCompretitor", Online.Rank(enemy).ToString()));
         var history = (UnityEngine.Object.Instantiate(Resources.Load("Menu/HistoryPVP")) as GameObject).GetComponent<HistoryPVPController>();
         Host.Run(0.2f);
         Assert.True(history.HistoryBoard[0].activeSelf);

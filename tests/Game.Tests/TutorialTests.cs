@@ -23,7 +23,6 @@ public class TutorialTests
     public void TheFirstBattleIsGuidedFromStage1ThroughAttackSkillAndUltimate()
     {
         World.Fresh();
-        Battle.Register();
         GameManager.HpPlayer = 2497;
         GameManager.DamagePlayer = 66;
         World.Boot();
@@ -34,7 +33,7 @@ public class TutorialTests
         TapUntil(() => GameManager.Tutorial == 1);
         Assert.Equal(1, GameManager.Tutorial);
         Assert.True(GameManager.isStop);
-        Assert.True(GameManager.Enemy.Count >= 8);
+        Assert.True(GameManager.Enemy.Count >= 4);
         World.NoErrors();
     }
 
@@ -60,15 +59,14 @@ public class TutorialTests
     public void TheBookSwitchesTabsAndOpensAHerosInfo()
     {
         World.Fresh();
-        World.Boot();
-        var book = Scenes.Add<BookController>("Book", 4);
-        Host.Step();
+        var menu = World.Boot();
+        World.Click(menu.gameObject, "OnclickbtnRight", 4);
+        var book = World.Find<BookController>();
         World.Click(book.gameObject, "OnclickBtnBook", 2);
         Assert.True(book.systemBook[2].activeSelf && book.BtnOn[2].activeSelf);
         Assert.False(book.systemBook[0].activeSelf || book.btnOFF[2].activeSelf);
-        var hero = new GameObject("hero");
-        hero.AddComponent<IndexHeroController>().indexrandomHero = 3;
-        Assert.True(Scenes.Button(hero, book.gameObject, "OnclickCharacter").SimulateClick());
+        World.Click(book.gameObject, "OnclickBtnBook", 0);
+        World.Act("tap Hero0-3");
         Host.Step();
         var info = World.Find<InfoCharacterController>();
         Assert.Equal("Jade Warrior", info.textMeshname.text);

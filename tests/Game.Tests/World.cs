@@ -46,7 +46,6 @@ public static class World
         Application.persistentDataPath = keepSave ? save : Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
         Host.Seed(1);
         Scenes.Register();
-        Prefabs.Register();
     }
 
     // The player's start: LoadingShop, its loading bar, then the Shop scene with its objects started.
@@ -84,16 +83,33 @@ public static class World
         HttpClient.DefaultProxy = proxy;
     }
 
-    public static T Make<T>(int length = 8, params (string, int)[] lengths) where T : MonoBehaviour
+    // A typed line of the start (README), delivered as the start delivers it.
+    public static void Act(string line)
     {
-        return Scenes.Add<T>(typeof(T).Name, length, lengths);
+        Assert.Null(Program.Act(line, out _));
     }
 
+    // A tap as the start delivers it.
     public static void Click(GameObject target, string method, int index = -1)
     {
-        var button = new GameObject(method);
-        Assert.True(Scenes.Button(button, target, method, index).SimulateClick(), method + " was not delivered");
-        UnityEngine.Object.Destroy(button);
+        Assert.Null(Program.Tap(target, method, index));
+    }
+
+    // A battle of the stage as the Shop leaves it: the hero's stats computed, the tutorial done.
+    public static void Fight(int stage, bool endless = false)
+    {
+        Fresh();
+        GameManager.Tutorial = 10;
+        GameManager.isEndless = endless;
+        if (endless) GameManager.stageEndless = stage; else GameManager.stage = stage;
+        GameManager.HpPlayer = 2497;
+        GameManager.DamagePlayer = 66;
+        GameManager.ArmorPlayer = 100;
+        GameManager.ICDPlayer = 200;
+        Host.LoadScene("LoadingShop");
+        Host.LoadScene("GamePlay");
+        Host.Step();
+        Assert.Equal("GamePlay", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     // What the game printed to its log while doing the action.

@@ -1,0 +1,220 @@
+// The menu prefabs as the editor would hold them: the game's classes with blank art and their buttons.
+using UnityEngine;
+
+public static class Prefabs
+{
+    // A prefab whose root holds the component; the root is named by its path, as the screen line shows it.
+    public static void Add<T>(string path, int length = 8, params (string, int)[] lengths) where T : MonoBehaviour
+    {
+        Host.Prefab(path, () => Scenes.Add<T>(path, length, lengths).gameObject);
+    }
+
+    // Art the code only places: a blank object.
+    public static void Empty(params string[] paths)
+    {
+        foreach (var p in paths) Host.Prefab(p, () => new GameObject(p));
+    }
+
+    // An effect the code places and leaves: it removes itself (DestroySomething type 0, half a second).
+    public static void Effect(params string[] paths)
+    {
+        foreach (var p in paths) Add<DestroySomething>(p);
+    }
+
+    // A shot the code pushes by its Rigidbody2D; it removes itself after 1.5 s (DestroySomething type 1).
+    public static GameObject Shot(string path)
+    {
+        var shot = Scenes.Add<DestroySomething>(path);
+        shot.type = 1;
+        shot.gameObject.AddComponent<Rigidbody2D>();
+        return shot.gameObject;
+    }
+
+    // A flag or picture beside a PVP player.
+    public static void Flag(GameObject go)
+    {
+        Host.Blank(go.AddComponent<FlagPVPController>());
+    }
+
+    // An item tile of the bag or upgrade screen: its item id, drawn through its ItemInUse.
+    public static InfoItemController Tile(GameObject tile, int id)
+    {
+        tile.name = "Item" + id;
+        tile.AddComponent<IndexController>().index = id;
+        Host.Blank(tile.AddComponent<ItemInUse>(), 3);
+        return tile.AddComponent<InfoItemController>();
+    }
+
+    // A popup's child buttons that each carry an index, named name0, name1...
+    static void Buttons(GameObject popup, string name, string method, int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            var b = new GameObject(name + i);
+            b.transform.parent = popup.transform;
+            Scenes.Button(b, popup, method, i);
+        }
+    }
+
+    public static void Register()
+    {
+        Add<NotificeController>("Notifice");
+        Add<Connection>("LoadingConnection");
+        Add<SettingController>("Menu/Setting", 2);
+        Host.Prefab("Menu/Battle", () =>
+        {
+            var b = Scenes.Add<BattleController>("Menu/Battle", 8, ("UnitSelected", 2), ("SkillSelected", 2));
+            for (int i = 0; i < 8; i++)
+            {
+                b.boxUnit[i].name = "Unit" + i;
+                b.boxSkill[i].name = "Skill" + i;
+                Scenes.Button(b.boxUnit[i].gameObject, b.gameObject, "OnclickSelectUnit", i);
+                Scenes.Button(b.boxSkill[i].gameObject, b.gameObject, "OnclickSelectSkill", i);
+            }
+            Scenes.Button(b.slotUnit.gameObject, b.gameObject, "OnclickBuySlotUnit");
+            Scenes.Button(b.slotSkill.gameObject, b.gameObject, "OnclickBuySlotSkill");
+            b.Bg_Notifice.SetActive(false);
+            return b.gameObject;
+        });
+        Host.Prefab("Menu/6", () =>
+        {
+            var e = Scenes.Add<EndLessController>("Menu/6", 6);
+            for (int map = 0; map < 6; map++)
+            {
+                e.Map[map].enabled = map == 0;
+                Scenes.Button(e.Map[map].gameObject, e.gameObject, "OnclickMap", map);
+                for (int i = 0; i < 10; i++)
+                {
+                    var stage = Scenes.Add<StageEndlessController>("StageEndless" + (map * 10 + i));
+                    stage.IdStageEndless = map * 10 + i;
+                    stage.gameObject.AddComponent<tk2dSprite>();
+                    Scenes.Button(stage.gameObject, stage.gameObject, "OnclickStage");
+                    stage.transform.parent = e.AllStageMap[map].transform;
+                }
+            }
+            e.Question.SetActive(false);
+            return e.gameObject;
+        });
+        Host.Prefab("Menu/0", () =>
+        {
+            var skill = Scenes.Add<SkillController>("Menu/0", 8, ("BtnOn", 3), ("btnOFF", 3), ("systemSkill", 3));
+            skill.Player.AddComponent<SkeletonAnimation>();
+            for (int i = 0; i < 8; i++) Scenes.Button(skill.boxSkill[i].gameObject, skill.gameObject, "OnclickSkill", i);
+            var unit = Host.Blank(skill.systemSkill[1].AddComponent<SystemUnitController>(), 3);
+            unit.SkillCon = skill;
+            Host.Blank(unit.unit.AddComponent<UnitShopAnimController>()).skeletonUnit.gameObject.AddComponent<SkeletonAnimation>();
+            var talent = Host.Blank(skill.systemSkill[2].AddComponent<SystemTalentController>(), 3, ("talent1", 8), ("talent2", 8), ("talent3", 8));
+            talent.skillcon = skill;
+            var trees = new[] { talent.talent1, talent.talent2, talent.talent3 };
+            for (int t = 0; t < 3; t++)
+                for (int i = 0; i < 8; i++)
+                {
+                    var one = Host.Blank(trees[t][i].AddComponent<TalentController>(), 6);
+                    one.idtalent = i;
+                    one.typetalent = t;
+                }
+            talent.BGNotifice.SetActive(false);
+            skill.systemSkill[1].SetActive(false);
+            skill.systemSkill[2].SetActive(false);
+            return skill.gameObject;
+        });
+        Add<UpgradeEXPController>("Menu/UpgradeEXP", 8, ("tick", 2), ("textMeshnumberItem", 2));
+        Host.Prefab("Menu/1", () =>
+        {
+            var equip = Scenes.Add<SystemEquipController>("Menu/1", 12, ("BG_item", 5));
+            equip.skeletonPlayer.gameObject.AddComponent<SkeletonAnimation>();
+            equip.dialog = Host.Blank(new GameObject("Dialog").AddComponent<DialogItemController>(), 3, ("textMeshBase", 5), ("textMeshNumber", 5));
+            equip.dialog.transform.parent = equip.transform;
+            equip.dialog.systemEquip = equip;
+            for (int i = 0; i < 5; i++)
+            {
+                equip.BG_item[i].name = "Slot" + i;
+                Host.Blank(equip.BG_item[i].AddComponent<ItemInUse>(), 3).Dialog = equip.dialog.gameObject;
+            }
+            // The bag: a tile for each of the 40 items, the five starters first.
+            var starters = new[] { equip.btnItem1, equip.btnItem2, equip.btnItem3, equip.btnItem4, equip.btnItem5 };
+            for (int i = 0; i < 40; i++)
+            {
+                var tile = i < 5 ? starters[i] : new GameObject();
+                tile.transform.parent = equip.transform;
+                Tile(tile, i).Dialog = equip.dialog.gameObject;
+                Scenes.Button(tile, tile, "OnclickItem");
+            }
+            equip.dialog.gameObject.SetActive(false);
+            return equip.gameObject;
+        });
+        Host.Prefab("Menu/2", () =>
+        {
+            var upgrade = Scenes.Add<SystemUpgradeController>("Menu/2", 2, ("BoxAllItem", 40));
+            for (int i = 0; i < 40; i++) Scenes.Button(Tile(upgrade.BoxAllItem[i], i).gameObject, upgrade.gameObject, "OnclickItemUpgrade");
+            upgrade.dialogShop.SetActive(false);
+            return upgrade.gameObject;
+        });
+        Host.Prefab("Menu/3", () =>
+        {
+            // Missions: tab 0 level and stages (0-9), tab 1 battles (10-19), tab 2 summons and kills (20-32); each pays 1000 coins.
+            var missions = Scenes.Add<SystemMissionController>("Menu/3", 3);
+            var goals = (int[])typeof(MenuShopController).GetField("maxOfMission", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(new MenuShopController());
+            for (int i = 0; i < goals.Length; i++)
+            {
+                var row = Scenes.Add<BonusMissionController>("Mission" + i);
+                row.typeOfMission = i;
+                row.maxClip = goals[i];
+                row.CoinReceive = 1000;
+                row.buttonReceive.name = "Receive" + i;
+                Scenes.Button(row.buttonReceive, row.gameObject, "OnclickReceive");
+                row.transform.parent = missions.systemMis[i < 10 ? 0 : i < 20 ? 1 : 2].transform;
+            }
+            for (int i = 1; i < 3; i++) missions.systemMis[i].SetActive(false);
+            return missions.gameObject;
+        });
+        Host.Prefab("Menu/4", () =>
+        {
+            // The book: a tab for each roster of InfoCharacterController (13, 14 and 10 entries); the fourth tab is empty.
+            var book = Scenes.Add<BookController>("Menu/4", 4);
+            int[] rosters = { 13, 14, 10 };
+            for (int type = 0; type < 3; type++)
+                for (int i = 0; i < rosters[type]; i++)
+                {
+                    var hero = new GameObject("Hero" + type + "-" + i);
+                    var index = hero.AddComponent<IndexHeroController>();
+                    index.indexType = type;
+                    index.indexrandomHero = i;
+                    hero.transform.parent = book.systemBook[type].transform;
+                    Scenes.Button(hero, book.gameObject, "OnclickCharacter");
+                }
+            for (int i = 1; i < 4; i++) book.systemBook[i].SetActive(false);
+            return book.gameObject;
+        });
+        Add<ItemUpgradeAndCraft>("ItemUpgrade", 3);
+        Effect("Menu/EffEXP", "GamePlay/EffHit", "Menu/skill4YU", "Uplevel", "Menu/Skill2Thrall", "Menu/Skill2Fu", "Menu/pig", "GamePlay/WarningTrap");
+        Empty("Menu/FakeYU");
+        foreach (var shot in new[] { "Menu/skill6YU", "Menu/bullet1", "Menu/bullet2", "Menu/bullet3", "Menu/Bow", "Menu/bowSkill" }) Host.Prefab(shot, () => Shot(shot));
+        foreach (var summon in new[] { "Bear", "Demon" }) Host.Prefab(summon, () => Scenes.Add<SkeletonAnimation>(summon).gameObject);
+        // The swipe hint of the ultimate: it slides and removes itself (type 2).
+        Host.Prefab("Hand", () =>
+        {
+            var hand = Scenes.Add<HandTutorialController>("Hand");
+            hand.typeOfHand = 2;
+            return hand.gameObject;
+        });
+        Add<TextmeshBlood>("systemBlood");
+        for (int i = 0; i < 8; i++) Host.Prefab("UnitSkeleton/" + i, () => Battle.Art());
+        Host.Prefab("Menu/5", () =>
+        {
+            var shop = Scenes.Add<ShopController>("Menu/5", 9, ("BtnOn", 5), ("btnOFF", 5), ("systemShop", 5));
+            Host.Blank(shop.systemShop[1].AddComponent<ShopUnitController>());
+            var items = Host.Blank(shop.systemShop[2].AddComponent<ShopItemController>(), 40, ("textMeshBase", 2), ("textMeshNumber", 2));
+            items._shopController = shop;
+            Host.Blank(shop.systemShop[3].AddComponent<ShopSupportItemController>(), 4)._shopController = shop;
+            shop.systemShop[4].AddComponent<ShopGoldGemController>();
+            for (int i = 0; i < 5; i++) shop.systemShop[i].name = "ShopTab" + i;
+            foreach (var tab in shop.systemShop) tab.SetActive(false);
+            return shop.gameObject;
+        });
+        Add<VIPController>("Menu/VIP");
+        Add<InfoCharacterController>("Menu/InfoCharacter", 2, ("sprite3Skill", 3), ("textMesh3Skill", 3), ("textMesh3DesSkill", 3),
+            ("textMesh4Skill", 4), ("textMesh4DesSkill", 4), ("textMeshSkill", 4), ("spriteIconItem", 5));
+        Add<GiftController>("Menu/Gift");
+    }
+}
