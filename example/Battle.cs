@@ -59,7 +59,8 @@ public static class Battle
     {
         var e = Body<EnemyController>(path, type < 12 || type >= 27 ? "Enemy" : "Boss", "Enemy", 0);
         e.typeOfEnemy = type;
-        e.distanceAttack = 0.5f;
+        // Types that shoot on their attack event (EnemyController.ActiveSkill) reach further than the rest.
+        e.distanceAttack = System.Array.IndexOf(new[] { 2, 3, 6, 7, 14, 17, 19, 22, 26, 27, 30, 31, 34, 35 }, type) >= 0 ? 4 : 0.8f;
         e.attack.localPosition = new Vector3(-0.5f, 0.5f, 0);
         e.gameObject.AddComponent<SkeletonAnimation>().skeletonDataAsset = Fighter();
         return e.gameObject;
@@ -147,6 +148,8 @@ public static class Battle
             shield.AddComponent<BoxCollider2D>().offset = new Vector2(0, 1);
             return shield;
         });
+        // The escorted cart: on the friendly layer, which enemies' rays see and the hero's and units' skip.
+        Host.Prefab("GamePlay/Prison", () => Body<PrisonController>("GamePlay/Prison", "Prison", "Unit", 0).gameObject);
         Prefabs.Add<EggController>("GamePlay/Egg");
         Host.Prefab("GamePlay/EffPhut", () => Animated<EffFireBird>("GamePlay/EffPhut", "EffPhut").gameObject);
         foreach (var trap in new[] { "Trap", "EffNM" })
@@ -181,6 +184,7 @@ public static class Battle
         UI.tag = "UIGamePlay";
         Spawner = Scenes.Add<InstanceEnemy>("InstanceEnemy");
         Spawner.pointInstance.position = new Vector3(6, -1.8f, 0);
+        Spawner.pointPrison.position = new Vector3(26, -1.8f, 0);
         Spawner._UIGamePlay = UI;
         House = Body<MyHouseController>("MyHouse", "MyHouse", "MyHouse", -6);
         House._UIGamePlay = UI.gameObject;

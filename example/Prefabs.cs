@@ -18,13 +18,13 @@ public static class Prefabs
     // An effect the code places and leaves: it removes itself (DestroySomething type 0, half a second).
     public static void Effect(params string[] paths)
     {
-        foreach (var p in paths) Add<DestroySomething>(p);
+        foreach (var p in paths) Host.Prefab(p, () => Scenes.Add<DestroySomething>(p.Substring(p.IndexOf('/') + 1)).gameObject);
     }
 
     // A shot the code pushes by its Rigidbody2D; it removes itself after 1.5 s (DestroySomething type 1).
     public static GameObject Shot(string path)
     {
-        var shot = Scenes.Add<DestroySomething>(path);
+        var shot = Scenes.Add<DestroySomething>(path.Substring(path.IndexOf('/') + 1));
         shot.type = 1;
         shot.gameObject.AddComponent<Rigidbody2D>();
         return shot.gameObject;
@@ -66,8 +66,8 @@ public static class Prefabs
             var b = Scenes.Add<BattleController>("Menu/Battle", 8, ("UnitSelected", 2), ("SkillSelected", 2));
             for (int i = 0; i < 8; i++)
             {
-                b.boxUnit[i].name = "Unit" + i;
-                b.boxSkill[i].name = "Skill" + i;
+                b.boxUnit[i].gameObject.name = "Unit" + i;
+                b.boxSkill[i].gameObject.name = "Skill" + i;
                 Scenes.Button(b.boxUnit[i].gameObject, b.gameObject, "OnclickSelectUnit", i);
                 Scenes.Button(b.boxSkill[i].gameObject, b.gameObject, "OnclickSelectSkill", i);
             }
@@ -114,6 +114,8 @@ public static class Prefabs
                     one.typetalent = t;
                 }
             talent.BGNotifice.SetActive(false);
+            skill.systemSkill[1].name = "SkillTab1";
+            skill.systemSkill[2].name = "SkillTab2";
             skill.systemSkill[1].SetActive(false);
             skill.systemSkill[2].SetActive(false);
             return skill.gameObject;

@@ -47,7 +47,7 @@ public static class Program
         waitFrames = 0;
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string verb = words[0].ToLowerInvariant();
-        var target = words.Length > 1 ? Find(words[1]) : null;
+        var target = words.Length > 1 ? Find(words[1], words.Length > 2 ? words[2] : null) : null;
         if (verb == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
         {
             waitFrames = (int)Math.Round(seconds / Frame);
@@ -77,8 +77,8 @@ public static class Program
                 Host.Mouse(OnScreen(target.transform.position), true);
                 return null;
             case "type":
-                var field = target.GetComponent<tk2dUITextInput>();
-                if (field == null) return words[1] + " is not a text input";
+                var field = target.GetComponentInChildren<tk2dUITextInput>();
+                if (field == null) return words[1] + " holds no text input";
                 field.Text = string.Join(" ", words.Skip(2));
                 return null;
         }
@@ -113,11 +113,13 @@ public static class Program
         return null;
     }
 
-    // An active object by its name, a scene's own first, a prefab's copy by its path too ("Menu/Battle" for "Menu/Battle(Clone)").
-    static GameObject Find(string name)
+    // An active object by its name, a prefab's copy by its path too ("Menu/Battle" for "Menu/Battle(Clone)"):
+    // one whose components take the method, else a scene's own (a root) first.
+    static GameObject Find(string name, string method = null)
     {
-        var all = Host.Objects().Where(g => g.name == name || g.name == name + "(Clone)").ToList();
-        return all.FirstOrDefault(g => g.transform.parent == null) ?? all.FirstOrDefault();
+        var all = Host.Objects().Where(g => g.name == name || g.name == name + "(Clone)").OrderBy(g => g.transform.parent == null ? 0 : 1).ToList();
+        var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+        return all.FirstOrDefault(g => method != null && Host.Behaviours(g).Any(c => c.GetType().GetMethod(method, flags) != null)) ?? all.FirstOrDefault();
     }
 
     // Where a point of the world is on the screen of the main camera (Camera.ScreenToWorldPoint the other way).

@@ -25,8 +25,8 @@ public static class Pvp
             var board = Scenes.Add<BoardPVPController>("Menu/7", 8, ("UnitSelected", 2), ("SkillSelected", 2));
             for (int i = 0; i < 8; i++)
             {
-                board.boxUnit[i].name = "Unit" + i;
-                board.boxSkill[i].name = "Skill" + i;
+                board.boxUnit[i].gameObject.name = "Unit" + i;
+                board.boxSkill[i].gameObject.name = "Skill" + i;
                 Scenes.Button(board.boxUnit[i].gameObject, board.gameObject, "OnclickSelectUnit", i);
                 Scenes.Button(board.boxSkill[i].gameObject, board.gameObject, "OnclickSelectSkill", i);
             }

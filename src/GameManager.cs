@@ -22,8 +22,10 @@ public static class GameManager
     public static int idPlayer;
     public static int totalCoin;
     public static int totalGem;
-    public static int totalStone;
-    public static int totalTalent;
+    // A new game holds what the tutorial's guided taps spend: a stone for the first item upgrade, a
+    // talent point and a big EXP potion.
+    public static int totalStone = 1;
+    public static int totalTalent = 1;
     public static int totalUnitBattle = 1;
     public static int totalSkillBattle = 1;
     public static int levelPlayer = 1;
@@ -45,7 +47,7 @@ public static class GameManager
     // -1 = item not bought in the shop.
     public static int[] IdItem = Enumerable.Repeat(-1, 40).ToArray();
     // [0] big EXP potion, [1] small EXP potion, [2] health potion.
-    public static int[] numberItems = new int[3];
+    public static int[] numberItems = { 1, 0, 0 };
     public static int[] numberCraft = new int[40];
     public static int[] star = new int[60];
     // -1 = stage never cleared, so its first clear earns the bonus.
@@ -148,7 +150,8 @@ public static class GameManager
     public static string MyCountry;
     public static string avatar;
     public static int MyRanking;
-    public static int numberBattle;
+    // PVP energy: a new account's, as the server gives it.
+    public static int numberBattle = 10;
     public static int idPlayerEnemyPVP;
     public static int levelPlayerEnemy;
     public static int rankPlayerEnemy;

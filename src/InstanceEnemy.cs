@@ -5,11 +5,15 @@ using UnityEngine;
 /// <summary>
 /// Enemy spawner of the GamePlay scene. It starts each battle fresh, sends the waves of the stage
 /// (or endless round) from its spawn point, brings each boss stage's boss, and wins an endless
-/// round once every enemy of its waves is killed.
+/// round once every enemy of its waves is killed. Stages 8 and 48 bring a boss to lure back
+/// (types 38 and 39); stage 23 is the escort of the cart, whose waves come from behind it, each
+/// with a runner (type 11) from the spawn point.
 /// </summary>
 public class InstanceEnemy : MonoBehaviour
 {
     public Transform pointInstance;
+    // Where the escorted cart sets off, beside the enemy fort.
+    public Transform pointPrison;
     public UIGamePlayController _UIGamePlay;
     // Seconds between two waves.
     public float timeWave = 10f;
@@ -22,6 +26,10 @@ public class InstanceEnemy : MonoBehaviour
     int[] typeBoss = { 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 16 };
     // The bosses of stage 59 that follow boss 16, one after another.
     int[] typeBossLastMap = { 17, 18, 19, 20, 21, 23 };
+    // Stages whose boss is lured back (EnemyController.AllAnimBossBiDu), and the escort stage.
+    int[] stageLure = { 8, 48 };
+    int[] typeLure = { 38, 39 };
+    int stageEscort = 23;
     // An endless round is this many waves; wave w brings w + 2 enemies.
     int numberWaveEndless = 3;
     int countSpawn;
@@ -48,14 +56,28 @@ public class InstanceEnemy : MonoBehaviour
             return;
         }
         int boss = GameManager.isEndless ? -1 : Array.IndexOf(stageBoss, GameManager.stage);
+        int lure = GameManager.isEndless ? -1 : Array.IndexOf(stageLure, GameManager.stage);
         if (boss >= 0)
         {
             Spawn(typeBoss[boss], pointInstance.position);
         }
+        else if (lure >= 0)
+        {
+            Spawn(typeLure[lure], pointInstance.position);
+        }
         else
         {
+            if (IsEscort())
+            {
+                Instantiate(Resources.Load("GamePlay/Prison"), pointPrison.position, Quaternion.identity);
+            }
             StartCoroutine(Waves());
         }
+    }
+
+    bool IsEscort()
+    {
+        return !GameManager.isEndless && GameManager.stage == stageEscort;
     }
 
     IEnumerator Waves()
@@ -68,10 +90,16 @@ public class InstanceEnemy : MonoBehaviour
             {
                 yield break;
             }
+            // The escort's waves come from behind the cart.
+            Vector3 from = IsEscort() ? pointPrison.position + new Vector3(3, 0, 0) : pointInstance.position;
             for (int i = 0; i < wave + 2; i++)
             {
                 int[] types = typeOfMap[map];
-                Spawn(types[UnityEngine.Random.Range(0, types.Length)], pointInstance.position + new Vector3(i, 0, 0));
+                Spawn(types[UnityEngine.Random.Range(0, types.Length)], from + new Vector3(i, 0, 0));
+            }
+            if (IsEscort())
+            {
+                Spawn(11, pointInstance.position);
             }
             if (GameManager.isEndless && wave == numberWaveEndless - 1)
             {

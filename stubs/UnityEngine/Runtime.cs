@@ -125,6 +125,7 @@ namespace UnityEngine
         public static void Seed(int seed) { Engine.random = new System.Random(seed); }
         // The objects on screen now (live and active), as a player sees them.
         public static IEnumerable<GameObject> Objects() { return Engine.Live().Where(g => g.activeInHierarchy).ToList(); }
+        public static IEnumerable<MonoBehaviour> Behaviours(GameObject go) { return go.components.OfType<MonoBehaviour>().ToList(); }
 
         // Empties the world: every object, pending call, registration and clock, as a fresh player start.
         public static void Reset()

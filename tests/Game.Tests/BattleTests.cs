@@ -32,19 +32,18 @@ public class BattleTests
     {
         World.Fight(0);
         var skeleton = Battle.Player.GetComponentInChildren<SkeletonAnimation>();
-        Host.Touch(World.Find<BtnAttackController>().gameObject);
+        World.Act("touch BtnAttack");
         Host.Step();
         Assert.Equal("attack", skeleton.AnimationName);
         Host.Run(1);
-        var right = World.Find<BtnMoveController>().gameObject;
-        Host.Mouse(new Vector3(Screen.width / 2f + 5 * Screen.height / 10f, Screen.height / 2f + 3 * Screen.height / 10f, 0), true);
+        World.Act("hold BtnRight");
         Host.Run(0.5f);
         Assert.Equal("run", skeleton.AnimationName);
         Assert.InRange(Battle.Player.transform.position.x, 1.3f, 1.7f);
-        Host.Mouse(Vector3.zero, false);
+        World.Act("release");
         Host.Step();
         float x = Battle.Player.transform.position.x;
-        Host.Touch(right, doubleTap: true);
+        World.Act("doubletap BtnRight");
         Host.Run(0.6f);
         Assert.InRange(Battle.Player.transform.position.x, x + 4.4f, x + 4.6f);
     }
@@ -82,6 +81,50 @@ public class BattleTests
         World.Fight(9);
         KillBoss(13);
         Assert.True(GameManager.isWin);
+    }
+
+    static EnemyController Enemy(int type)
+    {
+        return GameManager.Enemy.Select(e => e.GetComponent<EnemyController>()).First(e => e.typeOfEnemy == type);
+    }
+
+    [Fact]
+    public void TheEscortsCartWinsOnArrivalAndARunnerReachingTheFortLoses()
+    {
+        World.Fight(23);
+        var cart = World.Find<PrisonController>();
+        Assert.Equal(26, cart.transform.position.x, 1);
+        Assert.All(GameManager.Enemy.Where(e => e.GetComponent<EnemyController>().typeOfEnemy != 11), e => Assert.True(e.transform.position.x > 26));
+        Host.Run(3);
+        Assert.True(cart.transform.position.x < 26);
+        cart.transform.position = new Vector3(2.05f, -1.8f, 0);
+        Assert.True(Host.RunUntil(() => GameManager.isWin, 1));
+        World.Fight(23);
+        var runner = Enemy(11);
+        Assert.Equal(6, runner.transform.position.x, 1);
+        Host.Run(1);
+        Assert.True(runner.transform.position.x > 6);
+        runner.transform.position = new Vector3(29.99f, -1.8f, 0);
+        Assert.True(Host.RunUntil(() => GameManager.isLose, 0.2f));
+        World.NoErrors();
+    }
+
+    [Fact]
+    public void ALureBossFollowsTheHeroWinsPastX15AndLosesWhenKilled()
+    {
+        World.Fight(8);
+        var boss = Enemy(38);
+        Assert.Single(GameManager.Enemy);
+        Battle.Player.transform.position = new Vector3(boss.transform.position.x - 2, -1.8f, 0);
+        Host.Run(1);
+        Assert.True(boss.transform.position.x < 6);
+        boss.transform.position = new Vector3(1.4f, -1.8f, 0);
+        Host.Step();
+        Assert.True(GameManager.isWin);
+        World.Fight(48);
+        Host.Step();
+        Enemy(39).get_hit(100000000, 0, 1);
+        Assert.True(GameManager.isLose);
     }
 
     [Fact]
@@ -248,6 +291,7 @@ public class BattleTests
     public void AnEndlessRoundIsWonWhenAllItsWavesAreKilled()
     {
         World.Fight(0, endless: true);
+        int stones = GameManager.totalStone;
         var seen = new System.Collections.Generic.HashSet<GameObject>();
         Assert.True(Host.RunUntil(() =>
         {
@@ -261,7 +305,7 @@ public class BattleTests
         Assert.Equal(1, GameManager.key_endless);
         Assert.Equal(1, GameManager.stageEndless);
         Assert.Equal(GameManager.BonusCoinEndless[0], GameManager.totalCoin);
-        Assert.Equal(5, GameManager.totalStone);
+        Assert.Equal(stones + 5, GameManager.totalStone);
         Assert.Equal(GameManager.totalStone, ES2.Load<int>("totalStone"));
     }
 

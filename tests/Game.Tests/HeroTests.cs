@@ -87,6 +87,7 @@ public class HeroTests
         Host.Step();
         var exp = World.Find<UpgradeEXPController>();
         World.Click(exp.gameObject, "OnclickUnit", 1);
+        GameManager.numberItems[0] = 0;
         exp.OnclickUpgradeExpUnit();
         Assert.Equal(0f, GameManager.EXPUnit[1]);
         GameManager.numberItems[0] = 1;
@@ -178,7 +179,7 @@ public class HeroTests
         Assert.Equal(3, GameManager.indexShop);
         Host.Run(2);
         GameManager.totalStone = 20;
-        GameManager.totalCoin = 2000;
+        GameManager.totalCoin = DataController.GetListItemByID(5).priceCoinUPlv;
         upgrade.OnclickBtnUpgradeLevelCoin();
         Assert.Equal(0, World.Notice());
         var item = DataController.GetListItemByID(5);

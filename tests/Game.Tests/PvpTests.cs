@@ -95,7 +95,7 @@ public class PvpTests
         Assert.True(GameManager.isLogin);
         Assert.Equal(name, GameManager.Myname);
         Assert.Equal(Online.Rank("g00000000000000000001"), GameManager.MyRanking);
-        Assert.NotNull(World.Find<BoardPVPController>());
+        Assert.Equal("10", World.Find<BoardPVPController>().textMeshnumberBattle.text);
         Assert.Equal(20, World.Notice());
     }
 

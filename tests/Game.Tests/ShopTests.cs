@@ -63,14 +63,15 @@ public class ShopTests
         var support = shop.systemShop[3].GetComponent<ShopSupportItemController>();
         GameManager.totalCoin = 100000;
         GameManager.totalGem = 120;
+        int stones = GameManager.totalStone, bigExp = GameManager.numberItems[0];
         World.Click(support.gameObject, "OnclickBuySupportItem");
         World.Click(support.gameObject, "OnclickSupportItem", 3);
         World.Click(support.gameObject, "OnclickBuySupportItem");
         World.Click(support.gameObject, "OnclickSupportItem", 2);
         World.Click(support.gameObject, "OnclickBuySupportItem");
-        Assert.Equal(100, GameManager.totalStone);
+        Assert.Equal(stones + 100, GameManager.totalStone);
         Assert.Equal(15, GameManager.numberItems[2]);
-        Assert.Equal(0, GameManager.numberItems[0]);
+        Assert.Equal(bigExp, GameManager.numberItems[0]);
         Assert.Equal(0, GameManager.totalGem);
         Assert.Equal(120, GameManager.progressMision[16]);
     }
@@ -108,13 +109,14 @@ public class ShopTests
     public void VipBoughtThroughTheStoreUnlocksHero6AndGrantsItsBonuses()
     {
         var vip = Vip();
+        int stones = GameManager.totalStone;
         World.Click(vip.gameObject, "OnclickBuyVIP");
         Assert.False(GameManager.isVip);
         StandInStore.Pays = true;
         World.Click(vip.gameObject, "OnclickBuyVIP");
         Assert.True(GameManager.isVip);
         Assert.Equal(0, GameManager.key_Player[6]);
-        Assert.Equal(500, GameManager.totalStone);
+        Assert.Equal(stones + 500, GameManager.totalStone);
         Assert.Equal(200, GameManager.totalGem);
         Assert.Equal(50000, GameManager.totalCoin);
         Assert.False(World.Find<CameraSelectMapController>().btnVIP.activeSelf);

@@ -20,36 +20,27 @@ public class TutorialTests
     }
 
     [Fact]
-    public void TheFirstBattleIsGuidedFromStage1ThroughAttackSkillAndUltimate()
+    public void ANewPlayerFollowsTheHandFromStage1ThroughEveryChapter()
     {
         World.Fresh();
-        GameManager.HpPlayer = 2497;
-        GameManager.DamagePlayer = 66;
         World.Boot();
         Host.Run(2.5f);
         TapUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "GamePlay");
         Assert.Equal(new[] { 0, -1 }, GameManager.unitBattle);
         Assert.Equal(2, GameManager.Enemy.Count);
         TapUntil(() => GameManager.Tutorial == 1);
-        Assert.Equal(1, GameManager.Tutorial);
         Assert.True(GameManager.isStop);
         Assert.True(GameManager.Enemy.Count >= 4);
-        World.NoErrors();
-    }
-
-    [Fact]
-    public void EachTapOnTheHandDoesItsMenuStepUntilTheTutorialEnds()
-    {
-        World.Fresh();
-        GameManager.Tutorial = 1;
-        GameManager.totalCoin = 1100;
-        GameManager.totalStone = 10;
-        World.Boot();
-        Host.Run(2.5f);
+        Host.Run(9);
+        Battle.Fort.get_hit(100000);
         var chapters = TapUntil(() => GameManager.Tutorial == 10 && GameManager.TutorialNoSave == 0);
         Assert.Equal(Enumerable.Range(1, 10), chapters);
-        Assert.Equal(0, GameManager.TutorialNoSave);
+        // Each guided tap did what it shows: the skill, the unit's EXP potion, the talent point, the item upgrade, the five items.
         Assert.Equal(2, GameManager.levelSkill[0]);
+        Assert.Equal(0, GameManager.numberItems[0]);
+        Assert.True(GameManager.levelUnit[0] > 1);
+        Assert.Equal(1, GameManager.levelTalent1.Sum() + GameManager.levelTalent2.Sum() + GameManager.levelTalent3.Sum());
+        Assert.Equal(0, GameManager.totalTalent);
         Assert.Equal(1, DataController.GetListItemByID(0).levelUpgrade);
         Assert.Equal(new[] { 0, 1, 2, 3, 4 }, GameManager.indexPosItem);
         World.NoErrors();
