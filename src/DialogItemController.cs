@@ -216,8 +216,8 @@ public class DialogItemController : MonoBehaviour
         }
         else
         {
-            DataController.ItemBags[ItemID].isUse = 1;
             systemEquip.InstanceItemClose(GameManager.indexPosItem[typeOfItem], typeOfItem);
+            DataController.ItemBags[ItemID].isUse = 1;
             systemEquip.InstanceItemInUse(ItemID, typeOfItem);
         }
         OnTap();

@@ -110,13 +110,14 @@ public class EndLessController : MonoBehaviour
         Question.SetActive(true);
     }
     /// <summary>
-    /// The reset runs only when totalGem is at least 100. Otherwise the question just closes. On
-    /// reset, the selection returns to map 0.
+    /// The reset costs 100 gems and runs only when totalGem is at least 100. Otherwise the question
+    /// just closes. On reset, the selection returns to map 0.
     /// </summary>
     private void OnclickOK()
     {
         if(GameManager.totalGem >= 100)
         {
+            GameManager.totalGem -= 100;
             GameManager.key_endless = 0;
             checkSelect(0);
             CheckMap();

@@ -107,6 +107,10 @@ public class MenuShopController : MonoBehaviour
         {
             GameManager.progressMision[i] = GameManager.key_stage;
         }
+        for (int i = 28; i < 33; i++)
+        {
+            GameManager.progressMision[i] = GameManager.countEnemy;
+        }
     }
 
     IEnumerator GetUser(string userId)
@@ -120,7 +124,6 @@ public class MenuShopController : MonoBehaviour
             {
                 Destroy(Loading);
             }
-            Destroy(this.gameObject);
             GameObject Notifice1 = Instantiate(Resources.Load("Notifice")) as GameObject;
             Notifice1.transform.parent = pointMid;
             Notifice1.transform.localPosition = new Vector3(0, 1.5f, 0);

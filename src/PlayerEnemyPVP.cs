@@ -335,13 +335,14 @@ public class PlayerEnemyPVP : MonoBehaviour
 		{
 			if (GameManager.levelSkillEnemyPVP[i] > 0)
 			{
-				// An out-of-range level is reset to 0 in GameManager itself, so the lowest table
-				// entry is used. A skill whose level is 0 keeps a dmgSkill entry of 0.
-				if (DamageAllSkill[i].Length <= GameManager.levelSkillEnemyPVP[i])
+				// Level n reads column n - 1, as the player's own skills do. An out-of-range level
+				// is reset to 1 in GameManager itself, so the lowest table entry is used. A skill
+				// whose level is 0 keeps a dmgSkill entry of 0.
+				if (DamageAllSkill[i].Length < GameManager.levelSkillEnemyPVP[i])
 				{
-					GameManager.levelSkillEnemyPVP[i] = 0;
+					GameManager.levelSkillEnemyPVP[i] = 1;
 				}
-				dmgSkill[i] = DamageAllSkill[i][GameManager.levelSkillEnemyPVP[i]];
+				dmgSkill[i] = DamageAllSkill[i][GameManager.levelSkillEnemyPVP[i] - 1];
 			}
 		}
 	}
@@ -837,9 +838,13 @@ public class PlayerEnemyPVP : MonoBehaviour
 		{
 			if (GameManager.levelTalent2EnemyPVP[1] > 0 && _target != null)
 			{
-				// Reflects a talent percentage of the raw, pre-armour damage back to the attacker.
-				// A null _target, as passed from reflected hits, prevents reflection ping-pong.
-				_target.GetComponent<PlayerPVPController>().get_hitEnemy(damage * (int)GameManager.InfoTalent2[1][GameManager.levelTalent2EnemyPVP[1]] / 100, null);
+				// Reflects a talent percentage of the raw, pre-armour damage back to the attacker,
+				// the player's hero or one of its units. A null _target, as passed from reflected
+				// hits, prevents reflection ping-pong.
+				if (_target.GetComponent<PlayerPVPController>() != null)
+					_target.GetComponent<PlayerPVPController>().get_hitEnemy(damage * (int)GameManager.InfoTalent2[1][GameManager.levelTalent2EnemyPVP[1]] / 100, null);
+				else
+					_target.GetComponent<UnitPVPController>().get_hitEnemy(damage * (int)GameManager.InfoTalent2[1][GameManager.levelTalent2EnemyPVP[1]] / 100);
 			}
 			if (GameManager.levelTalent1[2] > 0 && Random.Range(0, 100) < 90)
 			{

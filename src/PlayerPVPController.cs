@@ -643,10 +643,14 @@ public class PlayerPVPController : MonoBehaviour
         if (!isDeath)
         {
             // These talent effects apply only while alive. Talent 1 reflects a percentage of the
-            // raw damage back to the attacker, and only when an attacker is given.
+            // raw damage back to the attacker, the enemy hero or one of its units, and only when
+            // an attacker is given.
             if (GameManager.levelTalent2[1] > 0 && _target != null)
             {
-                _target.GetComponent<PlayerEnemyPVP>().get_hit(damage * (int)GameManager.InfoTalent2[1][GameManager.levelTalent2[1]] / 100, null);
+                if (_target.GetComponent<PlayerEnemyPVP>() != null)
+                    _target.GetComponent<PlayerEnemyPVP>().get_hit(damage * (int)GameManager.InfoTalent2[1][GameManager.levelTalent2[1]] / 100, null);
+                else
+                    _target.GetComponent<UnitPVPEnemyController>().get_hit(damage * (int)GameManager.InfoTalent2[1][GameManager.levelTalent2[1]] / 100);
             }
             if (GameManager.levelTalent1EnemyPVP[2] > 0 && Random.Range(0, 100) < 90)
             {

@@ -184,8 +184,8 @@ public class SystemEquipController : MonoBehaviour {
         crrhpPlayer = (int)hpPlayer + (GameManager.levelPlayer - 1) * 190 + 2497;
         crratkPlayer = attackPlayer + (GameManager.levelPlayer - 1) * 5 + 66;
         crrarmorPlayer = armorPlayer + (GameManager.levelPlayer - 1) * 20 + 100;
-        // Crit gains +1 per hero level, and percentcrit is added here as a flat amount.
-        crrcritPlayer = critPlayer + GameManager.levelPlayer + percentcrit;
+        // Crit gains +1 per hero level; percentcrit is added once, in the final stat below.
+        crrcritPlayer = critPlayer + GameManager.levelPlayer;
         crrIASPlayer = IASPlayer + 100;
         crrICDPlayer = ICDPlayer + 200;
 
@@ -223,7 +223,6 @@ public class SystemEquipController : MonoBehaviour {
         GameManager.HpPlayer = totalHP + IncreaseHP;
         GameManager.ArmorPlayer = totalArmor + IncreaseArmor;
         GameManager.DamagePlayer = totalAtk + IncreaseAtk;
-        // Crit in line 191 counts percentcrit twice, because crrcritPlayer already contains it.
         GameManager.IASPlayer = crrIASPlayer + IASUpStar + percentIAS;
         GameManager.ICDPlayer = crrICDPlayer + ICDUpStar + percentICD;
         GameManager.CritPlayer = crrcritPlayer + critUpStar + percentcrit;

@@ -455,15 +455,15 @@ public class SystemUpgradeController : MonoBehaviour
                 GameManager.totalStone -= numberStoneNeed;
                 GameManager.totalCoin -= priceCoin;
                 GameManager.progressMision[15] += priceCoin;
-                // Stats are rewritten for levelUpgrade + 1 before the roll, and the stones and
-                // coins are spent whether the roll succeeds or not.
-                CheckInfoUpLevel();
+                // The stones and coins are spent whether the roll succeeds or not; the stats are
+                // rewritten for levelUpgrade + 1 only on success.
                 // Random.Range with int arguments excludes the upper bound, so the roll is 0..99
                 // and a table entry of 100 always succeeds while 5 succeeds one time in twenty.
                 // The chance is looked up by the level before the increment.
                 randompercent = Random.Range(0, 100);
                 if (randompercent < percenCoin[Its.levelUpgrade])
                 {
+                    CheckInfoUpLevel();
                     Its.levelUpgrade++;
                     ShowNotifice(0);
                 }
@@ -525,10 +525,10 @@ public class SystemUpgradeController : MonoBehaviour
                 GameManager.totalGem -= priceGem;
                 GameManager.progressMision[16] += priceGem;
                 GameManager.totalStone -= numberStoneNeed;
-                CheckInfoUpLevel();
                 randompercent = Random.Range(0, 100);
                 if (randompercent < percenGem[Its.levelUpgrade])
                 {
+                    CheckInfoUpLevel();
                     Its.levelUpgrade++;
                     ShowNotifice(0);
                 }

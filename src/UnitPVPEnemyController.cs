@@ -292,22 +292,22 @@ public class UnitPVPEnemyController : MonoBehaviour
             switch (typeOfUnit)
             {
                 case 0:
-                    // Skill damage is looked up by the player's levelUnit halved. For example,
-                    // level 7 uses index 3. A level too high for a row's length would index past
+                    // Skill damage is looked up by the opponent's unit level halved, as its damage
+                    // and health are (SetDataUnit). For example, level 7 uses index 3. A level too high for a row's length would index past
                     // its end.
-                    KillEnemy(7.5f, damageSkill[0][GameManager.levelUnit[0] / 2]);
+                    KillEnemy(7.5f, damageSkill[0][GameManager.levelUnitEnemyPVP[0] / 2]);
                     break;
                 case 1:
-                    KillEnemy(6.5f, damageSkill[1][GameManager.levelUnit[1] / 2]);
+                    KillEnemy(6.5f, damageSkill[1][GameManager.levelUnitEnemyPVP[1] / 2]);
                     break;
                 case 4:
-                    KillEnemy(6.5f, damageSkill[4][GameManager.levelUnit[4] / 2]);
+                    KillEnemy(6.5f, damageSkill[4][GameManager.levelUnitEnemyPVP[4] / 2]);
                     break;
                 case 5:
-                    KillEnemy(6.5f, damageSkill[5][GameManager.levelUnit[5] / 2]);
+                    KillEnemy(6.5f, damageSkill[5][GameManager.levelUnitEnemyPVP[5] / 2]);
                     break;
                 case 6:
-                    KillEnemy(6.5f, damageSkill[6][GameManager.levelUnit[6] / 2]);
+                    KillEnemy(6.5f, damageSkill[6][GameManager.levelUnitEnemyPVP[6] / 2]);
                     break;
                 case 7:
                     _Player.GetComponent<PlayerEnemyPVP>().BuffHealth(50000);
@@ -326,10 +326,10 @@ public class UnitPVPEnemyController : MonoBehaviour
                     LoadResource("BowSkillE", new Vector3(1f, 1f, 0f), 900, 1);
                     break;
                 case 6:
-                    KillEnemy(5.5f, damageSkill[6][GameManager.levelUnit[6] / 2]);
+                    KillEnemy(5.5f, damageSkill[6][GameManager.levelUnitEnemyPVP[6] / 2]);
                     break;
                 case 7:
-                    KillEnemy(5.5f, damageSkill[7][GameManager.levelUnit[7] / 2]);
+                    KillEnemy(5.5f, damageSkill[7][GameManager.levelUnitEnemyPVP[7] / 2]);
                     break;
             }
         }
@@ -684,7 +684,7 @@ public class UnitPVPEnemyController : MonoBehaviour
         _Bullet.transform.localScale = new Vector3(-1, 1, 1);
         if (type == 1)
         {
-            _Bullet.GetComponent<BulletController>().damageBl = damageSkill[4][GameManager.levelUnit[4] / 2];
+            _Bullet.GetComponent<BulletController>().damageBl = damageSkill[4][GameManager.levelUnitEnemyPVP[4] / 2];
         }
         else
         {

@@ -347,5 +347,6 @@ public class BattleTests
         World.Click(endless.gameObject, "OnclickResetEndless");
         World.Click(endless.gameObject, "OnclickOK");
         Assert.Equal(0, GameManager.key_endless);
+        Assert.Equal(0, GameManager.totalGem);
     }
 }

@@ -137,7 +137,11 @@ public class HeroTests
     public void ABagItemIsEquippedInItsSlotReplacingTheWornOneAndUnequipped()
     {
         Shop();
+        GameManager.levelTalent1[6] = 2;
+        Menu.SetTextInfoPlayer();
+        float crit = GameManager.CritPlayer;
         var equip = Open<SystemEquipController>(1);
+        Assert.Equal(crit, GameManager.CritPlayer);
         World.Act("tap Item5");
         Assert.True(equip.dialog.BtnEquip.activeSelf);
         equip.dialog.OnclickEquip();
@@ -148,6 +152,9 @@ public class HeroTests
         equip.dialog.OnclickEquip();
         Assert.Equal(0, GameManager.indexPosItem[0]);
         Assert.Equal(0, DataController.ItemBags[5].isUse);
+        Assert.Equal(1, DataController.ItemBags[0].isUse);
+        World.Act("tap Item0");
+        equip.dialog.OnclickEquip();
         Assert.Equal(1, DataController.ItemBags[0].isUse);
         World.Click(equip.BG_item[0], "OnclickMyseft");
         Assert.True(equip.dialog.BtnUnEquip.activeSelf);
@@ -199,12 +206,14 @@ public class HeroTests
         World.Click(upgrade.gameObject, "OnclickItemUpgrade", 0);
         GameManager.totalStone = 5;
         GameManager.totalGem = 1000;
-        int fails = 0;
+        int fails = 0, atk = DataController.GetListItemByID(0).ATKlv;
         for (int i = 0; i < 20 && DataController.GetListItemByID(0).levelUpgrade == 19; i++)
         {
             GameManager.totalStone = 5;
             upgrade.OnclickBtnUpgradeLevelGem();
-            if (World.Notice() == 1) fails++;
+            if (World.Notice() != 1) continue;
+            fails++;
+            Assert.Equal(atk, DataController.GetListItemByID(0).ATKlv);
             Host.Run(2);
         }
         Assert.True(fails > 0);

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -111,6 +112,11 @@ public class PvpTests
     public void EnergyIsResetOnlyAtZeroAndFor80Gems()
     {
         string id = CreateOnServer(Online.NewId(), Online.NewName());
+        Shop(id, login: true);
+        World.Offline(() => World.Click(Menu.gameObject, "OnclickPVP"));
+        Host.Step();
+        Assert.Equal(5, World.Notice());
+        Assert.NotNull(World.Find<MenuShopController>());
         var board = Board(id);
         World.Click(board.gameObject, "OnclickResetTurn");
         Assert.Equal(12, World.Notice());
@@ -191,6 +197,10 @@ public class PvpTests
         GameManager.DamageEnemyPVP = 200;
         GameManager.rankPlayerEnemy = Online.Rank(enemy);
         GameManager.yourCountryPVP = "FR";
+        // The opponent brings a unit at level 10; the player reflects a part of each hit (talent 2 slot 1).
+        GameManager.unitBattleEnemyPVP = new[] { 0, -1 };
+        GameManager.levelUnitEnemyPVP[0] = 10;
+        GameManager.levelTalent2[1] = 1;
         Host.LoadScene("LoadingShop");
         Host.LoadScene("GamePVP");
         Host.Step();
@@ -202,6 +212,12 @@ public class PvpTests
     {
         var (me, enemy) = Match(5000, 500);
         int myRank = Online.Rank(me), enemyRank = Online.Rank(enemy);
+        // The opponent's unit strikes with its skill at its own level, and the hit is reflected onto it.
+        Host.Step();
+        var unit = World.Find<UnitPVPEnemyController>();
+        var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+        typeof(UnitPVPEnemyController).GetMethod("ActiveSkill", flags).Invoke(unit, new object[] { null, 0, new Spine.Event("skillAttack1") });
+        Assert.Equal(((int[][])typeof(UnitPVPEnemyController).GetField("damageSkill", flags).GetValue(unit))[0][10 / 2], World.Find<TextmeshBlood>().Blood);
         Assert.True(Host.RunUntil(() => GameManager.isWin, 20));
         Assert.True(Host.RunUntil(() => World.Find<SystemWinPVPController>() != null, 3));
         Host.Run(0.2f);
@@ -213,6 +229,7 @@ public class PvpTests
         World.Click(World.Find<SystemWinPVPController>().gameObject, "OnclickHome");
         Host.Step();
         Assert.Equal("LoadingShop", SceneManager.GetActiveScene().name);
+        World.NoErrors();
     }
 
     [Fact]
@@ -223,12 +240,17 @@ public class PvpTests
         GameManager.unitBattle = new[] { -1, -1 };
         GameManager.HpPlayer = GameManager.HpEnemyPVP = 5000;
         GameManager.levelTalent2EnemyPVP[5] = 1;
+        GameManager.levelSkillEnemyPVP[0] = GameManager.levelSkill[0];
         Host.LoadScene("LoadingShop");
         Host.LoadScene("GamePVP");
         Host.Step();
         var heal = World.Find<DestroySomething>();
         Assert.NotNull(heal);
         Assert.InRange(heal.transform.position.x, 2.5f, 3.5f);
+        // At the same level the opponent's skill does the player's damage.
+        var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+        Assert.Equal(((int[])typeof(PlayerPVPController).GetField("dmgSkill", flags).GetValue(Pvp.Player))[0],
+            ((int[])typeof(PlayerEnemyPVP).GetField("dmgSkill", flags).GetValue(Pvp.Enemy))[0]);
     }
 
     [Fact]

@@ -144,7 +144,9 @@ public class ShopTests
     {
         World.Fresh();
         GameManager.levelPlayer = 10;
+        GameManager.countEnemy = 499;
         Menu = World.Boot();
+        Assert.Equal(499, GameManager.progressMision[28]);
         Assert.True(Menu.pointRed.activeSelf);
         World.Click(Menu.gameObject, "OnclickbtnRight", 3);
         var row = World.Find<BonusMissionController>();

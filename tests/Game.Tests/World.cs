@@ -83,6 +83,15 @@ public static class World
         HttpClient.DefaultProxy = proxy;
     }
 
+    // Runs the action while the server cannot be reached.
+    public static void Offline(Action action)
+    {
+        var address = proxy.Address;
+        proxy.Address = new Uri("http://127.0.0.1:9");
+        try { action(); }
+        finally { proxy.Address = address; }
+    }
+
     // A typed line of the start (README), delivered as the start delivers it.
     public static void Act(string line)
     {
