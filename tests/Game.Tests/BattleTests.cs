@@ -46,6 +46,7 @@ public class BattleTests
         World.Act("doubletap BtnRight");
         Host.Run(0.6f);
         Assert.InRange(Battle.Player.transform.position.x, x + 4.4f, x + 4.6f);
+        World.NoErrors();
     }
 
     static void KillBoss(int type)
@@ -66,21 +67,22 @@ public class BattleTests
         Assert.False(GameManager.isWin);
         Host.Step();
         Assert.Equal(3, GameManager.Enemy.Count(e => e));
+        World.NoErrors();
     }
 
     [Fact]
     public void TheLastStagesBossesFollowOneAnotherAndTheLastOneWins()
     {
         World.Fight(59);
-        KillBoss(16);
-        Host.Run(2.1f);
-        KillBoss(17);
-        Host.Run(2.1f);
-        Assert.Contains(GameManager.Enemy, e => e && e.GetComponent<EnemyController>().typeOfEnemy == 18);
-        Assert.False(GameManager.isWin);
-        World.Fight(9);
-        KillBoss(13);
+        foreach (int boss in new[] { 16, 17, 18, 19, 20, 21 })
+        {
+            KillBoss(boss);
+            Assert.False(GameManager.isWin);
+            Host.Run(2.1f);
+        }
+        KillBoss(23);
         Assert.True(GameManager.isWin);
+        World.NoErrors();
     }
 
     static EnemyController Enemy(int type)
@@ -125,6 +127,7 @@ public class BattleTests
         Host.Step();
         Enemy(39).get_hit(100000000, 0, 1);
         Assert.True(GameManager.isLose);
+        World.NoErrors();
     }
 
     [Fact]
@@ -132,7 +135,8 @@ public class BattleTests
     {
         World.Fight(0);
         Assert.True(Host.RunUntil(() => Battle.Player.textMeshHealthProgress.text != "2497", 15));
-        Assert.True(GameManager.Enemy.Any(e => e.transform.position.x < 5));
+        Assert.Contains(GameManager.Enemy, e => e.transform.position.x < 5);
+        World.NoErrors();
     }
 
     [Fact]
@@ -149,6 +153,7 @@ public class BattleTests
         Assert.Equal(1, GameManager.progressMision[20]);
         Assert.False(card.SimulateClick());
         Assert.False(Battle.Cards[1].gameObject.activeSelf);
+        World.NoErrors();
     }
 
     [Fact]
@@ -167,6 +172,7 @@ public class BattleTests
         Assert.Equal("2497", Battle.Player.textMeshHealthProgress.text);
         Assert.Equal(0, GameManager.numberItems[2]);
         Assert.Equal("0", Battle.UI.textMeshHealth.text);
+        World.NoErrors();
     }
 
     [Fact]
@@ -181,6 +187,7 @@ public class BattleTests
         Host.Run(1);
         Assert.False(GameManager.isStop);
         Assert.Equal(1, GameManager.progressMision[19]);
+        World.NoErrors();
     }
 
     [Fact]
@@ -204,18 +211,23 @@ public class BattleTests
         Host.Step();
         Assert.Equal("LoadingGamePlay", SceneManager.GetActiveScene().name);
         Assert.Equal(1, GameManager.stage);
+        World.NoErrors();
     }
 
     [Fact]
     public void AReplayByAVipDoublesOnlyForVip()
     {
-        World.Fight(0);
-        GameManager.isVip = true;
-        GameManager.BonusFirstStage[0] = 0;
-        Battle.Fort.get_hit(1000);
-        Assert.True(Host.RunUntil(() => World.Find<SystemWinControler>() != null, 3));
-        Host.Step();
-        Assert.Equal(GameManager.BonusCoinStage[0] * 2, GameManager.totalCoin);
+        foreach (bool vip in new[] { true, false })
+        {
+            World.Fight(0);
+            GameManager.isVip = vip;
+            GameManager.BonusFirstStage[0] = 0;
+            Battle.Fort.get_hit(1000);
+            Assert.True(Host.RunUntil(() => World.Find<SystemWinControler>() != null, 3));
+            Host.Step();
+            Assert.Equal(GameManager.BonusCoinStage[0] * (vip ? 2 : 1), GameManager.totalCoin);
+        }
+        World.NoErrors();
     }
 
     [Fact]
@@ -233,6 +245,7 @@ public class BattleTests
         Host.Step();
         Assert.False(GameManager.isLose);
         Assert.Equal(2, GameManager.Enemy.Count);
+        World.NoErrors();
     }
 
     [Fact]
@@ -253,6 +266,7 @@ public class BattleTests
         Assert.False(Battle.UI.Question.activeSelf);
         Host.Step();
         Assert.Equal("2497", Battle.Player.textMeshHealthProgress.text);
+        World.NoErrors();
     }
 
     [Fact]
@@ -264,6 +278,7 @@ public class BattleTests
         Assert.True(GameManager.isLose);
         Assert.Equal(1, GameManager.progressMision[17]);
         Assert.True(Host.RunUntil(() => World.Find<SystemLoseController>() != null, 2));
+        World.NoErrors();
     }
 
     [Fact]
@@ -285,6 +300,7 @@ public class BattleTests
         Host.Step();
         Assert.Equal("LoadingShop", SceneManager.GetActiveScene().name);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Shop", 3));
+        World.NoErrors();
     }
 
     [Fact]
@@ -307,6 +323,7 @@ public class BattleTests
         Assert.Equal(GameManager.BonusCoinEndless[0], GameManager.totalCoin);
         Assert.Equal(stones + 5, GameManager.totalStone);
         Assert.Equal(GameManager.totalStone, ES2.Load<int>("totalStone"));
+        World.NoErrors();
     }
 
     [Fact]
@@ -328,6 +345,7 @@ public class BattleTests
         Assert.Equal(12, GameManager.stageEndless);
         Host.Step();
         Assert.Equal(GameManager.BonusCoinEndless[12].ToString(), World.Find<BattleController>().textMeshBonusCoin.text);
+        World.NoErrors();
     }
 
     [Fact]
@@ -348,5 +366,6 @@ public class BattleTests
         World.Click(endless.gameObject, "OnclickOK");
         Assert.Equal(0, GameManager.key_endless);
         Assert.Equal(0, GameManager.totalGem);
+        World.NoErrors();
     }
 }

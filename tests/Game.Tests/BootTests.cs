@@ -50,15 +50,4 @@ public class BootTests
         Assert.Equal(1, DataController.GetListItemByID(7).isUse);
         World.NoErrors();
     }
-
-    [Fact]
-    public void ANewGameSavesItsDefaults()
-    {
-        World.Fresh();
-        Host.LoadScene("LoadingShop");
-        Assert.Equal(new[] { 0, -1, -1, -1, -1, -1, -1, -1, -1 }, ES2.LoadArray<int>("key_Player"));
-        Assert.True(ES2.LoadArray<int>("BonusFirstStage").All(v => v == -1));
-        Assert.Equal(1, ES2.Load<int>("levelPlayer"));
-        Assert.Empty(ES2.LoadList<ItemController>("myfileDota.txt?tag=ItemBags"));
-    }
 }

@@ -41,6 +41,7 @@ public class HeroTests
         Assert.Equal(0, Menu.textMeshCoin.color.g);
         Host.Run(0.5f);
         Assert.Equal(1, Menu.textMeshCoin.color.g);
+        World.NoErrors();
     }
 
     [Fact]
@@ -60,6 +61,7 @@ public class HeroTests
         Assert.Equal(6, GameManager.levelSkill[6]);
         Assert.Equal(0, GameManager.totalGem);
         Assert.Equal(1000000, GameManager.totalCoin);
+        World.NoErrors();
     }
 
     [Fact]
@@ -96,6 +98,7 @@ public class HeroTests
         Assert.Equal(4, GameManager.levelUnit[1]);
         Assert.Equal(5000 - 1000 - 1500 - 2000, GameManager.EXPUnit[1]);
         Assert.Equal("4", units.textMeshLevel.text);
+        World.NoErrors();
     }
 
     [Fact]
@@ -131,6 +134,7 @@ public class HeroTests
         Assert.Equal(0, GameManager.levelTalent1[0]);
         Assert.Equal(0, GameManager.levelTalent1[7]);
         Assert.Equal(66, GameManager.DamagePlayer);
+        World.NoErrors();
     }
 
     [Fact]
@@ -162,6 +166,7 @@ public class HeroTests
         Assert.Equal(-1, GameManager.indexPosItem[0]);
         Assert.Equal(0, DataController.ItemBags[0].isUse);
         Assert.Equal(66, GameManager.DamagePlayer);
+        World.NoErrors();
     }
 
     static SystemUpgradeController Upgrade(int tab)
@@ -195,6 +200,7 @@ public class HeroTests
         Assert.Equal(10, GameManager.totalStone);
         Assert.Equal(0, GameManager.totalCoin);
         Assert.Equal("+1", upgrade.BoxAllItem[5].GetComponent<ItemInUse>().textMeshLevelUpgrade.text);
+        World.NoErrors();
     }
 
     [Fact]
@@ -218,6 +224,7 @@ public class HeroTests
         }
         Assert.True(fails > 0);
         Assert.True(GameManager.totalGem < 1000 - fails * 18);
+        World.NoErrors();
     }
 
     [Fact]
@@ -244,5 +251,6 @@ public class HeroTests
         World.Click(upgrade.gameObject, "OnclickItemUpgrade", 5);
         World.Click(upgrade.gameObject, "OnClickCraft");
         Assert.Equal(14, World.Notice());
+        World.NoErrors();
     }
 }

@@ -32,6 +32,7 @@ public class MapTests
         Host.Step();
         Assert.Equal("LoadingGamePlay", SceneManager.GetActiveScene().name);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "GamePlay", 3));
+        World.NoErrors();
     }
 
     [Fact]
@@ -42,6 +43,7 @@ public class MapTests
         Assert.False(map.AllBtn[4].GetComponent<tk2dUIItem>().SimulateClick());
         Assert.Null(World.Find<BattleController>());
         Assert.Equal(0, GameManager.stage);
+        World.NoErrors();
     }
 
     static BattleController Loadout()
@@ -50,9 +52,10 @@ public class MapTests
         GameManager.Tutorial = 10;
         World.Boot();
         GameManager.levelUnit[1] = 1;
-        var battle = (Object.Instantiate(Resources.Load("Menu/Battle")) as GameObject).GetComponent<BattleController>();
+        Host.Run(2.5f);
+        World.Act("tap Stage0");
         Host.Step();
-        return battle;
+        return World.Find<BattleController>();
     }
 
     [Fact]
@@ -69,6 +72,7 @@ public class MapTests
         Assert.Equal(new[] { -1, -1 }, GameManager.skillBattle);
         Assert.True(battle.boxSkill[0].GetComponent<tk2dUIItem>().SimulateClick());
         Assert.Equal(new[] { 0, -1 }, GameManager.skillBattle);
+        World.NoErrors();
     }
 
     [Fact]
@@ -84,6 +88,7 @@ public class MapTests
         Assert.False(battle.slotUnit.GetComponent<BoxCollider>().enabled);
         Assert.True(battle.boxUnit[1].GetComponent<tk2dUIItem>().SimulateClick());
         Assert.Equal(new[] { 0, 1 }, GameManager.unitBattle);
+        World.NoErrors();
     }
 
     [Fact]
@@ -101,6 +106,7 @@ public class MapTests
         Assert.Equal(1, GameManager.totalUnitBattle);
         Assert.Equal(1, GameManager.totalSkillBattle);
         Assert.Equal(699999, GameManager.totalCoin);
+        World.NoErrors();
     }
 
     [Fact]
@@ -122,5 +128,6 @@ public class MapTests
         Assert.True(AudioController.Instance.audioSource.isPlaying);
         Host.LoadScene("GamePlay");
         Assert.True(Battle.UI.BGMusic_GamePlay.mute);
+        World.NoErrors();
     }
 }

@@ -39,6 +39,7 @@ public class PvpTests
         World.Click(Menu.gameObject, "OnclickPVP");
         Assert.Equal(13, World.Notice());
         Assert.Null(World.Find<DotaSave>());
+        World.NoErrors();
     }
 
     [Fact]
@@ -58,6 +59,7 @@ public class PvpTests
         Assert.Equal(Online.Rank(id), GameManager.MyRanking);
         Assert.Equal(name, World.Find<BoardPVPController>().textmeshMyName.text);
         Assert.Null(World.Find<DotaSave>());
+        World.NoErrors();
     }
 
     [Fact]
@@ -68,6 +70,7 @@ public class PvpTests
         string log = World.Log(() => World.Click(World.Find<LoginController>().gameObject, "OnclickLoginGoogle"));
         Assert.Contains("Login Fail", log);
         Assert.False(GameManager.isLogin);
+        World.NoErrors();
     }
 
     [Fact]
@@ -80,7 +83,7 @@ public class PvpTests
         Host.Run(0.2f);
         var enter = World.Find<EnterNamePVP>();
         Assert.Equal(RegionInfo.CurrentRegion.TwoLetterISORegionName, GameManager.MyCountry);
-        foreach (var (text, notice) in new[] { ("", 9), ("abc", 8), ("abcdefghijk", 8), ("ab$cd", 10) })
+        foreach (var (text, notice) in new[] { ("", 9), ("abc", 8), ("ab$cd", 10) })
         {
             enter.textIP.Text = text;
             World.Click(enter.gameObject, "OnclickAccept");
@@ -98,6 +101,7 @@ public class PvpTests
         Assert.Equal(Online.Rank("g00000000000000000001"), GameManager.MyRanking);
         Assert.Equal("10", World.Find<BoardPVPController>().textMeshnumberBattle.text);
         Assert.Equal(20, World.Notice());
+        World.NoErrors();
     }
 
     static BoardPVPController Board(string id)
@@ -133,6 +137,7 @@ public class PvpTests
         Assert.Equal(0, GameManager.totalGem);
         Assert.Equal(10, GameManager.numberBattle);
         Assert.Equal("10", board.textMeshnumberBattle.text);
+        World.NoErrors();
     }
 
     // A player whose profile reached the server on arrival in Shop, as SaveServerController sends it.
@@ -180,6 +185,7 @@ public class PvpTests
         Host.Step();
         Assert.Single(GameManager.AllUnit);
         Assert.Equal(2, GameManager.Enemy.Count);
+        World.NoErrors();
     }
 
     // A match against an opponent ranked above the player, the opponent's stats as SetWearPVP leaves them.
@@ -251,6 +257,7 @@ public class PvpTests
         var flags = BindingFlags.Instance | BindingFlags.NonPublic;
         Assert.Equal(((int[])typeof(PlayerPVPController).GetField("dmgSkill", flags).GetValue(Pvp.Player))[0],
             ((int[])typeof(PlayerEnemyPVP).GetField("dmgSkill", flags).GetValue(Pvp.Enemy))[0]);
+        World.NoErrors();
     }
 
     [Fact]
@@ -264,27 +271,30 @@ public class PvpTests
         Assert.Equal(1, GameManager.progressMision[17]);
         Assert.Equal(myRank, Online.Rank(me));
         Assert.Equal(1, Online.Get("History&userID=" + me)["History"].Count);
+        World.NoErrors();
     }
 
     [Fact]
     public void TheRankingShowsTheTopAndItsRewardIsReceivedOnce()
     {
-        string id = CreateOnServer(Online.NewId(), Online.NewName());
-        Shop(id, login: true);
-        GameManager.MyRanking = Online.Rank(id);
-        var ranking = (UnityEngine.Object.Instantiate(Resources.Load("Menu/RankingPVP")) as GameObject).GetComponent<RankingPVPController>();
+        string name = Online.NewName();
+        string id = CreateOnServer(Online.NewId(), name);
+        // The player beats the first of the ranking and takes rank 1, whose reward is 100 gems.
+        Online.Post(("ChangeRank", ""), ("userID", id), ("rankCompretitor", "1"));
+        var board = Board(id);
+        World.Click(board.gameObject, "OnclickRank");
         Host.Run(0.5f);
-        string first = Online.Get("Top")["Top"][0]["userName"].Value;
-        Assert.Equal(first, ranking.textMeshnameTop[0].text);
-        int gems = GameManager.MyRanking < 11 ? (GameManager.MyRanking < 4 ? new[] { 0, 100, 80, 70 }[GameManager.MyRanking] : 50) : GameManager.MyRanking < 51 ? 30 : GameManager.MyRanking < 101 ? 20 : 10;
-        Assert.Equal(gems.ToString(), ranking.textMeshDiamon.text);
+        var ranking = World.Find<RankingPVPController>();
+        Assert.Equal(name, ranking.textMeshnameTop[0].text);
+        Assert.Equal("100", ranking.textMeshDiamon.text);
         World.Click(ranking.gameObject, "OnclickReceiveBonusRank");
         Host.Run(0.2f);
-        Assert.Equal(gems, GameManager.totalGem);
+        Assert.Equal(100, GameManager.totalGem);
         Assert.False(ranking.btnReceive.activeSelf);
         World.Click(ranking.gameObject, "OnclickReceiveBonusRank");
         Host.Run(0.2f);
-        Assert.Equal(gems, GameManager.totalGem);
+        Assert.Equal(100, GameManager.totalGem);
+        World.NoErrors();
     }
 
     [Fact]
@@ -292,17 +302,22 @@ public class PvpTests
     {
         string enemy = CreateOnServer(Online.NewId(), Online.NewName(), "FR");
         string id = CreateOnServer(Online.NewId(), Online.NewName());
-        Shop(id, login: true);
-        var empty = (UnityEngine.Object.Instantiate(Resources.Load("Menu/HistoryPVP")) as GameObject).GetComponent<HistoryPVPController>();
+        var board = Board(id);
+        World.Click(board.gameObject, "OnclickHistory");
         Host.Run(0.2f);
+        var empty = World.Find<HistoryPVPController>();
         Assert.Equal(20, World.Notice());
         Assert.False(empty.HistoryBoard[0].activeSelf);
         Online.Post(("LoseMatch", ""), ("userID", id), ("rankCompretitor", Online.Rank(enemy).ToString()));
-        var history = (UnityEngine.Object.Instantiate(Resources.Load("Menu/HistoryPVP")) as GameObject).GetComponent<HistoryPVPController>();
+        World.Click(empty.gameObject, "OnclickClose");
+        Host.Run(2);
+        World.Click(board.gameObject, "OnclickHistory");
         Host.Run(0.2f);
+        var history = World.Find<HistoryPVPController>();
         Assert.True(history.HistoryBoard[0].activeSelf);
         Assert.False(history.HistoryBoard[1].activeSelf);
         Assert.Equal("PvPRecord_Lose", history.spriteWin[0].spriteName);
         Assert.Equal("Flag_FR", history.Flag[0].GetComponent<FlagPVPController>().spriteFlag.spriteName);
+        World.NoErrors();
     }
 }

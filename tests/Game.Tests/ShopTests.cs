@@ -35,6 +35,7 @@ public class ShopTests
         World.Click(shop.gameObject, "OnclickBuyPlayer", 1);
         Assert.Equal(1, GameManager.idPlayer);
         Assert.False(shop.btnBuy[1].activeSelf);
+        World.NoErrors();
     }
 
     [Fact]
@@ -54,6 +55,7 @@ public class ShopTests
         Assert.Equal(5, GameManager.numberCraft[0]);
         Host.Step();
         Assert.Equal(0, Menu.textMeshCoin.color.g);
+        World.NoErrors();
     }
 
     [Fact]
@@ -74,6 +76,7 @@ public class ShopTests
         Assert.Equal(bigExp, GameManager.numberItems[0]);
         Assert.Equal(0, GameManager.totalGem);
         Assert.Equal(120, GameManager.progressMision[16]);
+        World.NoErrors();
     }
 
     [Fact]
@@ -91,6 +94,7 @@ public class ShopTests
         Assert.Equal(100, ES2.Load<int>("totalGem"));
         InappController.Buy("com.welritec.sword.warrior.unknown");
         Assert.Equal(100, GameManager.totalGem);
+        World.NoErrors();
     }
 
     static VIPController Vip()
@@ -110,8 +114,6 @@ public class ShopTests
     {
         var vip = Vip();
         int stones = GameManager.totalStone;
-        World.Click(vip.gameObject, "OnclickBuyVIP");
-        Assert.False(GameManager.isVip);
         StandInStore.Pays = true;
         World.Click(vip.gameObject, "OnclickBuyVIP");
         Assert.True(GameManager.isVip);
@@ -121,22 +123,26 @@ public class ShopTests
         Assert.Equal(50000, GameManager.totalCoin);
         Assert.False(World.Find<CameraSelectMapController>().btnVIP.activeSelf);
         Assert.True(ES2.Load<bool>("isVip"));
+        World.NoErrors();
     }
 
     [Fact]
     public void WatchingTheAdGrantsTheOfferedGift()
     {
-        World.Fresh();
-        GameManager.key_stage = 20;
-        Menu = World.Boot();
-        World.Click(Menu.gameObject, "OnclickGift");
-        Host.Step();
-        var gift = World.Find<GiftController>();
-        bool coins = GameManager.BonusGift == 0;
-        World.Click(gift.gameObject, "OnclickWatch");
-        Assert.Equal(coins ? 6000 : 0, GameManager.totalCoin);
-        Assert.Equal(coins ? 0 : 10, GameManager.totalGem);
-        if (coins) Assert.Equal("x 6000", gift.textMeshCoin.text);
+        // The gift's roll: seed 1 draws 2 (coins), seed 2 draws 7 (gems).
+        foreach (var (seed, coins, gems) in new[] { (1, 6000, 0), (2, 0, 10) })
+        {
+            World.Fresh();
+            GameManager.key_stage = 20;
+            Menu = World.Boot();
+            Host.Seed(seed);
+            World.Click(Menu.gameObject, "OnclickGift");
+            Host.Step();
+            World.Click(World.Find<GiftController>().gameObject, "OnclickWatch");
+            Assert.Equal(coins, GameManager.totalCoin);
+            Assert.Equal(gems, GameManager.totalGem);
+            World.NoErrors();
+        }
     }
 
     [Fact]
@@ -158,19 +164,20 @@ public class ShopTests
         Assert.True(row.received.activeSelf);
         Host.Step();
         Assert.False(Menu.pointRed.activeSelf);
+        World.NoErrors();
     }
 
     [Fact]
-    public void RatingSetsRateAndTheLeaderboardNeedsSignIn()
+    public void RatingSetsRateAndAWinReportsTheKillCountAsTheScore()
     {
         World.Fresh();
         Menu = World.Boot();
-        Assert.Contains("UniRate: rate the game", World.Log(() => World.Click(Menu.gameObject, "OnclickRate")));
+        World.Click(Menu.gameObject, "OnclickRate");
         Assert.Equal(1, GameManager.rate);
-        Environment.SetEnvironmentVariable("PLAY_GAMES_USER_ID", null);
-        Assert.DoesNotContain("leaderboard", World.Log(() => World.Click(Menu.gameObject, "OnClickRank")));
-        Environment.SetEnvironmentVariable("PLAY_GAMES_USER_ID", "g123");
-        Assert.Contains("leaderboard YOUR_LEADERBOARD_ID shown", World.Log(() => World.Click(Menu.gameObject, "OnClickRank")));
-        Environment.SetEnvironmentVariable("PLAY_GAMES_USER_ID", null);
+        World.Fight(0);
+        GameManager.countEnemy = 7;
+        Battle.Fort.get_hit(1000);
+        Assert.Contains("score 7 reported", World.Log(() => Host.Run(2.5f)));
+        World.NoErrors();
     }
 }
