@@ -56,6 +56,22 @@ public static class Prefabs
         }
     }
 
+    // The unit and skill picks and the two slot buttons of a loadout popup (the battle's and the PVP board's).
+    public static GameObject Loadout(MonoBehaviour popup, BoxCollider[] boxUnit, BoxCollider[] boxSkill, Component slotUnit, Component slotSkill, GameObject notice)
+    {
+        for (int i = 0; i < 8; i++)
+        {
+            boxUnit[i].gameObject.name = "Unit" + i;
+            boxSkill[i].gameObject.name = "Skill" + i;
+            Scenes.Button(boxUnit[i].gameObject, popup.gameObject, "OnclickSelectUnit", i);
+            Scenes.Button(boxSkill[i].gameObject, popup.gameObject, "OnclickSelectSkill", i);
+        }
+        Scenes.Button(slotUnit.gameObject, popup.gameObject, "OnclickBuySlotUnit");
+        Scenes.Button(slotSkill.gameObject, popup.gameObject, "OnclickBuySlotSkill");
+        notice.SetActive(false);
+        return popup.gameObject;
+    }
+
     public static void Register()
     {
         Add<NotificeController>("Notifice");
@@ -64,17 +80,7 @@ public static class Prefabs
         Host.Prefab("Menu/Battle", () =>
         {
             var b = Scenes.Add<BattleController>("Menu/Battle", 8, ("UnitSelected", 2), ("SkillSelected", 2));
-            for (int i = 0; i < 8; i++)
-            {
-                b.boxUnit[i].gameObject.name = "Unit" + i;
-                b.boxSkill[i].gameObject.name = "Skill" + i;
-                Scenes.Button(b.boxUnit[i].gameObject, b.gameObject, "OnclickSelectUnit", i);
-                Scenes.Button(b.boxSkill[i].gameObject, b.gameObject, "OnclickSelectSkill", i);
-            }
-            Scenes.Button(b.slotUnit.gameObject, b.gameObject, "OnclickBuySlotUnit");
-            Scenes.Button(b.slotSkill.gameObject, b.gameObject, "OnclickBuySlotSkill");
-            b.Bg_Notifice.SetActive(false);
-            return b.gameObject;
+            return Loadout(b, b.boxUnit, b.boxSkill, b.slotUnit, b.slotSkill, b.Bg_Notifice);
         });
         Host.Prefab("Menu/6", () =>
         {

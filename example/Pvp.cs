@@ -23,17 +23,7 @@ public static class Pvp
         Host.Prefab("Menu/7", () =>
         {
             var board = Scenes.Add<BoardPVPController>("Menu/7", 8, ("UnitSelected", 2), ("SkillSelected", 2));
-            for (int i = 0; i < 8; i++)
-            {
-                board.boxUnit[i].gameObject.name = "Unit" + i;
-                board.boxSkill[i].gameObject.name = "Skill" + i;
-                Scenes.Button(board.boxUnit[i].gameObject, board.gameObject, "OnclickSelectUnit", i);
-                Scenes.Button(board.boxSkill[i].gameObject, board.gameObject, "OnclickSelectSkill", i);
-            }
-            Scenes.Button(board.slotUnit.gameObject, board.gameObject, "OnclickBuySlotUnit");
-            Scenes.Button(board.slotSkill.gameObject, board.gameObject, "OnclickBuySlotSkill");
-            board.Bg_Notifice.SetActive(false);
-            return board.gameObject;
+            return Prefabs.Loadout(board, board.boxUnit, board.boxSkill, board.slotUnit, board.slotSkill, board.Bg_Notifice);
         });
         Host.Prefab("Menu/SelectTargetPVP", () =>
         {
