@@ -55,6 +55,18 @@ public static class Battle
         return c;
     }
 
+    // A hero: its body, the point its attack ray starts from, and a child skeleton with the hero's art.
+    public static T Hero<T>(string tag, float x, float attackX) where T : MonoBehaviour
+    {
+        var hero = Body<T>(tag, tag, tag, x);
+        hero.gameObject.AddComponent<Rigidbody2D>();
+        ((Transform)typeof(T).GetField("attack").GetValue(hero)).localPosition = new Vector3(attackX, 0.5f, 0);
+        var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
+        skeleton.transform.parent = hero.transform;
+        skeleton.skeletonDataAsset = HeroArt();
+        return hero;
+    }
+
     static GameObject Enemy(string path, int type)
     {
         var e = Body<EnemyController>(path, type < 12 || type >= 27 ? "Enemy" : "Boss", "Enemy", 0);
@@ -191,14 +203,9 @@ public static class Battle
         Fort = Body<MonsterHouseController>("MonsterHouse", "MonsterHouse", "MonsterHouse", 30);
         Fort._UIGamePlay = UI.gameObject;
         Fort.Box.SetActive(false);
-        Player = Body<PlayerController>("Player", "Player", "Player", 0);
-        Player.gameObject.AddComponent<Rigidbody2D>();
-        Player.attack.localPosition = new Vector3(0.5f, 0.5f, 0);
+        Player = Hero<PlayerController>("Player", 0, 0.5f);
         foreach (var icon in Player.iconSkill) icon.AddComponent<tk2dSprite>();
         foreach (var mask in Player.layerMaskBlack) mask.AddComponent<tk2dClippedSprite>();
-        var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
-        skeleton.transform.parent = Player.transform;
-        skeleton.skeletonDataAsset = HeroArt();
         Player._UIGamePlay = UI;
         Player._Instance = Spawner;
         Player.CMR = follow;

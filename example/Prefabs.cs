@@ -45,17 +45,6 @@ public static class Prefabs
         return tile.AddComponent<InfoItemController>();
     }
 
-    // A popup's child buttons that each carry an index, named name0, name1...
-    static void Buttons(GameObject popup, string name, string method, int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            var b = new GameObject(name + i);
-            b.transform.parent = popup.transform;
-            Scenes.Button(b, popup, method, i);
-        }
-    }
-
     // The unit and skill picks and the two slot buttons of a loadout popup (the battle's and the PVP board's).
     public static GameObject Loadout(MonoBehaviour popup, BoxCollider[] boxUnit, BoxCollider[] boxSkill, Component slotUnit, Component slotSkill, GameObject notice)
     {

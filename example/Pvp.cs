@@ -66,17 +66,6 @@ public static class Pvp
         Host.Scene("GamePVP", Scene);
     }
 
-    static T Hero<T>(string tag, float x, float attackX) where T : MonoBehaviour
-    {
-        var hero = Battle.Body<T>(tag, tag, tag, x);
-        hero.gameObject.AddComponent<Rigidbody2D>();
-        ((Transform)typeof(T).GetField("attack").GetValue(hero)).localPosition = new Vector3(attackX, 0.5f, 0);
-        var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
-        skeleton.transform.parent = hero.transform;
-        skeleton.skeletonDataAsset = Battle.HeroArt();
-        return hero;
-    }
-
     static void Scene()
     {
         Scenes.Anchor("pointMidR");
@@ -84,12 +73,12 @@ public static class Pvp
         camera.AddComponent<Camera>();
         var cmr = camera.AddComponent<CameraPVPController>();
         var ui = Scenes.Add<UIPVPController>("UIPVP");
-        Player = Hero<PlayerPVPController>("PlayerPVP", -3, 0.5f);
+        Player = Battle.Hero<PlayerPVPController>("PlayerPVP", -3, 0.5f);
         foreach (var icon in Player.iconSkill) icon.AddComponent<tk2dSprite>();
         foreach (var mask in Player.layerMaskBlack) mask.AddComponent<tk2dClippedSprite>();
         Player._UIPVP = ui;
         Player.CMR = cmr;
-        Enemy = Hero<PlayerEnemyPVP>("PlayerPVPEnemy", 3, -0.5f);
+        Enemy = Battle.Hero<PlayerEnemyPVP>("PlayerPVPEnemy", 3, -0.5f);
         Enemy._UIPVP = ui;
         Enemy.CMR = cmr;
         ui.playerEnemy = Enemy.gameObject;
