@@ -538,7 +538,7 @@ public class UnitPVPController : MonoBehaviour
                 }
                 if (GameManager.levelTalent2[4] > 0)
                 {
-                    _Player.GetComponent<PlayerController>().BuffHealth(HealthbuffWhenDie);
+                    _Player.GetComponent<PlayerPVPController>().BuffHealth(HealthbuffWhenDie);
                 }
             }
             else if (typeOfUnit == 0)
@@ -548,7 +548,7 @@ public class UnitPVPController : MonoBehaviour
                     isDeath = true;
                     if (GameManager.levelTalent2[4] > 0)
                     {
-                        _Player.GetComponent<PlayerController>().BuffHealth(HealthbuffWhenDie);
+                        _Player.GetComponent<PlayerPVPController>().BuffHealth(HealthbuffWhenDie);
                     }
                     SetAnim(AnimationUnit[3], false);
                 }

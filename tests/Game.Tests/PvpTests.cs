@@ -165,6 +165,7 @@ public class PvpTests
         var (enemyId, enemyName) = Opponent();
         string me = CreateOnServer(Online.NewId(), Online.NewName());
         var board = Board(me);
+        GameManager.levelTalent2[4] = 1;
         World.Click(board.gameObject, "OnclickSelectTaget");
         var select = World.Find<SelectTargetPVPController>();
         Assert.True(Host.RunUntil(() => GameManager.numberBattle == 9, 2));
@@ -185,6 +186,15 @@ public class PvpTests
         Host.Step();
         Assert.Single(GameManager.AllUnit);
         Assert.Equal(2, GameManager.Enemy.Count);
+        Host.Step();
+        // The unit falls twice (it revives once): its death heals the hurt hero (talent 2 slot 4).
+        var unit = World.Find<UnitPVPController>();
+        unit.get_hitEnemy(1000000);
+        Assert.True(Host.RunUntil(() => unit.GetComponent<BoxCollider2D>().enabled, 5));
+        Pvp.Player.get_hitEnemy(1000, null);
+        float hurt = Pvp.Player.clipHealth.ClipRect.x;
+        unit.get_hitEnemy(1000000);
+        Assert.True(Pvp.Player.clipHealth.ClipRect.x > hurt);
         World.NoErrors();
     }
 
