@@ -25,7 +25,7 @@ public static class Battle
     }
 
     // Enemies, units and the pig: an attack, a skill and three numbered skills, a birth.
-    static SkeletonDataAsset Fighter()
+    public static SkeletonDataAsset Fighter()
     {
         return Art(("attack", 0.6f, new[] { "attack" }), ("skill", 0.8f, new[] { "skillAttack" }), ("skill1", 1, new[] { "skillAttack1" }),
             ("skill2", 1, new[] { "skillAttack2" }), ("skill3", 1, new[] { "skillAttack3" }), ("skill1_2", 1, new string[0]),
@@ -55,7 +55,8 @@ public static class Battle
         return c;
     }
 
-    // A hero: its body, the point its attack ray starts from, and a child skeleton with the hero's art.
+    // A hero: its body, the point its attack ray starts from, a child skeleton with the hero's art, and the player's two skill
+    // buttons (an icon hidden when no skill is picked, its collider off during the cooldown) with their dark overlays.
     public static T Hero<T>(string tag, float x, float attackX) where T : MonoBehaviour
     {
         var hero = Body<T>(tag, tag, tag, x);
@@ -64,6 +65,15 @@ public static class Battle
         var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
         skeleton.transform.parent = hero.transform;
         skeleton.skeletonDataAsset = HeroArt();
+        var icons = (GameObject[])typeof(T).GetField("iconSkill")?.GetValue(hero);
+        var boxes = (BoxCollider[])typeof(T).GetField("Boxskill")?.GetValue(hero);
+        var masks = (GameObject[])typeof(T).GetField("layerMaskBlack")?.GetValue(hero);
+        for (int i = 0; icons != null && i < 2; i++)
+        {
+            icons[i].AddComponent<tk2dSprite>();
+            masks[i].AddComponent<tk2dClippedSprite>();
+            boxes[i] = Scenes.Button(icons[i], hero.gameObject, "OnclickSkill" + (i + 1)).GetComponent<BoxCollider>();
+        }
         return hero;
     }
 
@@ -204,8 +214,6 @@ public static class Battle
         Fort._UIGamePlay = UI.gameObject;
         Fort.Box.SetActive(false);
         Player = Hero<PlayerController>("Player", 0, 0.5f);
-        foreach (var icon in Player.iconSkill) icon.AddComponent<tk2dSprite>();
-        foreach (var mask in Player.layerMaskBlack) mask.AddComponent<tk2dClippedSprite>();
         Player._UIGamePlay = UI;
         Player._Instance = Spawner;
         Player.CMR = follow;
@@ -214,6 +222,7 @@ public static class Battle
         UI._InstanceEnemy = Spawner;
         UI.MyHouse = House;
         UI._Player = Player;
+        Scenes.Buttons(UI.Question, UI.gameObject, "OnclickOK", "OnclickNO");
         UI.Question.SetActive(false);
         var ultimate = Scenes.Add<UltimateController>("Ultimate");
         var bg = Host.Blank(ultimate.BGUltimate.AddComponent<BGUltimateController>());
@@ -225,9 +234,14 @@ public static class Battle
         bg.trail.gameObject.AddComponent<Rigidbody2D>();
         bg.trail.transform.position = new Vector3(0, 5, 0);
         ultimate.BGUltimate.SetActive(false);
+        // FIRE shows when the meter is full.
+        Scenes.Button(ultimate.FIRE, Player.gameObject, "OnclickUltimate");
         ultimate.FIRE.SetActive(false);
         Player.ultimate = ultimate;
-        Scenes.Add<BtnAttackController>("BtnAttack").Player = Player;
+        // The attack button, touched (BtnAttackController) or tapped; auto mode hides it (Player.Atk).
+        var attack = Scenes.Add<BtnAttackController>("BtnAttack");
+        attack.Player = Player;
+        Player.Atk = Scenes.Button(attack.gameObject, Player.gameObject, "OnclickAttack").gameObject;
         // The move buttons sit on the screen (children of the camera): right dashes right (type 0), left dashes left.
         Player.boxMove = new BoxCollider[2];
         for (int i = 0; i < 2; i++)

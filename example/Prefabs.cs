@@ -46,8 +46,16 @@ public static class Prefabs
     }
 
     // The unit and skill picks and the two slot buttons of a loadout popup (the battle's and the PVP board's).
-    public static GameObject Loadout(MonoBehaviour popup, BoxCollider[] boxUnit, BoxCollider[] boxSkill, Component slotUnit, Component slotSkill, GameObject notice)
+    // The picked slots show only when filled; the slot purchase asks in a box.
+    public static GameObject Loadout(MonoBehaviour popup, BoxCollider[] boxUnit, BoxCollider[] boxSkill, tk2dSprite[] unitSelected, tk2dSprite[] skillSelected,
+        Component slotUnit, Component slotSkill, GameObject notice)
     {
+        for (int i = 0; i < 2; i++)
+        {
+            Scenes.Button(unitSelected[i].gameObject, popup.gameObject, "OnclickUnitPicked", i).gameObject.SetActive(false);
+            Scenes.Button(skillSelected[i].gameObject, popup.gameObject, "OnclickSkillPicked", i).gameObject.SetActive(false);
+        }
+        Scenes.Buttons(notice, popup.gameObject, "OnclickOK", "OnclickNO");
         for (int i = 0; i < 8; i++)
         {
             boxUnit[i].gameObject.name = "Unit" + i;
@@ -61,6 +69,14 @@ public static class Prefabs
         return popup.gameObject;
     }
 
+    static void Preview(GameObject card, SkeletonDataAsset art)
+    {
+        card.AddComponent<AllAnimShopController>();
+        var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
+        skeleton.transform.parent = card.transform;
+        skeleton.skeletonDataAsset = art;
+    }
+
     public static void Register()
     {
         Add<NotificeController>("Notifice");
@@ -69,7 +85,7 @@ public static class Prefabs
         Host.Prefab("Menu/Battle", () =>
         {
             var b = Scenes.Add<BattleController>("Menu/Battle", 8, ("UnitSelected", 2), ("SkillSelected", 2));
-            return Loadout(b, b.boxUnit, b.boxSkill, b.slotUnit, b.slotSkill, b.Bg_Notifice);
+            return Loadout(b, b.boxUnit, b.boxSkill, b.UnitSelected, b.SkillSelected, b.slotUnit, b.slotSkill, b.Bg_Notifice);
         });
         Host.Prefab("Menu/6", () =>
         {
@@ -87,13 +103,18 @@ public static class Prefabs
                     stage.transform.parent = e.AllStageMap[map].transform;
                 }
             }
+            Scenes.Buttons(e.Question, e.gameObject, "OnclickOK", "OnclickNO");
             e.Question.SetActive(false);
             return e.gameObject;
         });
         Host.Prefab("Menu/0", () =>
         {
             var skill = Scenes.Add<SkillController>("Menu/0", 8, ("BtnOn", 3), ("btnOFF", 3), ("systemSkill", 3));
-            skill.Player.AddComponent<SkeletonAnimation>();
+            skill.Player.AddComponent<SkeletonAnimation>().skeletonDataAsset = Battle.HeroArt();
+            // The upgrade panel shows the picked skill (OnclickSkill) and holds its upgrade button.
+            skill.btnUpgradeSkill.parent = skill.systemUpgrade.transform;
+            Scenes.Button(skill.btnUpgradeSkill.gameObject, skill.gameObject, "OnclickUpgradeSkill");
+            skill.systemUpgrade.SetActive(false);
             for (int i = 0; i < 8; i++) Scenes.Button(skill.boxSkill[i].gameObject, skill.gameObject, "OnclickSkill", i);
             var unit = Host.Blank(skill.systemSkill[1].AddComponent<SystemUnitController>(), 3);
             unit.SkillCon = skill;
@@ -108,6 +129,7 @@ public static class Prefabs
                     one.idtalent = i;
                     one.typetalent = t;
                 }
+            Scenes.Buttons(talent.BGNotifice, talent.gameObject, "OnclickOK", "OnclickNO");
             talent.BGNotifice.SetActive(false);
             skill.systemSkill[1].name = "SkillTab1";
             skill.systemSkill[2].name = "SkillTab2";
@@ -115,7 +137,12 @@ public static class Prefabs
             skill.systemSkill[2].SetActive(false);
             return skill.gameObject;
         });
-        Add<UpgradeEXPController>("Menu/UpgradeEXP", 8, ("tick", 2), ("textMeshnumberItem", 2));
+        Host.Prefab("Menu/UpgradeEXP", () =>
+        {
+            var exp = Scenes.Add<UpgradeEXPController>("Menu/UpgradeEXP", 8, ("tick", 2), ("textMeshnumberItem", 2));
+            Scenes.Button(exp.btnUpgradeExP, exp.gameObject, "OnclickUpgradeExpUnit");
+            return exp.gameObject;
+        });
         Host.Prefab("Menu/1", () =>
         {
             var equip = Scenes.Add<SystemEquipController>("Menu/1", 12, ("BG_item", 5));
@@ -123,10 +150,15 @@ public static class Prefabs
             equip.dialog = Host.Blank(new GameObject("Dialog").AddComponent<DialogItemController>(), 3, ("textMeshBase", 5), ("textMeshNumber", 5));
             equip.dialog.transform.parent = equip.transform;
             equip.dialog.systemEquip = equip;
+            Scenes.Button(equip.dialog.BtnEquip, equip.dialog.gameObject, "OnclickEquip");
+            Scenes.Button(equip.dialog.BtnUnEquip, equip.dialog.gameObject, "OnclickUnEquip");
+            // The worn-item slots show only what is worn (SystemEquipController.Start).
             for (int i = 0; i < 5; i++)
             {
                 equip.BG_item[i].name = "Slot" + i;
                 Host.Blank(equip.BG_item[i].AddComponent<ItemInUse>(), 3).Dialog = equip.dialog.gameObject;
+                Scenes.Button(equip.BG_item[i], equip.BG_item[i], "OnclickMyseft");
+                equip.BG_item[i].SetActive(false);
             }
             // The bag: a tile for each of the 40 items, the five starters first.
             var starters = new[] { equip.btnItem1, equip.btnItem2, equip.btnItem3, equip.btnItem4, equip.btnItem5 };
@@ -144,6 +176,7 @@ public static class Prefabs
         {
             var upgrade = Scenes.Add<SystemUpgradeController>("Menu/2", 2, ("BoxAllItem", 40));
             for (int i = 0; i < 40; i++) Scenes.Button(Tile(upgrade.BoxAllItem[i], i).gameObject, upgrade.gameObject, "OnclickItemUpgrade");
+            Scenes.Buttons(upgrade.dialogShop, upgrade.gameObject, "OnclickCloseDialog", "OnclickShop");
             upgrade.dialogShop.SetActive(false);
             return upgrade.gameObject;
         });
@@ -196,11 +229,22 @@ public static class Prefabs
             return hand.gameObject;
         });
         Add<TextmeshBlood>("systemBlood");
-        for (int i = 0; i < 8; i++) Host.Prefab("UnitSkeleton/" + i, () => Battle.Art());
+        for (int i = 0; i < 8; i++) Host.Prefab("UnitSkeleton/" + i, () => Battle.Fighter());
         Host.Prefab("Menu/5", () =>
         {
             var shop = Scenes.Add<ShopController>("Menu/5", 9, ("BtnOn", 5), ("btnOFF", 5), ("systemShop", 5));
-            Host.Blank(shop.systemShop[1].AddComponent<ShopUnitController>());
+            var units = Host.Blank(shop.systemShop[1].AddComponent<ShopUnitController>());
+            // The previews play their attack (AllAnimShopController); a buy button shows while the hero or unit is not owned.
+            for (int i = 0; i < 9; i++)
+            {
+                Preview(shop.AllPlayer[i], Battle.HeroArt());
+                Scenes.Button(shop.btnBuy[i], shop.gameObject, "OnclickBuyPlayer", i);
+            }
+            for (int i = 0; i < 8; i++)
+            {
+                Preview(units.AllUnit[i], Battle.Fighter());
+                Scenes.Button(units.btnBuyUnit[i], units.gameObject, "OnclickBuyUnit", i);
+            }
             var items = Host.Blank(shop.systemShop[2].AddComponent<ShopItemController>(), 40, ("textMeshBase", 2), ("textMeshNumber", 2));
             items._shopController = shop;
             Host.Blank(shop.systemShop[3].AddComponent<ShopSupportItemController>(), 4)._shopController = shop;

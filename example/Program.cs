@@ -55,7 +55,13 @@ public static class Program
         }
         if (verb == "release") { Host.Mouse(Input.mousePosition, false); return null; }
         if (verb == "swipe") return Swipe();
-        if (words.Length < 2) return "say what: tap, touch, doubletap, hold, release, type, swipe or wait (see README)";
+        if (verb == "look")
+        {
+            if (words.Length > 1 && target == null) return "nothing named " + words[1] + " is on screen";
+            Console.WriteLine(Look(target));
+            return null;
+        }
+        if (words.Length < 2) return "say what: tap, touch, doubletap, hold, release, type, swipe, look or wait (see README)";
         if (target == null) return "nothing named " + words[1] + " is on screen";
         switch (verb)
         {
@@ -86,12 +92,17 @@ public static class Program
     }
 
     // A tap on a button that sends the method to the target, carrying the IndexController index where it has one:
-    // the button the scene holds for it, else one made as the editor makes it.
+    // the button the layout holds for it, only while it is on screen with its collider on; else one made as the editor makes it.
     public static string Tap(GameObject target, string method, int index = -1)
     {
-        var held = Host.Objects().Select(g => g.GetComponent<tk2dUIItem>()).FirstOrDefault(b => b != null && b.sendMessageTarget == target
-            && b.SendMessageOnClickMethodName == method && (index < 0 || b.GetComponent<IndexController>()?.index == index));
-        if (held != null) return held.SimulateClick() ? null : method + " on " + target.name + " is locked (its collider is off)";
+        var held = Host.Objects(true).Select(g => g.GetComponent<tk2dUIItem>()).Where(b => b != null && b.sendMessageTarget == target
+            && b.SendMessageOnClickMethodName == method && (index < 0 || b.GetComponent<IndexController>()?.index == index)).ToList();
+        if (held.Count > 0)
+        {
+            var shown = held.Where(b => b.gameObject.activeInHierarchy).ToList();
+            if (shown.Count == 0) return method + " on " + target.name + " is not on screen";
+            return shown.Any(b => b.SimulateClick()) ? null : method + " on " + target.name + " is locked (its collider is off)";
+        }
         var button = new GameObject(method);
         bool sent = Scenes.Button(button, target, method, index).SimulateClick();
         UnityEngine.Object.Destroy(button);
@@ -114,12 +125,46 @@ public static class Program
     }
 
     // An active object by its name, a prefab's copy by its path too ("Menu/Battle" for "Menu/Battle(Clone)"):
-    // one whose components take the method, else a scene's own (a root) first.
+    // one whose components take the method, else one the game's code runs on, else a scene's own (a root) first.
     static GameObject Find(string name, string method = null)
     {
         var all = Host.Objects().Where(g => g.name == name || g.name == name + "(Clone)").OrderBy(g => g.transform.parent == null ? 0 : 1).ToList();
         var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-        return all.FirstOrDefault(g => method != null && Host.Behaviours(g).Any(c => c.GetType().GetMethod(method, flags) != null)) ?? all.FirstOrDefault();
+        return all.FirstOrDefault(g => method != null && Host.Behaviours(g).Any(c => c.GetType().GetMethod(method, flags) != null))
+            ?? all.FirstOrDefault(g => Host.Behaviours(g).Any()) ?? all.FirstOrDefault();
+    }
+
+    // What the screen shows under the object, or under each popup open: its texts (tk2d's and the names' TextMesh), then
+    // its buttons on screen by name.
+    static string Look(GameObject under)
+    {
+        var roots = under != null ? new List<GameObject> { under } : Popups();
+        if (roots.Count == 0) return "no popup is open: look <object> shows one";
+        var lines = new List<string>();
+        foreach (var root in roots)
+        {
+            var shown = Host.Objects().Where(g => Under(g.transform, root.transform)).ToList();
+            lines.Add("[" + root.name.Replace("(Clone)", "") + "]");
+            foreach (var g in shown)
+            {
+                string text = g.GetComponent<tk2dTextMesh>()?.text ?? g.GetComponent<TextMesh>()?.text;
+                if (!string.IsNullOrEmpty(text)) lines.Add("  " + g.name + ": " + text.Replace("\n", " "));
+            }
+            var buttons = shown.Where(g => g.GetComponent<tk2dUIItem>() != null && g.GetComponent<Collider>()?.enabled == true).Select(g => g.name).ToList();
+            lines.Add("  buttons: " + (buttons.Count > 0 ? string.Join(", ", buttons) : "none"));
+        }
+        return string.Join("\n", lines);
+    }
+
+    static bool Under(Transform t, Transform root)
+    {
+        for (; t != null; t = t.parent) if (t == root) return true;
+        return false;
+    }
+
+    static List<GameObject> Popups()
+    {
+        return Host.Objects().Where(g => g.name.EndsWith("(Clone)") && (g.name.StartsWith("Menu/") || g.name.StartsWith("GamePlay/System")) && Host.Behaviours(g).Any()).ToList();
     }
 
     // Where a point of the world is on the screen of the main camera (Camera.ScreenToWorldPoint the other way).
@@ -163,8 +208,7 @@ public static class Program
                 + ", enemy hero " + UnityEngine.Object.FindObjectOfType<PlayerEnemyPVP>()?.textMeshHealthProgress.text);
         if ((scene == "GamePlay" || scene == "GamePVP") && (GameManager.isWin || GameManager.isLose)) parts.Add(GameManager.isWin ? "won" : "lost");
         if (scene != "LoadingShop") parts.Add("coins " + GameManager.totalCoin + ", gems " + GameManager.totalGem);
-        var popups = Host.Objects().Where(g => g.name.EndsWith("(Clone)") && (g.name.StartsWith("Menu/") || g.name.StartsWith("GamePlay/System")))
-            .Select(g => g.name.Substring(0, g.name.Length - 7)).ToList();
+        var popups = Popups().Select(g => g.name.Substring(0, g.name.Length - 7)).ToList();
         if (popups.Count > 0) parts.Add("popups: " + string.Join(", ", popups));
         if (UnityEngine.Object.FindObjectOfType<TutorialController>() != null) parts.Add("tutorial hand on screen (tap Hand)");
         var notice = UnityEngine.Object.FindObjectOfType<NotificeController>();

@@ -23,7 +23,7 @@ public static class Pvp
         Host.Prefab("Menu/7", () =>
         {
             var board = Scenes.Add<BoardPVPController>("Menu/7", 8, ("UnitSelected", 2), ("SkillSelected", 2));
-            return Prefabs.Loadout(board, board.boxUnit, board.boxSkill, board.slotUnit, board.slotSkill, board.Bg_Notifice);
+            return Prefabs.Loadout(board, board.boxUnit, board.boxSkill, board.UnitSelected, board.SkillSelected, board.slotUnit, board.slotSkill, board.Bg_Notifice);
         });
         Host.Prefab("Menu/SelectTargetPVP", () =>
         {
@@ -35,6 +35,7 @@ public static class Pvp
                 Prefabs.Flag(info.Flag);
                 card.SetActive(false);
             }
+            for (int i = 0; i < 3; i++) Scenes.Button(select.boardEnemy[i], select.gameObject, "OnclickGame", i);
             return select.gameObject;
         });
         Host.Prefab("Menu/RankingPVP", () =>
@@ -42,6 +43,7 @@ public static class Pvp
             var ranking = Scenes.Add<RankingPVPController>("Menu/RankingPVP", 20);
             foreach (var flag in ranking.Flag) Prefabs.Flag(flag);
             Prefabs.Flag(ranking.myFlag);
+            Scenes.Button(ranking.btnReceive, ranking.gameObject, "OnclickReceiveBonusRank");
             return ranking.gameObject;
         });
         Host.Prefab("Menu/HistoryPVP", () =>
@@ -59,7 +61,10 @@ public static class Pvp
             {
                 var popup = win ? (MonoBehaviour)Scenes.Add<SystemWinPVPController>(path, 3) : Scenes.Add<SystemLosePVPController>(path, 3);
                 foreach (var flag in new[] { "MyFlag", "FlagEnemy" }) Prefabs.Flag((GameObject)popup.GetType().GetField(flag).GetValue(popup));
-                ((GameObject)popup.GetType().GetField("systemButton").GetValue(popup)).SetActive(false);
+                // The Home button shows once the match is saved.
+                var home = (GameObject)popup.GetType().GetField("systemButton").GetValue(popup);
+                Scenes.Buttons(home, popup.gameObject, "OnclickHome");
+                home.SetActive(false);
                 return popup.gameObject;
             });
         }
@@ -74,8 +79,6 @@ public static class Pvp
         var cmr = camera.AddComponent<CameraPVPController>();
         var ui = Scenes.Add<UIPVPController>("UIPVP");
         Player = Battle.Hero<PlayerPVPController>("PlayerPVP", -3, 0.5f);
-        foreach (var icon in Player.iconSkill) icon.AddComponent<tk2dSprite>();
-        foreach (var mask in Player.layerMaskBlack) mask.AddComponent<tk2dClippedSprite>();
         Player._UIPVP = ui;
         Player.CMR = cmr;
         Enemy = Battle.Hero<PlayerEnemyPVP>("PlayerPVPEnemy", 3, -0.5f);

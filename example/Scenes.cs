@@ -23,6 +23,17 @@ public static class Scenes
         return item;
     }
 
+    // The buttons of a box the game shows and hides: a child for each method, named by it.
+    public static void Buttons(GameObject box, GameObject target, params string[] methods)
+    {
+        foreach (var method in methods)
+        {
+            var go = new GameObject(method);
+            go.transform.parent = box.transform;
+            Button(go, target, method);
+        }
+    }
+
     public static GameObject Anchor(string tag)
     {
         return new GameObject(tag) { tag = tag };
@@ -73,6 +84,8 @@ public static class Scenes
         Anchor("pointMidR");
         var menu = Add<MenuShopController>("MenuShop", 5);
         menu.pointMid = mid;
+        // The gift shows once a video is ready (MenuShopController.Start).
+        Button(menu._Gift, menu.gameObject, "OnclickGift");
         var camera = new GameObject("Camera") { tag = "MainCamera" };
         camera.transform.position = new Vector3(0, 0, -10);
         camera.AddComponent<Camera>();

@@ -84,7 +84,8 @@ public class GameServer
             if (has("History"))
             {
                 if (me.history.Count == 0) return null;
-                return new JsonObject { ["History"] = new JsonArray(me.history.Select(h => (JsonNode)new JsonObject {
+                // The latest matches first, as many as the history board has rows.
+                return new JsonObject { ["History"] = new JsonArray(Enumerable.Reverse(me.history).Take(10).Select(h => (JsonNode)new JsonObject {
                     ["User"] = new JsonObject { ["name"] = h.other.name, ["rank"] = h.other.rank, ["country"] = h.other.country, ["victory"] = h.victory, ["attack"] = h.attack }
                 }).ToArray()) }.ToJsonString();
             }

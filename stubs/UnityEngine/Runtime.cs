@@ -123,8 +123,8 @@ namespace UnityEngine
         }
         public static void Touch(GameObject picked, bool doubleTap = false) { HedgehogTeam.EasyTouch.EasyTouch.Raise(picked, doubleTap); }
         public static void Seed(int seed) { Engine.random = new System.Random(seed); }
-        // The objects on screen now (live and active), as a player sees them.
-        public static IEnumerable<GameObject> Objects() { return Engine.Live().Where(g => g.activeInHierarchy).ToList(); }
+        // The objects on screen now (live and active), as a player sees them; with hidden, the inactive ones too.
+        public static IEnumerable<GameObject> Objects(bool hidden = false) { return Engine.Live().Where(g => hidden || g.activeInHierarchy).ToList(); }
         public static IEnumerable<MonoBehaviour> Behaviours(GameObject go) { return go.components.OfType<MonoBehaviour>().ToList(); }
 
         // Empties the world: every object, pending call, registration and clock, as a fresh player start.

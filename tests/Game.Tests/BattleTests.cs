@@ -179,6 +179,9 @@ public class BattleTests
     public void TheUltimateStopsTheBattleAndEndsAfterItsTime()
     {
         World.Fight(0);
+        // FIRE shows once the meter has filled (32 s).
+        Assert.NotNull(Program.Tap(Battle.Player.gameObject, "OnclickUltimate"));
+        Assert.True(Host.RunUntil(() => Battle.Player.ultimate.FIRE.activeSelf, 33));
         World.Click(Battle.Player.gameObject, "OnclickUltimate");
         Assert.True(GameManager.isStop);
         Assert.Equal(8, Battle.Player.transform.position.y);
@@ -357,6 +360,7 @@ public class BattleTests
         World.Click(menu.gameObject, "OnclickbtnRight", 6);
         var endless = World.Find<EndLessController>();
         GameManager.totalGem = 99;
+        Assert.NotNull(Program.Tap(endless.gameObject, "OnclickOK"));
         World.Click(endless.gameObject, "OnclickResetEndless");
         Assert.True(endless.Question.activeSelf);
         World.Click(endless.gameObject, "OnclickOK");

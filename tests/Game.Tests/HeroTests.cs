@@ -31,10 +31,10 @@ public class HeroTests
         Assert.False(skill.boxSkill[3].GetComponent<tk2dUIItem>().SimulateClick());
         Assert.True(skill.boxSkill[0].GetComponent<tk2dUIItem>().SimulateClick());
         GameManager.totalCoin = 150;
-        skill.OnclickUpgradeSkill();
+        World.Click(skill.gameObject, "OnclickUpgradeSkill");
         Assert.Equal(2, GameManager.levelSkill[0]);
         Assert.Equal(50, GameManager.totalCoin);
-        skill.OnclickUpgradeSkill();
+        World.Click(skill.gameObject, "OnclickUpgradeSkill");
         Assert.Equal(2, GameManager.levelSkill[0]);
         Assert.Equal(50, GameManager.totalCoin);
         Host.Step();
@@ -54,10 +54,10 @@ public class HeroTests
         GameManager.totalGem = 5;
         var skill = Open<SkillController>(0);
         skill.boxSkill[0].GetComponent<tk2dUIItem>().SimulateClick();
-        skill.OnclickUpgradeSkill();
+        World.Click(skill.gameObject, "OnclickUpgradeSkill");
         Assert.Equal(20, GameManager.levelSkill[0]);
         skill.boxSkill[6].GetComponent<tk2dUIItem>().SimulateClick();
-        skill.OnclickUpgradeSkill();
+        World.Click(skill.gameObject, "OnclickUpgradeSkill");
         Assert.Equal(6, GameManager.levelSkill[6]);
         Assert.Equal(0, GameManager.totalGem);
         Assert.Equal(1000000, GameManager.totalCoin);
@@ -76,24 +76,29 @@ public class HeroTests
         World.Click(shopUnit.gameObject, "OnclickBuyUnit", 1);
         Assert.Equal(1, GameManager.levelUnit[1]);
         Assert.Equal(0, GameManager.totalCoin);
+        Assert.NotNull(Program.Tap(shopUnit.gameObject, "OnclickBuyUnit", 1));
         World.Click(shopUnit.gameObject, "OnclickBuyUnit", 3);
         Assert.Equal(0, GameManager.levelUnit[3]);
 
         var skill = Open<SkillController>(0);
-        skill.OnclickBtnAll(1);
+        World.Click(skill.gameObject, "OnclickAllBtn", 1);
         Host.Step();
         var units = skill.systemSkill[1].GetComponent<SystemUnitController>();
         World.Click(units.gameObject, "OnclickbtnUnit", 1);
         Assert.Equal("1", units.textMeshLevel.text);
-        units.OnclickUpgradeEXP();
+        // The preview plays the unit's second skill, which raises its tower.
+        World.Click(units.gameObject, "OnclickSkillUnit", 1);
+        Host.Run(1);
+        Assert.Contains(Host.Objects(), g => g.name == "Skill2Thrall(Clone)");
+        World.Click(units.gameObject, "OnclickUpgradeEXP");
         Host.Step();
         var exp = World.Find<UpgradeEXPController>();
         World.Click(exp.gameObject, "OnclickUnit", 1);
         GameManager.numberItems[0] = 0;
-        exp.OnclickUpgradeExpUnit();
+        World.Click(exp.gameObject, "OnclickUpgradeExpUnit");
         Assert.Equal(0f, GameManager.EXPUnit[1]);
         GameManager.numberItems[0] = 1;
-        exp.OnclickUpgradeExpUnit();
+        World.Click(exp.gameObject, "OnclickUpgradeExpUnit");
         Assert.Equal(0, GameManager.numberItems[0]);
         Assert.Equal(4, GameManager.levelUnit[1]);
         Assert.Equal(5000 - 1000 - 1500 - 2000, GameManager.EXPUnit[1]);
@@ -107,18 +112,18 @@ public class HeroTests
         Shop();
         GameManager.totalTalent = 3;
         var skill = Open<SkillController>(0);
-        skill.OnclickBtnAll(2);
+        World.Click(skill.gameObject, "OnclickAllBtn", 2);
         Host.Step();
         var talents = skill.systemSkill[2].GetComponent<SystemTalentController>();
         World.Click(talents.gameObject, "OnclickTalent1", 7);
-        talents.OnclickAddPointTalent();
-        talents.OnclickAddPointTalent();
+        World.Click(talents.gameObject, "OnclickAddPointTalent");
+        World.Click(talents.gameObject, "OnclickAddPointTalent");
         Assert.Equal(1, GameManager.levelTalent1[7]);
         Assert.Equal(2, GameManager.totalTalent);
         World.Click(talents.gameObject, "OnclickTalent1", 0);
-        talents.OnclickAddPointTalent();
-        talents.OnclickAddPointTalent();
-        talents.OnclickAddPointTalent();
+        World.Click(talents.gameObject, "OnclickAddPointTalent");
+        World.Click(talents.gameObject, "OnclickAddPointTalent");
+        World.Click(talents.gameObject, "OnclickAddPointTalent");
         Assert.Equal(2, GameManager.levelTalent1[0]);
         Assert.Equal(0, GameManager.totalTalent);
         Assert.Equal(66 + 66 * 10 / 100, GameManager.DamagePlayer);
@@ -146,25 +151,27 @@ public class HeroTests
         float crit = GameManager.CritPlayer;
         var equip = Open<SystemEquipController>(1);
         Assert.Equal(crit, GameManager.CritPlayer);
+        Assert.False(equip.BG_item[0].activeSelf);
         World.Act("tap Item5");
         Assert.True(equip.dialog.BtnEquip.activeSelf);
-        equip.dialog.OnclickEquip();
+        World.Click(equip.dialog.gameObject, "OnclickEquip");
         Assert.Equal(5, GameManager.indexPosItem[0]);
         Assert.Equal(1, DataController.ItemBags[5].isUse);
         Assert.Equal(GameManager.DataInfoItem[5][0] + 66, GameManager.DamagePlayer);
         World.Act("tap Item0");
-        equip.dialog.OnclickEquip();
+        World.Click(equip.dialog.gameObject, "OnclickEquip");
         Assert.Equal(0, GameManager.indexPosItem[0]);
         Assert.Equal(0, DataController.ItemBags[5].isUse);
         Assert.Equal(1, DataController.ItemBags[0].isUse);
         World.Act("tap Item0");
-        equip.dialog.OnclickEquip();
+        World.Click(equip.dialog.gameObject, "OnclickEquip");
         Assert.Equal(1, DataController.ItemBags[0].isUse);
         World.Click(equip.BG_item[0], "OnclickMyseft");
         Assert.True(equip.dialog.BtnUnEquip.activeSelf);
         World.Click(equip.dialog.gameObject, "OnclickUnEquip");
         Assert.Equal(-1, GameManager.indexPosItem[0]);
         Assert.Equal(0, DataController.ItemBags[0].isUse);
+        Assert.False(equip.BG_item[0].activeSelf);
         Assert.Equal(66, GameManager.DamagePlayer);
         World.NoErrors();
     }
@@ -181,18 +188,18 @@ public class HeroTests
     public void ALevelUpgradeSpendsStonesAndCoinsAndSucceedsByItsOdds()
     {
         var upgrade = Upgrade(0);
-        upgrade.OnclickBtnUpgradeLevelCoin();
+        World.Click(upgrade.gameObject, "OnclickBtnUpgradeLevelCoin");
         Assert.Equal(3, World.Notice());
         Host.Run(2);
         World.Click(upgrade.gameObject, "OnclickItemUpgrade", 5);
-        upgrade.OnclickBtnUpgradeLevelCoin();
+        World.Click(upgrade.gameObject, "OnclickBtnUpgradeLevelCoin");
         Assert.Equal(4, World.Notice());
         Assert.True(upgrade.dialogShop.activeSelf);
         Assert.Equal(3, GameManager.indexShop);
         Host.Run(2);
         GameManager.totalStone = 20;
         GameManager.totalCoin = DataController.GetListItemByID(5).priceCoinUPlv;
-        upgrade.OnclickBtnUpgradeLevelCoin();
+        World.Click(upgrade.gameObject, "OnclickBtnUpgradeLevelCoin");
         Assert.Equal(0, World.Notice());
         var item = DataController.GetListItemByID(5);
         Assert.Equal(1, item.levelUpgrade);
@@ -216,7 +223,7 @@ public class HeroTests
         for (int i = 0; i < 20 && DataController.GetListItemByID(0).levelUpgrade == 19; i++)
         {
             GameManager.totalStone = 5;
-            upgrade.OnclickBtnUpgradeLevelGem();
+            World.Click(upgrade.gameObject, "OnclickBtnUpgradeLevelGem");
             if (World.Notice() != 1) continue;
             fails++;
             Assert.Equal(atk, DataController.GetListItemByID(0).ATKlv);

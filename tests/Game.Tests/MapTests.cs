@@ -80,8 +80,13 @@ public class MapTests
     {
         var battle = Loadout();
         GameManager.totalGem = 400;
+        Assert.NotNull(Program.Tap(battle.gameObject, "OnclickOK"));
         Assert.True(battle.slotUnit.GetComponent<tk2dUIItem>().SimulateClick());
         Assert.True(battle.Bg_Notifice.activeSelf);
+        // What the player sees of the open popups: the stage's rewards and the confirm box's buttons.
+        string shown = World.Log(() => World.Act("look"));
+        Assert.Contains("textMeshBonusCoin: " + GameManager.BonusCoinStage[0], shown);
+        Assert.Contains("OnclickOK, OnclickNO", shown);
         World.Click(battle.gameObject, "OnclickOK");
         Assert.Equal(0, GameManager.totalGem);
         Assert.Equal(2, GameManager.totalUnitBattle);

@@ -301,9 +301,7 @@ public class PvpTests
         Host.Run(0.2f);
         Assert.Equal(100, GameManager.totalGem);
         Assert.False(ranking.btnReceive.activeSelf);
-        World.Click(ranking.gameObject, "OnclickReceiveBonusRank");
-        Host.Run(0.2f);
-        Assert.Equal(100, GameManager.totalGem);
+        Assert.NotNull(Program.Tap(ranking.gameObject, "OnclickReceiveBonusRank"));
         World.NoErrors();
     }
 
@@ -328,6 +326,13 @@ public class PvpTests
         Assert.False(history.HistoryBoard[1].activeSelf);
         Assert.Equal("PvPRecord_Lose", history.spriteWin[0].spriteName);
         Assert.Equal("Flag_FR", history.Flag[0].GetComponent<FlagPVPController>().spriteFlag.spriteName);
+        // The board has 10 rows: the server answers the latest 10 matches.
+        for (int i = 0; i < 10; i++) Online.Post(("ChangeRank", ""), ("userID", id), ("rankCompretitor", Online.Rank(enemy).ToString()));
+        World.Click(history.gameObject, "OnclickClose");
+        Host.Run(2);
+        World.Click(board.gameObject, "OnclickHistory");
+        Host.Run(0.2f);
+        Assert.Equal("PvPRecord_Win", World.Find<HistoryPVPController>().spriteWin[0].spriteName);
         World.NoErrors();
     }
 }

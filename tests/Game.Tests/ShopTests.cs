@@ -35,6 +35,9 @@ public class ShopTests
         World.Click(shop.gameObject, "OnclickBuyPlayer", 1);
         Assert.Equal(1, GameManager.idPlayer);
         Assert.False(shop.btnBuy[1].activeSelf);
+        // The card's preview plays the hero's own attack.
+        World.Click(shop.gameObject, "OnclickCharacter", 6);
+        Assert.Equal("attackPanda", shop.AllPlayer[6].GetComponentInChildren<SkeletonAnimation>().AnimationName);
         World.NoErrors();
     }
 
@@ -135,6 +138,11 @@ public class ShopTests
             World.Fresh();
             GameManager.key_stage = 20;
             Menu = World.Boot();
+            // The gift shows from the next arrival, once a video has loaded.
+            Assert.NotNull(Program.Tap(Menu.gameObject, "OnclickGift"));
+            Host.LoadScene("Shop");
+            Host.Step();
+            Menu = World.Find<MenuShopController>();
             Host.Seed(seed);
             World.Click(Menu.gameObject, "OnclickGift");
             Host.Step();
