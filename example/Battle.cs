@@ -55,6 +55,14 @@ public static class Battle
         return c;
     }
 
+    // A child object playing the art, for a body or a card whose code reads the skeleton below it.
+    public static void Skeleton(Transform owner, SkeletonDataAsset art)
+    {
+        var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
+        skeleton.transform.parent = owner;
+        skeleton.skeletonDataAsset = art;
+    }
+
     // A hero: its body, the point its attack ray starts from, a child skeleton with the hero's art, and the player's two skill
     // buttons (an icon hidden when no skill is picked, its collider off during the cooldown) with their dark overlays.
     public static T Hero<T>(string tag, float x, float attackX) where T : MonoBehaviour
@@ -62,9 +70,7 @@ public static class Battle
         var hero = Body<T>(tag, tag, tag, x);
         hero.gameObject.AddComponent<Rigidbody2D>();
         ((Transform)typeof(T).GetField("attack").GetValue(hero)).localPosition = new Vector3(attackX, 0.5f, 0);
-        var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
-        skeleton.transform.parent = hero.transform;
-        skeleton.skeletonDataAsset = HeroArt();
+        Skeleton(hero.transform, HeroArt());
         var icons = (GameObject[])typeof(T).GetField("iconSkill")?.GetValue(hero);
         var boxes = (BoxCollider[])typeof(T).GetField("Boxskill")?.GetValue(hero);
         var masks = (GameObject[])typeof(T).GetField("layerMaskBlack")?.GetValue(hero);

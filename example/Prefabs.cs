@@ -69,14 +69,6 @@ public static class Prefabs
         return popup.gameObject;
     }
 
-    static void Preview(GameObject card, SkeletonDataAsset art)
-    {
-        card.AddComponent<AllAnimShopController>();
-        var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
-        skeleton.transform.parent = card.transform;
-        skeleton.skeletonDataAsset = art;
-    }
-
     public static void Register()
     {
         Add<NotificeController>("Notifice");
@@ -237,12 +229,14 @@ public static class Prefabs
             // The previews play their attack (AllAnimShopController); a buy button shows while the hero or unit is not owned.
             for (int i = 0; i < 9; i++)
             {
-                Preview(shop.AllPlayer[i], Battle.HeroArt());
+                shop.AllPlayer[i].AddComponent<AllAnimShopController>();
+                Battle.Skeleton(shop.AllPlayer[i].transform, Battle.HeroArt());
                 Scenes.Button(shop.btnBuy[i], shop.gameObject, "OnclickBuyPlayer", i);
             }
             for (int i = 0; i < 8; i++)
             {
-                Preview(units.AllUnit[i], Battle.Fighter());
+                units.AllUnit[i].AddComponent<AllAnimShopController>();
+                Battle.Skeleton(units.AllUnit[i].transform, Battle.Fighter());
                 Scenes.Button(units.btnBuyUnit[i], units.gameObject, "OnclickBuyUnit", i);
             }
             var items = Host.Blank(shop.systemShop[2].AddComponent<ShopItemController>(), 40, ("textMeshBase", 2), ("textMeshNumber", 2));
