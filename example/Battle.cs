@@ -228,8 +228,7 @@ public static class Battle
         UI._InstanceEnemy = Spawner;
         UI.MyHouse = House;
         UI._Player = Player;
-        Scenes.Buttons(UI.Question, UI.gameObject, "OnclickOK", "OnclickNO");
-        UI.Question.SetActive(false);
+        Scenes.Box(UI.Question, UI.gameObject, "OnclickOK", "OnclickNO");
         var ultimate = Scenes.Add<UltimateController>("Ultimate");
         var bg = Host.Blank(ultimate.BGUltimate.AddComponent<BGUltimateController>());
         bg._Player = Player;

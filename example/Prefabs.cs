@@ -55,7 +55,7 @@ public static class Prefabs
             Scenes.Button(unitSelected[i].gameObject, popup.gameObject, "OnclickUnitPicked", i).gameObject.SetActive(false);
             Scenes.Button(skillSelected[i].gameObject, popup.gameObject, "OnclickSkillPicked", i).gameObject.SetActive(false);
         }
-        Scenes.Buttons(notice, popup.gameObject, "OnclickOK", "OnclickNO");
+        Scenes.Box(notice, popup.gameObject, "OnclickOK", "OnclickNO");
         for (int i = 0; i < 8; i++)
         {
             boxUnit[i].gameObject.name = "Unit" + i;
@@ -65,7 +65,6 @@ public static class Prefabs
         }
         Scenes.Button(slotUnit.gameObject, popup.gameObject, "OnclickBuySlotUnit");
         Scenes.Button(slotSkill.gameObject, popup.gameObject, "OnclickBuySlotSkill");
-        notice.SetActive(false);
         return popup.gameObject;
     }
 
@@ -95,20 +94,26 @@ public static class Prefabs
                     stage.transform.parent = e.AllStageMap[map].transform;
                 }
             }
-            Scenes.Buttons(e.Question, e.gameObject, "OnclickOK", "OnclickNO");
-            e.Question.SetActive(false);
+            Scenes.Box(e.Question, e.gameObject, "OnclickOK", "OnclickNO");
             return e.gameObject;
         });
         Host.Prefab("Menu/0", () =>
         {
             var skill = Scenes.Add<SkillController>("Menu/0", 8, ("BtnOn", 3), ("btnOFF", 3), ("systemSkill", 3));
             skill.Player.AddComponent<SkeletonAnimation>().skeletonDataAsset = Battle.HeroArt();
-            // The upgrade panel shows the picked skill (OnclickSkill) and holds its upgrade button.
+            // The skills tab holds the skills and the upgrade panel, which shows the picked skill (OnclickSkill) and its upgrade button.
             skill.btnUpgradeSkill.parent = skill.systemUpgrade.transform;
             Scenes.Button(skill.btnUpgradeSkill.gameObject, skill.gameObject, "OnclickUpgradeSkill");
+            skill.systemUpgrade.transform.parent = skill.systemSkill[0].transform;
             skill.systemUpgrade.SetActive(false);
-            for (int i = 0; i < 8; i++) Scenes.Button(skill.boxSkill[i].gameObject, skill.gameObject, "OnclickSkill", i);
+            for (int i = 0; i < 8; i++)
+            {
+                skill.boxSkill[i].transform.parent = skill.systemSkill[0].transform;
+                Scenes.Button(skill.boxSkill[i].gameObject, skill.gameObject, "OnclickSkill", i);
+            }
+            // The units tab: a unit's skill slots, their colliders off past its count (SystemUnitController.SetInfoUnit).
             var unit = Host.Blank(skill.systemSkill[1].AddComponent<SystemUnitController>(), 3);
+            for (int i = 0; i < 3; i++) Scenes.Button(unit.boxSkillUnit[i].gameObject, unit.gameObject, "OnclickSkillUnit", i);
             unit.SkillCon = skill;
             Host.Blank(unit.unit.AddComponent<UnitShopAnimController>()).skeletonUnit.gameObject.AddComponent<SkeletonAnimation>();
             var talent = Host.Blank(skill.systemSkill[2].AddComponent<SystemTalentController>(), 3, ("talent1", 8), ("talent2", 8), ("talent3", 8));
@@ -121,8 +126,7 @@ public static class Prefabs
                     one.idtalent = i;
                     one.typetalent = t;
                 }
-            Scenes.Buttons(talent.BGNotifice, talent.gameObject, "OnclickOK", "OnclickNO");
-            talent.BGNotifice.SetActive(false);
+            Scenes.Box(talent.BGNotifice, talent.gameObject, "OnclickOK", "OnclickNO");
             skill.systemSkill[1].name = "SkillTab1";
             skill.systemSkill[2].name = "SkillTab2";
             skill.systemSkill[1].SetActive(false);
@@ -168,8 +172,11 @@ public static class Prefabs
         {
             var upgrade = Scenes.Add<SystemUpgradeController>("Menu/2", 2, ("BoxAllItem", 40));
             for (int i = 0; i < 40; i++) Scenes.Button(Tile(upgrade.BoxAllItem[i], i).gameObject, upgrade.gameObject, "OnclickItemUpgrade");
-            Scenes.Buttons(upgrade.dialogShop, upgrade.gameObject, "OnclickCloseDialog", "OnclickShop");
-            upgrade.dialogShop.SetActive(false);
+            Scenes.Box(upgrade.dialogShop, upgrade.gameObject, "OnclickCloseDialog", "OnclickShop");
+            // The level upgrade tab (0, shown first) and the star craft tab (1) hold their buttons.
+            Scenes.Buttons(upgrade.systemUpgrade[0], upgrade.gameObject, "OnclickBtnUpgradeLevelCoin", "OnclickBtnUpgradeLevelGem");
+            Scenes.Buttons(upgrade.systemUpgrade[1], upgrade.gameObject, "OnClickCraft");
+            upgrade.systemUpgrade[1].SetActive(false);
             return upgrade.gameObject;
         });
         Host.Prefab("Menu/3", () =>
@@ -227,8 +234,11 @@ public static class Prefabs
             var shop = Scenes.Add<ShopController>("Menu/5", 9, ("BtnOn", 5), ("btnOFF", 5), ("systemShop", 5));
             var units = Host.Blank(shop.systemShop[1].AddComponent<ShopUnitController>());
             // The previews play their attack (AllAnimShopController); a buy button shows while the hero or unit is not owned.
+            // The heroes' cards sit in the heroes' tab, the units' in theirs.
             for (int i = 0; i < 9; i++)
             {
+                shop.AllPlayer[i].transform.parent = shop.systemShop[0].transform;
+                shop.btnBuy[i].transform.parent = shop.systemShop[0].transform;
                 shop.AllPlayer[i].AddComponent<AllAnimShopController>();
                 Battle.Skeleton(shop.AllPlayer[i].transform, Battle.HeroArt());
                 Scenes.Button(shop.btnBuy[i], shop.gameObject, "OnclickBuyPlayer", i);

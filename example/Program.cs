@@ -70,6 +70,8 @@ public static class Program
                 {
                     var button = target.GetComponent<tk2dUIItem>();
                     if (button == null) return words[1] + " is not a button: say the method to send it";
+                    string cover = Cover(target);
+                    if (cover != null) return words[1] + " is covered by " + cover;
                     return button.SimulateClick() ? null : words[1] + " is locked (its collider is off)";
                 }
                 int index = -1;
@@ -101,12 +103,26 @@ public static class Program
         {
             var shown = held.Where(b => b.gameObject.activeInHierarchy).ToList();
             if (shown.Count == 0) return method + " on " + target.name + " is not on screen";
-            return shown.Any(b => b.SimulateClick()) ? null : method + " on " + target.name + " is locked (its collider is off)";
+            var reached = shown.Where(b => Cover(b.gameObject) == null).ToList();
+            if (reached.Count == 0) return method + " on " + target.name + " is covered by " + Cover(shown[0].gameObject);
+            return reached.Any(b => b.SimulateClick()) ? null : method + " on " + target.name + " is locked (its collider is off)";
         }
+        if (Cover(target) != null) return method + " on " + target.name + " is covered by " + Cover(target);
         var button = new GameObject(method);
         bool sent = Scenes.Button(button, target, method, index).SimulateClick();
-        UnityEngine.Object.Destroy(button);
+        UnityEngine.Object.DestroyImmediate(button);
         return sent ? null : target.name + " has no " + method;
+    }
+
+    // In the game the front-most collider takes a tap: the popup opened last covers the scene and the popups under it, and
+    // a confirm box or question open in it (tagged Box) covers the rest; the tutorial's pointer is placed in front of all
+    // (z -2 to -5). What covers the object, or null.
+    static string Cover(GameObject go)
+    {
+        for (var t = go.transform; t != null; t = t.parent) if (t.GetComponent<TutorialController>() != null) return null;
+        var front = Popups().LastOrDefault();
+        var cover = Host.Objects().LastOrDefault(g => g.tag == "Box" && (front == null || Under(g.transform, front.transform))) ?? front;
+        return cover == null || Under(go.transform, cover.transform) ? null : cover.name.Replace("(Clone)", "");
     }
 
     // The ultimate's slash: the finger sweeps across the screen and the trail follows it, touching what it passes.

@@ -34,6 +34,15 @@ public static class Scenes
         }
     }
 
+    // A confirm box or question the game shows over its popup, hidden until then: its background takes every tap outside
+    // its buttons (tag Box, Program.Cover).
+    public static void Box(GameObject box, GameObject target, params string[] methods)
+    {
+        Buttons(box, target, methods);
+        box.tag = "Box";
+        box.SetActive(false);
+    }
+
     public static GameObject Anchor(string tag)
     {
         return new GameObject(tag) { tag = tag };

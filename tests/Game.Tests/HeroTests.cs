@@ -79,13 +79,18 @@ public class HeroTests
         Assert.NotNull(Program.Tap(shopUnit.gameObject, "OnclickBuyUnit", 1));
         World.Click(shopUnit.gameObject, "OnclickBuyUnit", 3);
         Assert.Equal(0, GameManager.levelUnit[3]);
+        World.Click(shopUnit.transform.parent.gameObject, "OnclickClose");
+        Host.Run(0.5f);
 
         var skill = Open<SkillController>(0);
         World.Click(skill.gameObject, "OnclickAllBtn", 1);
         Host.Step();
         var units = skill.systemSkill[1].GetComponent<SystemUnitController>();
+        Assert.NotNull(Program.Tap(skill.gameObject, "OnclickSkill", 0));
         World.Click(units.gameObject, "OnclickbtnUnit", 1);
         Assert.Equal("1", units.textMeshLevel.text);
+        // Unit 1 has two skills: the third slot is locked.
+        Assert.Equal("OnclickSkillUnit on SkillTab1 is locked (its collider is off)", Program.Tap(units.gameObject, "OnclickSkillUnit", 2));
         // The preview plays the unit's second skill, which raises its tower.
         World.Click(units.gameObject, "OnclickSkillUnit", 1);
         Host.Run(1);
@@ -197,6 +202,9 @@ public class HeroTests
         Assert.True(upgrade.dialogShop.activeSelf);
         Assert.Equal(3, GameManager.indexShop);
         Host.Run(2);
+        // The shop's dialog covers the rest of the popup.
+        Assert.Equal("OnclickBtnUpgradeLevelCoin on Menu/2(Clone) is covered by dialogShop", Program.Tap(upgrade.gameObject, "OnclickBtnUpgradeLevelCoin"));
+        World.Click(upgrade.gameObject, "OnclickCloseDialog");
         GameManager.totalStone = 20;
         GameManager.totalCoin = DataController.GetListItemByID(5).priceCoinUPlv;
         World.Click(upgrade.gameObject, "OnclickBtnUpgradeLevelCoin");
@@ -238,11 +246,13 @@ public class HeroTests
     public void CraftingAStarSpendsFragmentsAndMoneyAndRaisesTheStars()
     {
         var upgrade = Upgrade(1);
+        Assert.NotNull(Program.Tap(upgrade.gameObject, "OnclickBtnUpgradeLevelCoin"));
         World.Click(upgrade.gameObject, "OnclickItemUpgrade", 5);
         World.Click(upgrade.gameObject, "OnClickCraft");
         Assert.Equal(16, World.Notice());
         Assert.Equal(2, GameManager.indexShop);
         Host.Run(2);
+        World.Click(upgrade.gameObject, "OnclickCloseDialog");
         GameManager.numberCraft[5] = 12;
         GameManager.totalCoin = 800;
         World.Click(upgrade.gameObject, "OnClickCraft");

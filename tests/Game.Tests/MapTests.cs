@@ -87,7 +87,11 @@ public class MapTests
         string shown = World.Log(() => World.Act("look"));
         Assert.Contains("textMeshBonusCoin: " + GameManager.BonusCoinStage[0], shown);
         Assert.Contains("OnclickOK, OnclickNO", shown);
+        // The box covers the rest of its popup, and the popup the map behind it.
+        Assert.Equal("OnclickBuySlotSkill on Menu/Battle(Clone) is covered by Bg_Notifice", Program.Tap(battle.gameObject, "OnclickBuySlotSkill"));
+        Assert.NotNull(Program.Tap(battle.gameObject, "OnclickClose"));
         World.Click(battle.gameObject, "OnclickOK");
+        Assert.Equal("Stage0 is covered by Menu/Battle", Program.Act("tap Stage0", out _));
         Assert.Equal(0, GameManager.totalGem);
         Assert.Equal(2, GameManager.totalUnitBattle);
         Assert.False(battle.slotUnit.GetComponent<BoxCollider>().enabled);

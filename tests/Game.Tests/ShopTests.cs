@@ -15,7 +15,7 @@ public class ShopTests
         Menu = World.Boot();
         GameManager.indexShop = tab;
         World.Click(Menu.gameObject, "OnclickbtnRight", 5);
-        Host.Step();
+        Host.Run(0.5f);
         return World.Find<ShopController>();
     }
 
@@ -66,6 +66,7 @@ public class ShopTests
     {
         var shop = Shop(3);
         var support = shop.systemShop[3].GetComponent<ShopSupportItemController>();
+        Assert.NotNull(Program.Tap(shop.gameObject, "OnclickBuyPlayer", 1));
         GameManager.totalCoin = 100000;
         GameManager.totalGem = 120;
         int stones = GameManager.totalStone, bigExp = GameManager.numberItems[0];
