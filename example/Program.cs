@@ -107,7 +107,8 @@ public static class Program
             if (reached.Count == 0) return method + " on " + target.name + " is covered by " + Cover(shown[0].gameObject);
             return reached.Any(b => b.SimulateClick()) ? null : method + " on " + target.name + " is locked (its collider is off)";
         }
-        if (Cover(target) != null) return method + " on " + target.name + " is covered by " + Cover(target);
+        string cover = Cover(target);
+        if (cover != null) return method + " on " + target.name + " is covered by " + cover;
         var button = new GameObject(method);
         bool sent = Scenes.Button(button, target, method, index).SimulateClick();
         UnityEngine.Object.DestroyImmediate(button);
