@@ -80,9 +80,15 @@ public class InstanceEnemy : MonoBehaviour
         return !GameManager.isEndless && GameManager.stage == stageEscort;
     }
 
-    IEnumerator Waves()
+    IEnumerator Waves(bool afterHit = false)
     {
         isSpawning = true;
+        // A boss falls inside the hit that killed it, which may still be going over GameManager.Enemy: its waves
+        // begin on the next frame.
+        if (afterHit)
+        {
+            yield return null;
+        }
         int map = (GameManager.isEndless ? GameManager.stageEndless : GameManager.stage) / 10;
         for (int wave = 0; ; wave++)
         {
@@ -155,7 +161,7 @@ public class InstanceEnemy : MonoBehaviour
     /// </summary>
     public void AfterKillBoos()
     {
-        StartCoroutine(Waves());
+        StartCoroutine(Waves(true));
     }
 
     /// <summary>
