@@ -1,4 +1,5 @@
 // The menu prefabs as the editor would hold them: the game's classes with blank art and their buttons.
+using System.Linq;
 using UnityEngine;
 
 public static class Prefabs
@@ -101,8 +102,13 @@ public static class Prefabs
         {
             var skill = Scenes.Add<SkillController>("Menu/0", 8, ("BtnOn", 3), ("btnOFF", 3), ("systemSkill", 3));
             skill.Player.AddComponent<SkeletonAnimation>().skeletonDataAsset = Battle.HeroArt();
-            // The skills tab holds the skills and the upgrade panel, which shows the picked skill (OnclickSkill) and its upgrade button.
-            skill.btnUpgradeSkill.parent = skill.systemUpgrade.transform;
+            // The skills tab holds the hero's stats, the skills and the upgrade panel, which shows the picked skill (OnclickSkill)
+            // and its upgrade button.
+            foreach (var part in new Component[] { skill.btnUpgradeSkill, skill.spriteIconSkill, skill.spriteCoinAndGem, skill.textMeshnameSkill, skill.textMeshLvNow,
+                skill.textMeshLvAfter, skill.textMeshDamageNow, skill.textMeshDamageAfter, skill.textMeshPrice, skill.LVAfter.transform })
+                part.transform.parent = skill.systemUpgrade.transform;
+            foreach (var part in new Component[] { skill.textMeshLvPlayer, skill.textMeshMaxEXP, skill.textMeshExpPlayer, skill.clipEXP }.Concat(skill.TexhMeshInfoPlayer))
+                part.transform.parent = skill.systemSkill[0].transform;
             Scenes.Button(skill.btnUpgradeSkill.gameObject, skill.gameObject, "OnclickUpgradeSkill");
             skill.systemUpgrade.transform.parent = skill.systemSkill[0].transform;
             skill.systemUpgrade.SetActive(false);
@@ -173,7 +179,13 @@ public static class Prefabs
             var upgrade = Scenes.Add<SystemUpgradeController>("Menu/2", 2, ("BoxAllItem", 40));
             for (int i = 0; i < 40; i++) Scenes.Button(Tile(upgrade.BoxAllItem[i], i).gameObject, upgrade.gameObject, "OnclickItemUpgrade");
             Scenes.Box(upgrade.dialogShop, upgrade.gameObject, "OnclickCloseDialog", "OnclickShop");
-            // The level upgrade tab (0, shown first) and the star craft tab (1) hold their buttons.
+            // The level upgrade tab (0, shown first) and the star craft tab (1) hold their buttons and what they show.
+            foreach (var part in new Component[] { upgrade.BoxItem.transform, upgrade.textMeshStoneNeed, upgrade.textMeshStoneAll, upgrade.textMeshCoinNeed,
+                upgrade.textMeshGemNeed, upgrade.textMeshInfoUpLvNow, upgrade.textMeshInfoUpLvAfter })
+                part.transform.parent = upgrade.systemUpgrade[0].transform;
+            foreach (var part in new Component[] { upgrade.spriteManhGhep, upgrade.spriteCoinAndGemCraft, upgrade.NumberManhGhepMax, upgrade.NumberManhGhepProgress,
+                upgrade.textMeshpriceCraft }.Concat(upgrade.textMeshInfoUpStarNow).Concat(upgrade.textMeshInfoUpStarAfter).Concat(upgrade.BoxItemCraft.Select(b => b.transform)))
+                part.transform.parent = upgrade.systemUpgrade[1].transform;
             Scenes.Buttons(upgrade.systemUpgrade[0], upgrade.gameObject, "OnclickBtnUpgradeLevelCoin", "OnclickBtnUpgradeLevelGem");
             Scenes.Buttons(upgrade.systemUpgrade[1], upgrade.gameObject, "OnClickCraft");
             upgrade.systemUpgrade[1].SetActive(false);
@@ -234,14 +246,23 @@ public static class Prefabs
             var shop = Scenes.Add<ShopController>("Menu/5", 9, ("BtnOn", 5), ("btnOFF", 5), ("systemShop", 5));
             var units = Host.Blank(shop.systemShop[1].AddComponent<ShopUnitController>());
             // The previews play their attack (AllAnimShopController); a buy button shows while the hero or unit is not owned.
-            // The heroes' cards sit in the heroes' tab, the units' in theirs.
+            // The heroes' cards sit in the heroes' tab, the units' in theirs. A hero's card turns between its face (PL: the
+            // preview, tapped to attack, and its info button) and its items (itemPlayer, tapped to turn back); its buy
+            // button holds its label and price.
             for (int i = 0; i < 9; i++)
             {
-                shop.AllPlayer[i].transform.parent = shop.systemShop[0].transform;
+                shop.systemCharacter[i].transform.parent = shop.systemShop[0].transform;
+                shop.PL[i].transform.parent = shop.itemPlayer[i].transform.parent = shop.systemCharacter[i].transform;
+                shop.AllPlayer[i].transform.parent = shop.PL[i].transform;
                 shop.btnBuy[i].transform.parent = shop.systemShop[0].transform;
+                shop.textMeshBuyPlayer[i].transform.parent = shop.pricePlayer[i].transform.parent = shop.btnBuy[i].transform;
                 shop.AllPlayer[i].AddComponent<AllAnimShopController>();
                 Battle.Skeleton(shop.AllPlayer[i].transform, Battle.HeroArt());
                 Scenes.Button(shop.btnBuy[i], shop.gameObject, "OnclickBuyPlayer", i);
+                Scenes.Button(shop.AllPlayer[i], shop.gameObject, "OnclickCharacter", i);
+                Scenes.Button(shop.PL[i], shop.gameObject, "OnclickInfoCharacter", i);
+                Scenes.Button(shop.itemPlayer[i], shop.gameObject, "OnclickRotate", i);
+                shop.itemPlayer[i].SetActive(false);
             }
             for (int i = 0; i < 8; i++)
             {

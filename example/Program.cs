@@ -63,6 +63,9 @@ public static class Program
         }
         if (words.Length < 2) return "say what: tap, touch, doubletap, hold, release, type, swipe, look or wait (see README)";
         if (target == null) return "nothing named " + words[1] + " is on screen";
+        // A tap on an object, a touch or a hold lands on the object itself, where the front-most collider takes it.
+        string cover = verb == "touch" || verb == "doubletap" || verb == "hold" || verb == "tap" && words.Length == 2 ? Cover(target) : null;
+        if (cover != null) return words[1] + " is covered by " + cover;
         switch (verb)
         {
             case "tap":
@@ -70,8 +73,6 @@ public static class Program
                 {
                     var button = target.GetComponent<tk2dUIItem>();
                     if (button == null) return words[1] + " is not a button: say the method to send it";
-                    string cover = Cover(target);
-                    if (cover != null) return words[1] + " is covered by " + cover;
                     return button.SimulateClick() ? null : words[1] + " is locked (its collider is off)";
                 }
                 int index = -1;
@@ -152,7 +153,7 @@ public static class Program
     }
 
     // What the screen shows under the object, or under each popup open: its texts (tk2d's and the names' TextMesh), then
-    // its buttons on screen by name.
+    // the buttons on screen there that a tap reaches, by name.
     static string Look(GameObject under)
     {
         var roots = under != null ? new List<GameObject> { under } : Popups();
@@ -167,7 +168,7 @@ public static class Program
                 string text = g.GetComponent<tk2dTextMesh>()?.text ?? g.GetComponent<TextMesh>()?.text;
                 if (!string.IsNullOrEmpty(text)) lines.Add("  " + g.name + ": " + text.Replace("\n", " "));
             }
-            var buttons = shown.Where(g => g.GetComponent<tk2dUIItem>() != null && g.GetComponent<Collider>()?.enabled == true).Select(g => g.name).ToList();
+            var buttons = shown.Where(g => g.GetComponent<tk2dUIItem>() != null && g.GetComponent<Collider>()?.enabled == true && Cover(g) == null).Select(g => g.name).ToList();
             lines.Add("  buttons: " + (buttons.Count > 0 ? string.Join(", ", buttons) : "none"));
         }
         return string.Join("\n", lines);

@@ -23,6 +23,7 @@ public static class Pvp
         Host.Prefab("Menu/7", () =>
         {
             var board = Scenes.Add<BoardPVPController>("Menu/7", 8, ("UnitSelected", 2), ("SkillSelected", 2));
+            board.textMeshQuestion.transform.parent = board.Bg_Notifice.transform;
             return Prefabs.Loadout(board, board.boxUnit, board.boxSkill, board.UnitSelected, board.SkillSelected, board.slotUnit, board.slotSkill, board.Bg_Notifice);
         });
         Host.Prefab("Menu/SelectTargetPVP", () =>

@@ -295,6 +295,7 @@ public class BattleTests
         World.Click(Battle.UI.gameObject, "OnclickPause");
         Assert.Equal(0, Time.timeScale);
         var pause = World.Find<SystemPauseController>();
+        Assert.Equal("BtnRight is covered by GamePlay/SystemPause", Program.Act("hold BtnRight", out _));
         var x = GameManager.Enemy[0].transform.position.x;
         Host.Run(1);
         Assert.Equal(x, GameManager.Enemy[0].transform.position.x);

@@ -41,6 +41,9 @@ public class HeroTests
         Assert.Equal(0, Menu.textMeshCoin.color.g);
         Host.Run(0.5f);
         Assert.Equal(1, Menu.textMeshCoin.color.g);
+        // The closed upgrade panel's texts hide with it.
+        World.Click(skill.gameObject, "OnTap");
+        Assert.DoesNotContain("textMeshPrice", World.Log(() => World.Act("look Menu/0")));
         World.NoErrors();
     }
 
@@ -268,6 +271,9 @@ public class HeroTests
         World.Click(upgrade.gameObject, "OnclickItemUpgrade", 5);
         World.Click(upgrade.gameObject, "OnClickCraft");
         Assert.Equal(14, World.Notice());
+        // The craft tab's texts hide with it.
+        World.Click(upgrade.gameObject, "OnclickbtnUpgrade", 0);
+        Assert.DoesNotContain("textMeshpriceCraft", World.Log(() => World.Act("look Menu/2")));
         World.NoErrors();
     }
 }

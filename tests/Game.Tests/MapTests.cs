@@ -83,10 +83,11 @@ public class MapTests
         Assert.NotNull(Program.Tap(battle.gameObject, "OnclickOK"));
         Assert.True(battle.slotUnit.GetComponent<tk2dUIItem>().SimulateClick());
         Assert.True(battle.Bg_Notifice.activeSelf);
-        // What the player sees of the open popups: the stage's rewards and the confirm box's buttons.
+        // What the player sees of the open popups: the stage's rewards and only the confirm box's buttons.
         string shown = World.Log(() => World.Act("look"));
         Assert.Contains("textMeshBonusCoin: " + GameManager.BonusCoinStage[0], shown);
         Assert.Contains("OnclickOK, OnclickNO", shown);
+        Assert.DoesNotContain("slotUnit", shown);
         // The box covers the rest of its popup, and the popup the map behind it.
         Assert.Equal("OnclickBuySlotSkill on Menu/Battle(Clone) is covered by Bg_Notifice", Program.Tap(battle.gameObject, "OnclickBuySlotSkill"));
         Assert.NotNull(Program.Tap(battle.gameObject, "OnclickClose"));

@@ -137,6 +137,8 @@ public class PvpTests
         Assert.Equal(0, GameManager.totalGem);
         Assert.Equal(10, GameManager.numberBattle);
         Assert.Equal("10", board.textMeshnumberBattle.text);
+        // The answered box's question hides with it.
+        Assert.DoesNotContain("textMeshQuestion", World.Log(() => World.Act("look Menu/7")));
         World.NoErrors();
     }
 

@@ -38,6 +38,13 @@ public class ShopTests
         // The card's preview plays the hero's own attack.
         World.Click(shop.gameObject, "OnclickCharacter", 6);
         Assert.Equal("attackPanda", shop.AllPlayer[6].GetComponentInChildren<SkeletonAnimation>().AnimationName);
+        // A card turns to its items and back.
+        World.Click(shop.gameObject, "OnclickInfoCharacter", 2);
+        Host.Run(0.6f);
+        Assert.True(shop.itemPlayer[2].activeSelf);
+        World.Click(shop.gameObject, "OnclickRotate", 2);
+        Host.Run(0.6f);
+        Assert.True(shop.PL[2].activeSelf);
         World.NoErrors();
     }
 
@@ -46,6 +53,9 @@ public class ShopTests
     {
         var shop = Shop(2);
         var items = shop.systemShop[2].GetComponent<ShopItemController>();
+        // The hero cards and their labels sit in the heroes tab, which has not been shown.
+        Assert.Equal("OnclickCharacter on Menu/5(Clone) is not on screen", Program.Tap(shop.gameObject, "OnclickCharacter", 1));
+        Assert.DoesNotContain("textMeshBuyPlayer", World.Log(() => World.Act("look Menu/5")));
         GameManager.totalCoin = 50000;
         World.Click(items.gameObject, "OnclickItem", 0);
         World.Click(items.gameObject, "OnclickBuyItem");
