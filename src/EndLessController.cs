@@ -111,7 +111,7 @@ public class EndLessController : MonoBehaviour
     }
     /// <summary>
     /// The reset costs 100 gems and runs only when totalGem is at least 100. Otherwise the question
-    /// just closes. On reset, the selection returns to map 0.
+    /// just closes. On reset, the selection returns to map 0 and maps 1..5 lock again.
     /// </summary>
     private void OnclickOK()
     {
@@ -119,6 +119,11 @@ public class EndLessController : MonoBehaviour
         {
             GameManager.totalGem -= 100;
             GameManager.key_endless = 0;
+            for (int i = 1; i < Map.Length; i++)
+            {
+                Map[i].enabled = false;
+                Locked[i].SetActive(true);
+            }
             checkSelect(0);
             CheckMap();
         }

@@ -208,10 +208,12 @@ public class ShopController : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Second half of the flip to details: hides PL and shows the item face.
+    /// Second half of the flip to details: hides PL and shows the item face, unless a tap in the
+    /// meantime cleared the flipped id and turned the card back.
     /// </summary>
     void RotateAgain() //xoay xoay
     {
+        if (indexCharacter == -1) return;
         systemCharacter[indexCharacter].transform.DORotate(Vector3.zero, 0.25f, RotateMode.Fast).SetEase(Ease.Linear);
         PL[indexCharacter].SetActive(false);
         itemPlayer[indexCharacter].SetActive(true);

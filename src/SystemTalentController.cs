@@ -106,8 +106,7 @@ public class SystemTalentController : MonoBehaviour {
     void SetInfoTalent()
     {
         // Talent 7 in trees 0 and 1 is a duration in seconds. In tree 2, talents 0, 3 and 4 are
-        // seconds, and talent 7 has no value shown. Note that the first test already catches
-        // talent 7, so the talent == 7 branch is never reached.
+        // seconds, and talent 7 has no value shown.
         switch(idbtnTalent)
         {
             case 0:
@@ -129,7 +128,7 @@ public class SystemTalentController : MonoBehaviour {
                 textMeshInfoTalent.ToString();
                 break;
             case 2:
-                if (talent != 0 && talent != 3 && talent != 4)
+                if (talent != 0 && talent != 3 && talent != 4 && talent != 7)
                 {
                     textMeshInfoTalent.text = nameMissionTalent3[talent] + " " + GameManager.InfoTalent3[talent][GameManager.levelTalent3[talent]].ToString() + " %";
                 }

@@ -19,19 +19,17 @@ public class UnitShopAnimController : MonoBehaviour
 	{
 		skeletonUnit.state.Complete += AnimationComplete;
 		skeletonUnit.state.Event += ActiveSkill;
-		skeletonUnit.state.Start += delegate
-		{
-			skeletonUnit.skeleton.SetToSetupPose ();
-		};
+		skeletonUnit.state.Start += SetupPose;
+	}
+	void SetupPose(Spine.AnimationState state, int trackIndex)
+	{
+		skeletonUnit.skeleton.SetToSetupPose ();
 	}
 	void DisUnit()
 	{
 		skeletonUnit.state.Complete -= AnimationComplete;
 		skeletonUnit.state.Event -= ActiveSkill;
-		skeletonUnit.state.Start -= delegate
-		{
-			skeletonUnit.skeleton.SetToSetupPose ();
-		};
+		skeletonUnit.state.Start -= SetupPose;
 	}
 	public void SetAnimationUnit(string folder,int idUnit)
 	{

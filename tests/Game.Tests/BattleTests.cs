@@ -363,6 +363,7 @@ public class BattleTests
         GameManager.key_endless = 12;
         var menu = World.Boot();
         World.Click(menu.gameObject, "OnclickbtnRight", 6);
+        Host.Run(0.5f);
         var endless = World.Find<EndLessController>();
         GameManager.totalGem = 99;
         Assert.NotNull(Program.Tap(endless.gameObject, "OnclickOK"));
@@ -375,6 +376,9 @@ public class BattleTests
         World.Click(endless.gameObject, "OnclickOK");
         Assert.Equal(0, GameManager.key_endless);
         Assert.Equal(0, GameManager.totalGem);
+        // Map 1 was opened by the progress the reset took back.
+        Assert.False(endless.Map[1].enabled);
+        Assert.True(endless.Locked[1].activeSelf);
         World.NoErrors();
     }
 }
