@@ -81,7 +81,7 @@ public static class Scenes
 
     static void Loading(string name, int type)
     {
-        var loading = Add<LoadingGamePlayController>(name, 4);
+        var loading = Add<LoadingGamePlayController>(name, 4, ("spriteIconItem", 5), ("textMeshIncreaseItem", 2));
         loading.typeLoading = type;
         loading.clipBar.ClipRect = new Rect(-1, 0, 1, 1);
     }

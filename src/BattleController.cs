@@ -149,8 +149,9 @@ public class BattleController : MonoBehaviour
             }
         }
         checkPickUnit();
-        // In the tutorial the pointer moves on to the first skill button after any unit click.
-        if(GameManager.Tutorial == 0)
+        // In the tutorial the pointer, once spawned, moves on to the first skill button after any
+        // unit click.
+        if(GameManager.Tutorial == 0 && tu != null)
         {
             tu.transform.position = posSkill1.position;
         }
@@ -241,8 +242,9 @@ public class BattleController : MonoBehaviour
             }
         }
         checkPickSkill();
-        // In the tutorial the pointer moves on to the battle button after a skill click.
-        if (GameManager.Tutorial == 0)
+        // In the tutorial the pointer, once spawned, moves on to the battle button after a skill
+        // click.
+        if (GameManager.Tutorial == 0 && tu != null)
         {
             tu.transform.position = posBattle.position;
         }

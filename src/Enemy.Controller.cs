@@ -606,8 +606,8 @@ public class EnemyController : MonoBehaviour {
                 case 21: Kill2Phia(30, 100000000); break;
                 case 22: _EffFire = Instantiate(Resources.Load("GamePlay/EffPhut"), transform.position - new Vector3(5, 1.2f, 0), Quaternion.identity) as GameObject; break;
                 case 23:
-                    // This uses the last ray hit for placement, so it needs hit.collider to be
-                    // non-null when the event fires.
+                    // This uses the last ray hit for placement; with the target gone, no effect.
+                    if (hit.collider != null)
                     UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("GamePlay/EffNM"), hit.collider.transform.position - new UnityEngine.Vector3(0, 0.2f, 0), UnityEngine.Quaternion.identity);
                     break;
                 case 38: KillTarget(4, damageEnemy * 2); break;
@@ -815,7 +815,7 @@ public class EnemyController : MonoBehaviour {
                     // A healer picks the first enemy in the list whose CurrentH is above its live
                     // health, that sits to its left and is within 4 units on x. It only looks in
                     // the direction of the march.
-                    if (GameManager.Enemy[i].GetComponent<EnemyController>().HealthMaxEnemy < GameManager.Enemy[i].GetComponent<EnemyController>().CurrentH && GameManager.Enemy[i].transform.position.x < transform.position.x && distanceBuff < 4)
+                    if (GameManager.Enemy[i].tag != "Pig" && GameManager.Enemy[i].GetComponent<EnemyController>().HealthMaxEnemy < GameManager.Enemy[i].GetComponent<EnemyController>().CurrentH && GameManager.Enemy[i].transform.position.x < transform.position.x && distanceBuff < 4)
                     {
                         target = GameManager.Enemy[i];
                         break;
@@ -1019,6 +1019,8 @@ public class EnemyController : MonoBehaviour {
         // reaches zero.
         if (HealthMaxEnemy <= 0 && isDeath == false)//nếu máu <=0 thì enemy chết, isDie =true để quái k chạy nữa, chuyển qua state 'die'
         {
+            // Type 12's first death revives it, so only its second one counts as a kill.
+            if (typeOfEnemy != 12 || countDie > 0)
             GameManager.countEnemy++;
             if (typeOfEnemy < 38)
             {

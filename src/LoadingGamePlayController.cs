@@ -46,7 +46,6 @@ public class LoadingGamePlayController : MonoBehaviour
 		// if the previous scene left the game paused or slowed.
 		Time.timeScale = 1f;
 		this.randomHero = UnityEngine.Random.Range(0, 10);
-		this.randomHero = 8;
 		// nameImageHero and nameHero are parallel arrays of 10 entries, both indexed by
 		// randomHero, so any hero index must stay below 10.
 		this.spriteHero.SetSprite(this.nameImageHero[this.randomHero]);
@@ -111,6 +110,7 @@ public class LoadingGamePlayController : MonoBehaviour
 				this.textMeshDesBlackSword.text = "Turned into a terrible dark player to attack.";
 			}
 			this.textMeshSkillBlackSword.Commit();
+			this.textMeshDesBlackSword.Commit();
 		}
 		base.StartCoroutine(this.EndLoading());
 	}

@@ -520,7 +520,7 @@ public class PlayerController : MonoBehaviour
         if (isDeath == false && isTake == false && GameManager.isWin == false && GameManager.isStop == false)
         {
             // isShied uses hit2 from the previous frame, because the rays are cast just below.
-            if (hit2.collider != null)
+            if (hit2.collider != null || isHoiSinh)
             {
                 isShied = true;
             }
@@ -799,7 +799,7 @@ public class PlayerController : MonoBehaviour
             isSkill1 = true;
             isAttack = false;
             // Starts the 32 s cooldown, which disables the button and plays the dark overlay.
-            StartCoroutine(countDownSkill(0));
+            countDownSkills[0] = StartCoroutine(countDownSkill(0));
             // Skill id 0 (whirlwind) leaves isSkill false. That lets the hero keep moving while it
             // spins, since the run branches only check isSkill.
             if (GameManager.skillBattle[0] != 0)
@@ -824,7 +824,7 @@ public class PlayerController : MonoBehaviour
         {
             isSkill2 = true;
             isAttack = false;
-            StartCoroutine(countDownSkill(1));
+            countDownSkills[1] = StartCoroutine(countDownSkill(1));
             if (GameManager.skillBattle[1] != 0)
             {
                 isSkill = true;
@@ -859,6 +859,7 @@ public class PlayerController : MonoBehaviour
     public tk2dSprite auto;
     public GameObject Atk;
     public BoxCollider[] boxMove, Boxskill;
+    Coroutine[] countDownSkills = new Coroutine[2];
     IEnumerator countDownSkill(int count)
     {
         layerMaskBlack[count].SetActive(true);
@@ -1137,18 +1138,22 @@ public class PlayerController : MonoBehaviour
         countdown1();
         for (int i = 0; i < 2; i++)
         {
+            if (countDownSkills[i] != null) StopCoroutine(countDownSkills[i]);
             layerMaskBlack[i].SetActive(false);
             Boxskill[i].enabled = true;
         }
         ultimate.Recover();
     }
 
+    bool isHoiSinh;
     IEnumerator AfterHoiSinh()
     {
-        // isShied makes get_hitEnemy skip damage. Update also rewrites it each frame from hit2, so
-        // this only holds while the game loop leaves it.
+        // isShied makes get_hitEnemy skip damage. Update rewrites it each frame from hit2, and
+        // keeps it on while isHoiSinh holds.
+        isHoiSinh = true;
         isShied = true;
         yield return new WaitForSeconds(2f);
+        isHoiSinh = false;
         isShied = false;
     }
 }

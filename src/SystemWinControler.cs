@@ -317,8 +317,8 @@ public class SystemWinControler : MonoBehaviour
     }
     void OnclickNext()
     {
-        // Sets the next stage index without checking it against the last stage.
-        GameManager.stage = crrstg + 1;
+        // Sets the next stage index; after the last stage, 59, it stays there.
+        GameManager.stage = crrstg < 59 ? crrstg + 1 : 59;
         SceneManager.LoadScene("LoadingGamePlay");
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using DG;
 using DG.Tweening;
 /// <summary>
-/// Floating damage number: pops to 1.8x scale, turns red on a crit and is destroyed after 0.5 s.
+/// Floating damage number: pops to 1.8x scale and back, turns red on a crit and is destroyed after 0.5 s.
 /// </summary>
 public class TextmeshBlood : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class TextmeshBlood : MonoBehaviour
     {
         // SetUpdate(true) runs the pop on unscaled time, so it still plays while the game is
         // paused or slowed.
-        transform.DOScale(1.8f, 0.25f).SetEase(Ease.Linear).SetLoops(1,LoopType.Yoyo).SetUpdate(true);
+        transform.DOScale(1.8f, 0.25f).SetEase(Ease.Linear).SetLoops(2,LoopType.Yoyo).SetUpdate(true);
 
         if (isCrit == true)
         {

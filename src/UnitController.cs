@@ -10,8 +10,8 @@ public class UnitController : MonoBehaviour
 
     int[][] damageSkill = new int[][]
     {
-        new int[]{ 250, 280, 310, 350, 390, 437, 497, 557, 605, 665, 781, 925, 1088, 1248, 1410, 1618,1978 },
-        new int[] { 293, 320, 350, 388, 432, 476, 536, 620, 720, 826, 950, 1122, 2454, 1600, 1954, 2386 },
+        new int[]{ 250, 280, 310, 350, 390, 437, 497, 557, 605, 665, 781, 925, 1088, 1248, 1410, 1618,1978,1978,1978,1978,1978 },
+        new int[] { 293, 320, 350, 388, 432, 476, 536, 620, 720, 826, 950, 1122, 1454, 1600, 1954, 2386, 2386, 2386, 2386, 2386, 2386 },
         new int[] { 104, 109, 113, 117, 120, 124, 128, 132, 136, 140, 144, 148, 153,157,161,165,169,173,177,180,180},
         new int[] { 120,130,140,150,160,170,180,190,200,210,220,230,240,250,260,270,280,290,300,320,320},
         new int[] { 415,467,515,596,692,805,919,1089,1305,1580,1931,2400,2955,3690,4641,5861,7430,9450,12050,17000,17000},
@@ -358,7 +358,7 @@ public class UnitController : MonoBehaviour
             if (GameManager.Enemy[i])
             {
                 distance = Vector3.Distance(transform.position, GameManager.Enemy[i].transform.position);
-                if (distance < 5 && GameManager.Enemy[i].transform.position.x > transform.position.x)
+                if (distance < 5 && GameManager.Enemy[i].transform.position.x > transform.position.x && GameManager.Enemy[i].gameObject.tag != "Pig")
                 {
                     GameManager.Enemy[i].gameObject.GetComponent<EnemyController>().Taken();
                 }
@@ -455,6 +455,7 @@ public class UnitController : MonoBehaviour
                             {
                                 skeletonUnit.state.SetAnimation(0, AnimationUnit[6], false);
                                 UpDemon();
+                                GetComponent<BoxCollider2D>().enabled = false;
                             }
                         }
                     }else if(randomAttack ==6 || randomAttack ==7)
@@ -598,7 +599,8 @@ public class UnitController : MonoBehaviour
             Instantiate(Resources.Load("GamePlay/EffHit"), transform.position + new Vector3(0, 0.5f, 0), Quaternion.Euler(0, 0, Random.Range(0, 360)));
             // Shifts the bar left by the damage as a fraction of the cap in currentHealth. For
             // example, 100 damage against a cap of 400 moves x by -0.25. The shift applies only
-            // while alive, so the bar never moves after death.
+            // while alive and losing health, so the bar never moves after death.
+            if (typeOfUnit != 10 && !isShield)
             ClipHealthBar.ClipRect = new Rect(-damage / currentHealth + ClipHealthBar.ClipRect.x, 0, 1, 1);
         }
         if (healthMaxUnit <= 0&&!isDeath)
@@ -744,7 +746,14 @@ public class UnitController : MonoBehaviour
                 // 0 to 99 as the second argument.
                 if (distanceExplode < 3)
                 {
-                    GameManager.Enemy[i].gameObject.GetComponent<EnemyController>().get_hit(damageofUnit, Random.Range(0, 100),0);
+                    if (GameManager.Enemy[i].gameObject.tag == "Pig")
+                    {
+                        GameManager.Enemy[i].gameObject.GetComponent<PigController>().Get_hit();
+                    }
+                    else
+                    {
+                        GameManager.Enemy[i].gameObject.GetComponent<EnemyController>().get_hit(damageofUnit, Random.Range(0, 100),0);
+                    }
                 }
             }
         }

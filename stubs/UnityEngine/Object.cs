@@ -158,6 +158,7 @@ namespace UnityEngine
             Engine.Advance(co);
             return co;
         }
+        public void StopCoroutine(Coroutine routine) { routine.done = true; Engine.coroutines.Remove(routine); }
 
         public void Invoke(string methodName, float time)
         {

@@ -74,6 +74,56 @@ public class BattleTests
         World.NoErrors();
     }
 
+    static UnitController Unit(int type, float x)
+    {
+        var unit = (Object.Instantiate(Resources.Load("Unit/" + type)) as GameObject).GetComponent<UnitController>();
+        unit.transform.position = new Vector3(x, -1.8f, 0);
+        return unit;
+    }
+
+    // A handler of the game's own, as its animation event or skill reaches it.
+    static void Call(MonoBehaviour target, string method, params object[] args)
+    {
+        target.GetType().GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(target, args);
+    }
+
+    [Fact]
+    public void AUnitsFreezeAndDeathBlastAndAHealerPassOverAPig()
+    {
+        World.Fight(0);
+        Host.Step();
+        GameManager.Enemy[0].GetComponent<EnemyController>().ShowPig();
+        var pig = GameManager.Enemy.Last();
+        var healer = Object.Instantiate(Resources.Load("Enemy/5"), pig.transform.position + new Vector3(2, 0, 0), Quaternion.identity) as GameObject;
+        GameManager.Enemy.Add(healer);
+        var unit = Unit(2, pig.transform.position.x - 2);
+        Host.Run(0.6f);
+        Call(unit, "TakeEnemy");
+        Call(unit, "ExplodeWhenDie");
+        Assert.True(Host.RunUntil(() => !pig, 1));
+        World.NoErrors();
+    }
+
+    [Fact]
+    public void AUnitsSkillHitsHarderAtEachLevelUpTo40()
+    {
+        World.Fight(0);
+        var unit = Unit(1, 0);
+        var enemy = GameManager.Enemy[0].GetComponent<EnemyController>();
+        enemy.transform.position = new Vector3(3, -1.8f, 0);
+        Host.Step();
+        float Lost(int level)
+        {
+            GameManager.levelUnit[1] = level;
+            enemy.HealthMaxEnemy = 1000000;
+            Call(unit, "ActiveSkill", null, 0, new Spine.Event("skillAttack1"));
+            return 1000000 - enemy.HealthMaxEnemy;
+        }
+        Assert.True(Lost(24) < Lost(26));
+        Assert.True(Lost(40) >= Lost(38));
+        World.NoErrors();
+    }
+
     [Fact]
     public void TheLastStagesBossesFollowOneAnotherAndTheLastOneWins()
     {
@@ -84,8 +134,15 @@ public class BattleTests
             Assert.False(GameManager.isWin);
             Host.Run(2.1f);
         }
+        // Its skill lands where its ray last hit: here nothing is in reach.
+        Call(Enemy(23), "ActiveSkill", null, 0, new Spine.Event("skillAttack1"));
         KillBoss(23);
         Assert.True(GameManager.isWin);
+        // There is no stage after the last one: Next plays it again.
+        Assert.True(Host.RunUntil(() => World.Find<SystemWinControler>() != null, 3));
+        World.Click(World.Find<SystemWinControler>().gameObject, "OnclickNext");
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "GamePlay", 3));
+        Assert.Equal(59, GameManager.stage);
         World.NoErrors();
     }
 
@@ -267,10 +324,14 @@ public class BattleTests
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(49, GameManager.totalGem);
         GameManager.totalGem = 50;
+        // Talent 2 shields the revived hero for 2 s.
+        GameManager.levelTalent2[2] = 1;
         World.Click(Battle.UI.gameObject, "OnclickOK");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(0, GameManager.totalGem);
         Assert.False(Battle.UI.Question.activeSelf);
+        Host.Step();
+        Battle.Player.get_hitEnemy(1000, null);
         Host.Step();
         Assert.Equal("2497", Battle.Player.textMeshHealthProgress.text);
         World.NoErrors();

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -32,6 +33,14 @@ public class MapTests
         Host.Step();
         Assert.Equal("LoadingGamePlay", SceneManager.GetActiveScene().name);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "GamePlay", 3));
+        // The loading screen shows a hero drawn at random, with his items or skills.
+        var heroes = Enumerable.Range(0, 20).Select(i =>
+        {
+            Host.LoadScene("LoadingGamePlay");
+            Host.Step();
+            return World.Find<LoadingGamePlayController>().TextmeshNameHero.text;
+        }).Distinct().Count();
+        Assert.True(heroes > 1);
         World.NoErrors();
     }
 
