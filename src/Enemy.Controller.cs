@@ -1328,14 +1328,17 @@ public class EnemyController : MonoBehaviour {
                 break;
         }
     }
+    Coroutine endTaken;
     public void Taken()
     {
         isTake = true;
+        if (_Tree != null) Destroy(_Tree);
         _Tree = Instantiate(Resources.Load("GamePlay/Skill2Fu")) as GameObject;
         _Tree.transform.parent = transform;
         _Tree.transform.localPosition = Vector3.zero;
         // The enemy is rooted for 5 seconds and then released.
-        StartCoroutine(EndTaken());
+        if (endTaken != null) StopCoroutine(endTaken);
+        endTaken = StartCoroutine(EndTaken());
     }
 
     IEnumerator EndTaken()

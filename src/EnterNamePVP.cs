@@ -37,7 +37,7 @@ public class EnterNamePVP : MonoBehaviour
                 {
                     Loading = (GameObject)Instantiate(Resources.Load("LoadingConnection"), new Vector3(transform.position.x, transform.position.y, -3), Quaternion.identity);
                     GameManager.Myname = texhMeshCode.text;                   
-                    if (GameManager.avatar != null || GameManager.avatar !="")
+                    if (GameManager.avatar != null && GameManager.avatar !="")
                     {
                         StartCoroutine(CreateNewUserNOTFB(GameManager.UserID, GameManager.Myname, 1, Mycountry, MytimeZone, GameManager.avatar));  
 
@@ -143,6 +143,7 @@ public class EnterNamePVP : MonoBehaviour
         form.AddField("level", levelL);
         form.AddField("country", countryL);
         form.AddField("timeZone", timeZoneL);
+        form.AddField("avatar", urlAvatar);
         string url = "http://game-server.example/UserLogin.php";
         WWW w = new WWW(url, form);
         yield return w;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One match entry: opponent name, rank, country and the outcome flags read by SetHistory.
 /// </summary>
-public class InfoHistoryPVP : MonoBehaviour {
+public class InfoHistoryPVP {
 
 	public string nameComperit;
 	public int rankComperit;
@@ -12,7 +12,7 @@ public class InfoHistoryPVP : MonoBehaviour {
 	public int isAttack;
 
 	/// <summary>
-	/// Built with new, so none of the MonoBehaviour lifecycle applies to it.
+	/// A plain object built with new, not a component.
 	/// </summary>
 	public InfoHistoryPVP(string nameComperit, int rankComperit, string countryComperit, int victory, int isAttack){
 		this.nameComperit = nameComperit;

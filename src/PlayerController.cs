@@ -151,7 +151,7 @@ public class PlayerController : MonoBehaviour
             Armorlittle = Armor + (int)((Armor * GameManager.InfoTalent2[2][GameManager.levelTalent2[2]]) / 100f);
         }
         // Two armour curves. Up to 10000: rate = 1 - 0.0004a/(0.0004a+1). Above it, a flatter
-        // curve: armour 20000 gives 1.4 / 2.6 ≈ 0.538 blocked, so a rate of ≈ 0.462.
+        // curve: armour 20000 gives 14 / 15.2 ≈ 0.921 blocked, so a rate of ≈ 0.079.
         if (Armor <= 10000)
         {
             Ratearmor = 1 - (Armor * 0.0004f) / ((Armor * 0.0004f) + 1);
@@ -159,8 +159,8 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            Ratearmor = 1 - (Armor * 0.00007f) / ((Armor * 0.00007f) + 1.2f);
-            RatearmorLittle = 1 - (Armorlittle * 0.00007f) / ((Armorlittle * 0.00007f) + 1.2f);
+            Ratearmor = 1 - (Armor * 0.0007f) / ((Armor * 0.0007f) + 1.2f);
+            RatearmorLittle = 1 - (Armorlittle * 0.0007f) / ((Armorlittle * 0.0007f) + 1.2f);
         }
         // From here on currentHealth is the health cap and healthMaxPlayer is the health that
         // drops. The health bar and the HP text follow that split.
@@ -698,7 +698,7 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            if (isTake == true || GameManager.isStop == true)
+            if ((isTake == true || GameManager.isStop == true) && isDeath == false)
             {
                 SetAnim("idle", true);
             }
@@ -986,16 +986,19 @@ public class PlayerController : MonoBehaviour
             clipHealth.ClipRect = new Rect(0, 0, 1, 1);
         }
     }
+    Coroutine endTaken;
     /// <summary>
     /// While taken, Update ignores input and plays idle. The skill buttons are locked too, for 5 s.
     /// </summary>
     public void Taken()
     {
         isTake = true;
+        if (_Tree != null) Destroy(_Tree);
         _Tree = Instantiate(Resources.Load("GamePlay/Skill2Fu")) as GameObject;
         _Tree.transform.parent = transform;
         _Tree.transform.localPosition = Vector3.zero;
-        StartCoroutine(EndTaken());
+        if (endTaken != null) StopCoroutine(endTaken);
+        endTaken = StartCoroutine(EndTaken());
     }
     public void EndGame()
     {

@@ -364,10 +364,10 @@ public class PlayerEnemyPVP : MonoBehaviour
 		}
 		else
 		{
-			// Flatter curve above 5000. For example, Armor 10000 gives 0.7 / 8.2 ≈ 0.085, so about
-			// 91.5% of the damage gets through.
-			Ratearmor = 1f - Armor * 7E-05f / (Armor * 0.0007f + 1.2f);
-			RatearmorLittle = 1f - Armorlittle * 7E-05f / (Armorlittle * 0.0007f + 1.2f);
+			// Flatter curve above 5000. For example, Armor 10000 gives 7 / 8.2 ≈ 0.854, so about
+			// 14.6% of the damage gets through.
+			Ratearmor = 1f - Armor * 0.0007f / (Armor * 0.0007f + 1.2f);
+			RatearmorLittle = 1f - Armorlittle * 0.0007f / (Armorlittle * 0.0007f + 1.2f);
 		}
 		currentHealth = healthMaxPlayer;
 		if (GameManager.levelTalent2EnemyPVP[5] > 0)
@@ -692,7 +692,7 @@ public class PlayerEnemyPVP : MonoBehaviour
 		}
 		else
 		{
-			if (isTake || GameManager.isStop)
+			if ((isTake || GameManager.isStop) && !isDeath)
 			{
 				SetAnim("idle", true);
 				return;
@@ -828,6 +828,7 @@ public class PlayerEnemyPVP : MonoBehaviour
 		if (healthMaxPlayer <= 0f && !isDeath)
 		{
 			isDeath = true;
+			CancelInvoke("recoverHealth");
 			healthMaxPlayer = 0f;
 			SetAnim("dead2", true);
 			GetComponent<Rigidbody2D>().velocity = Vector2.zero;
@@ -868,14 +869,17 @@ public class PlayerEnemyPVP : MonoBehaviour
 		clipHealth.ClipRect = new Rect(0f, 0f, 1f, 1f);
 	}
 
+	Coroutine endTaken;
 	public void Taken()
 	{
 		isTake = true;
+		if (_Tree != null) Destroy(_Tree);
 		_Tree = Object.Instantiate(Resources.Load("GamePlay/Skill2Fu")) as GameObject;
 		_Tree.transform.parent = base.transform;
 		_Tree.transform.localPosition = Vector3.zero;
 		// Holds the hero idle for 5 s, then removes the attached effect if it still exists.
-		StartCoroutine(EndTaken());
+		if (endTaken != null) StopCoroutine(endTaken);
+		endTaken = StartCoroutine(EndTaken());
 	}
 
 	private IEnumerator EndTaken()

@@ -130,8 +130,8 @@ public class PlayerPVPController : MonoBehaviour
         }
         else
         {
-            Ratearmor = 1 - (Armor * 0.00007f / (Armor * (0.0007f) + 1.2f));
-            RatearmorLittle = 1 - (Armorlittle * 0.00007f / (Armorlittle * (0.0007f) + 1.2f));
+            Ratearmor = 1 - (Armor * 0.0007f / (Armor * (0.0007f) + 1.2f));
+            RatearmorLittle = 1 - (Armorlittle * 0.0007f / (Armorlittle * (0.0007f) + 1.2f));
         }
         // currentHealth keeps the maximum from here on. Clip and buff maths divide by it.
         currentHealth = healthMaxPlayer;
@@ -209,7 +209,7 @@ public class PlayerPVPController : MonoBehaviour
     }
     /// <summary>
     /// Clears every action flag, then fires a ready skill straight away. Skill 1 takes priority,
-    /// and skill 2 only fires when skill 1 isn't ready.
+    /// and skill 2 only fires when skill 1 isn't ready or its slot is empty.
     /// </summary>
     void FinishAnim()
     {
@@ -222,7 +222,7 @@ public class PlayerPVPController : MonoBehaviour
         {
             OnclickSkill1();
         }
-        else if (!canSkill1 && canSkill2 && GameManager.skillBattle[1] != -1)
+        else if (canSkill2 && GameManager.skillBattle[1] != -1)
         {
             OnclickSkill2();
         }
@@ -477,7 +477,7 @@ public class PlayerPVPController : MonoBehaviour
                 SetAnim(nameSkill[GameManager.skillBattle[1]], false);
             }
         }
-        else if (isTake || GameManager.isStop)
+        else if ((isTake || GameManager.isStop) && !isDeath)
         {
             SetAnim("idle", true);
         }
@@ -571,7 +571,7 @@ public class PlayerPVPController : MonoBehaviour
     private void countdown1()
     {
         countdownSkill2--;
-        if (countdownSkill2 >= 1)
+        if (countdownSkill2 >= 0)
         {
             Invoke("countdown1", 1);
             layerMaskBlack[1].GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0, -1f + countdownSkill2 / 32f, 1, 1);
@@ -633,6 +633,7 @@ public class PlayerPVPController : MonoBehaviour
         if (healthMaxPlayer <= 0 && !isDeath)
         {
             isDeath = true;
+            CancelInvoke("recoverHealth");
             healthMaxPlayer = 0;
             SetAnim("dead2", true);
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
@@ -676,6 +677,7 @@ public class PlayerPVPController : MonoBehaviour
             clipHealth.ClipRect = new Rect(0, 0, 1, 1);
         }
     }
+    Coroutine endTaken;
     /// <summary>
     /// Roots the hero for 5 seconds with a child effect. Update shows idle during that time, and
     /// the skill buttons ignore presses.
@@ -683,10 +685,12 @@ public class PlayerPVPController : MonoBehaviour
     public void Taken()
     {
         isTake = true;
+        if (_Tree != null) Destroy(_Tree);
         _Tree = Instantiate(Resources.Load("GamePlay/Skill2Fu")) as GameObject;
         _Tree.transform.parent = transform;
         _Tree.transform.localPosition = Vector3.zero;
-        StartCoroutine(EndTaken());
+        if (endTaken != null) StopCoroutine(endTaken);
+        endTaken = StartCoroutine(EndTaken());
     }
     IEnumerator EndTaken()
     {

@@ -153,6 +153,7 @@ public class SystemLosePVPController : MonoBehaviour {
 					Debug.Log (N ["Warning"] ["messageEN"].Value);
 				}
 			}
+			systemButton.SetActive (true);
 		}
 	}
 

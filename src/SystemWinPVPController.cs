@@ -151,6 +151,7 @@ public class SystemWinPVPController : MonoBehaviour {
 					Debug.Log (N ["Warning"] ["messageEN"].Value);
 				}
 			}
+			systemButton.SetActive (true);
 		}
 	}
 

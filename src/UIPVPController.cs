@@ -37,6 +37,10 @@ public class UIPVPController : MonoBehaviour {
 		GameManager.rate = 1;
 	}
 
+	void OnDestroy(){
+		UniRate.Instance.OnUserAttemptToRate -= OnUserAttemptToRate;
+	}
+
 	void InstanceUnit(){
 		if (GameManager.unitBattle [0] != -1) {
 			GameObject Unit = Instantiate (Resources.Load ("UnitPVP/" + GameManager.unitBattle [0]), new Vector3 (-4, -1.8f, 0), Quaternion.identity) as GameObject;
@@ -79,7 +83,8 @@ public class UIPVPController : MonoBehaviour {
 	void CheckUIMap(){
 
 		if (!GameManager.isEndless) {
-			idMap = GameManager.stage/10 + 1;
+			// The stage counter reaches 60 once the last stage is won; that shows the last map.
+			idMap = GameManager.stage < 60 ? GameManager.stage/10 + 1 : 6;
 		} else {
 			idMap = GameManager.stageEndless / 10 + 1;
 		}

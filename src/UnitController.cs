@@ -717,14 +717,17 @@ public class UnitController : MonoBehaviour
             bullet.GetComponent<BulletController>().damageBl = damageofUnit;
         }
     }
+    Coroutine endTaken;
     public void Taken()
     {
         // While taken, Update stops the unit for 5 s under a tree effect parented to it.
         isTake = true;
+        if (_Tree != null) Destroy(_Tree);
         _Tree =Instantiate(Resources.Load("GamePlay/Skill2Fu")) as GameObject;
         _Tree.transform.parent = transform;
         _Tree.transform.localPosition = Vector3.zero;
-        StartCoroutine(EndTaken());
+        if (endTaken != null) StopCoroutine(endTaken);
+        endTaken = StartCoroutine(EndTaken());
     }
     IEnumerator EndTaken()
     {

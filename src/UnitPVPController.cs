@@ -21,8 +21,8 @@ public class UnitPVPController : MonoBehaviour
     RaycastHit2D hit;
     int[][] damageSkill = new int[][]
     {
-        new int [] { 250, 280, 310, 350, 390, 437, 497, 557, 605, 665, 781, 925, 1088, 1248, 1410, 1618, 1978 },
-        new int [] { 293, 320, 350, 388, 432, 476, 536, 620, 720, 826, 950, 1122, 2454, 1600, 1954, 2386 },
+        new int [] { 250, 280, 310, 350, 390, 437, 497, 557, 605, 665, 781, 925, 1088, 1248, 1410, 1618, 1978, 1978, 1978, 1978, 1978 },
+        new int [] { 293, 320, 350, 388, 432, 476, 536, 620, 720, 826, 950, 1122, 1454, 1600, 1954, 2386, 2386, 2386, 2386, 2386, 2386 },
         new int [] { 104, 109, 113, 117, 120, 124, 128, 132, 136, 140, 144, 148, 153, 157, 161, 165, 169, 173, 177, 180, 180 },
         new int [] { 120, 130, 140, 150, 160, 170, 180, 190, 200, 210, 220, 230, 240, 250, 260, 270, 280, 290, 300, 320, 320 },
         new int [] { 415, 467, 515, 596, 692, 805, 919, 1089, 1305, 1580, 1931, 2400, 2955, 3690, 4641, 5861, 7430, 9450, 12050, 17000,17000 },
@@ -398,6 +398,7 @@ public class UnitPVPController : MonoBehaviour
                         {
                             skeletonUnit.state.SetAnimation(0, AnimationUnit[6], false);
                             UpDemon();
+                            GetComponent<BoxCollider2D>().enabled = false;
                         }
                     }
                     else if (randomAttack == 6 || randomAttack == 7)
@@ -515,8 +516,9 @@ public class UnitPVPController : MonoBehaviour
             GameObject _blood = Instantiate(Resources.Load("systemBlood"), transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(1.9f, 2.4f), 0), Quaternion.identity) as GameObject;
             _blood.GetComponent<TextmeshBlood>().Blood = damage;
             Instantiate(Resources.Load("GamePlay/EffHit"), transform.position + new Vector3(0, 0.5f, 0), Quaternion.Euler(0, 0, Random.Range(0, 360)));
-            // The bar shrinks by damage over the cap. For example, 500 damage against a 5000 cap
-            // moves it 0.1.
+            // The bar shrinks by damage over the cap, when health is lost. For example, 500 damage
+            // against a 5000 cap moves it 0.1.
+            if (typeOfUnit != 10 && !isShield)
             ClipHealthBar.ClipRect = new Rect(ClipHealthBar.ClipRect.x - (damage / currentHealth), 0, 1, 1);
         }
         if (healthMaxUnit <= 0 && !isDeath)
@@ -597,15 +599,18 @@ public class UnitPVPController : MonoBehaviour
         }
         bullet.GetComponent<BulletController>().targ = gameObject;
     }
+    Coroutine endTaken;
     public void Taken()
     {
-        // isTake freezes the unit in idle for 5 seconds. A second Taken starts another timer and
-        // replaces the effect reference.
+        // isTake freezes the unit in idle for 5 seconds. A second Taken replaces the effect and
+        // restarts the timer.
         isTake = true;
+        if (_Tree != null) Destroy(_Tree);
         _Tree = Instantiate(Resources.Load("GamePlay/Skill2Fu")) as GameObject;
         _Tree.transform.parent = transform;
         _Tree.transform.localPosition = Vector3.zero;
-        StartCoroutine(EndTaken());
+        if (endTaken != null) StopCoroutine(endTaken);
+        endTaken = StartCoroutine(EndTaken());
     }
     IEnumerator EndTaken()
     {

@@ -49,8 +49,8 @@ public class UnitPVPEnemyController : MonoBehaviour
 
     public GameObject _ClipHealth;
     int[][] damageSkill = new int[][] {
-        new int[]{250,280,310,350,390,437,497,557,605,665,781,925,1088,1248,1410,1618,1978 },
-        new int[]{293,320,350,388,432,476,536,620,720,826,950,1122,2454,1600,1954,2386},
+        new int[]{250,280,310,350,390,437,497,557,605,665,781,925,1088,1248,1410,1618,1978,1978,1978,1978,1978 },
+        new int[]{293,320,350,388,432,476,536,620,720,826,950,1122,1454,1600,1954,2386,2386,2386,2386,2386,2386},
         new int[]{104,109,113,117,120,124,128,132,136,140,144,148,153,157,161,165,169,173,177,180,180},
         new int[]{120,130,140,150,160,170,180,190,200,210,220,230,240,250,260,270,280,290,300,320,320},
         new int[]{415,467,515,596,692,805,919,1089,1305,1580,1931,2400,2955,3690,4641,5861,7430,9450,12050,17000,17000},
@@ -462,6 +462,7 @@ public class UnitPVPEnemyController : MonoBehaviour
                             {
                                 skeletonUnit.state.SetAnimation(0, AnimationUnit[6], false);
                                 UpDemon();
+                                GetComponent<BoxCollider2D>().enabled = false;
                             }
                         }
                     }
@@ -601,6 +602,7 @@ public class UnitPVPEnemyController : MonoBehaviour
 
             // The bar is shifted left by the fraction of the cap lost. For example, a cap of 1000
             // and a hit of 250 move ClipRect.x from 0 to -0.25.
+            if (typeOfUnit != 10 && !isShield)
             ClipHealthBar.ClipRect = new Rect((ClipHealthBar.ClipRect.x)-(damage / currentHealth), 0, 1, 1);
         }
 
@@ -694,18 +696,21 @@ public class UnitPVPEnemyController : MonoBehaviour
         _Bullet.GetComponent<BulletController>().targ = gameObject;
     }
 
+    Coroutine endTaken;
     public void Taken()
     {
         isTake = true;
+        if (_Tree != null) Destroy(_Tree);
         _Tree = Instantiate(Resources.Load("GamePlay/Skill2Fu")) as GameObject;
         _Tree.transform.parent = transform;
         _Tree.transform.localPosition = Vector3.zero;
-        StartCoroutine(EndTaken());
+        if (endTaken != null) StopCoroutine(endTaken);
+        endTaken = StartCoroutine(EndTaken());
     }
     IEnumerator EndTaken()
     {
-        // A root lasts 5 seconds. If Taken is called again while rooted, another coroutine starts
-        // and _Tree is replaced, so the earlier tree object stays.
+        // A root lasts 5 seconds. If Taken is called again while rooted, the earlier tree and timer
+        // are replaced.
         yield return new WaitForSeconds(5);
         isTake = false;
         if (_Tree != null)

@@ -43,7 +43,7 @@ public class GameServer
             {
                 string name = get("userName");
                 if (me != null || users.Any(u => u.name == name)) return Message("Warning", "This name or account is taken.", "Tên hoặc tài khoản đã tồn tại.").ToJsonString();
-                me = new User { id = get("userID"), name = name, level = int.Parse(get("level") ?? "1"), country = get("country"), timeZone = get("timeZone"), rank = users.Count + 1 };
+                me = new User { id = get("userID"), name = name, level = int.Parse(get("level") ?? "1"), country = get("country"), timeZone = get("timeZone"), avatar = get("avatar") ?? "", rank = users.Count + 1 };
                 users.Add(me);
                 var ok = Message("Success", "Welcome, " + name + "!", "Chào mừng " + name + "!");
                 ok["Success"]["rank"] = me.rank;

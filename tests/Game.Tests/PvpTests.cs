@@ -94,6 +94,7 @@ public class PvpTests
         Assert.False(GameManager.isLogin);
         string name = Online.NewName();
         enter.textIP.Text = name;
+        GameManager.avatar = "https://play.example/avatar/g1";
         World.Click(enter.gameObject, "OnclickAccept");
         Host.Run(0.2f);
         Assert.True(GameManager.isLogin);
@@ -101,6 +102,9 @@ public class PvpTests
         Assert.Equal(Online.Rank("g00000000000000000001"), GameManager.MyRanking);
         Assert.Equal("10", World.Find<BoardPVPController>().textMeshnumberBattle.text);
         Assert.Equal(20, World.Notice());
+        // The avatar went with the new user: the ranking's first shows it.
+        Online.Post(("ChangeRank", ""), ("userID", "g00000000000000000001"), ("rankCompretitor", "1"));
+        Assert.Equal(GameManager.avatar, Online.Get("Top")["Top"][0]["avatar"].Value);
         World.NoErrors();
     }
 
@@ -219,6 +223,8 @@ public class PvpTests
         GameManager.unitBattleEnemyPVP = new[] { 0, -1 };
         GameManager.levelUnitEnemyPVP[0] = 10;
         GameManager.levelTalent2[1] = 1;
+        // The last stage has been won.
+        GameManager.stage = 60;
         Host.LoadScene("LoadingShop");
         Host.LoadScene("GamePVP");
         Host.Step();
@@ -236,6 +242,8 @@ public class PvpTests
         var flags = BindingFlags.Instance | BindingFlags.NonPublic;
         typeof(UnitPVPEnemyController).GetMethod("ActiveSkill", flags).Invoke(unit, new object[] { null, 0, new Spine.Event("skillAttack1") });
         Assert.Equal(((int[][])typeof(UnitPVPEnemyController).GetField("damageSkill", flags).GetValue(unit))[0][10 / 2], World.Find<TextmeshBlood>().Blood);
+        GameManager.levelUnitEnemyPVP[0] = 40;
+        typeof(UnitPVPEnemyController).GetMethod("ActiveSkill", flags).Invoke(unit, new object[] { null, 0, new Spine.Event("skillAttack1") });
         Assert.True(Host.RunUntil(() => GameManager.isWin, 20));
         Assert.True(Host.RunUntil(() => World.Find<SystemWinPVPController>() != null, 3));
         Host.Run(0.2f);
@@ -283,6 +291,42 @@ public class PvpTests
         Assert.Equal(1, GameManager.progressMision[17]);
         Assert.Equal(myRank, Online.Rank(me));
         Assert.Equal(1, Online.Get("History&userID=" + me)["History"].Count);
+        World.NoErrors();
+    }
+
+    [Fact]
+    public void AResultTheServerAnswersWithAWarningStillShowsItsButtons()
+    {
+        Match(5000, 500);
+        GameManager.rankPlayerEnemy = 0;
+        Assert.True(Host.RunUntil(() => World.Find<SystemWinPVPController>() != null, 20));
+        Host.Run(0.2f);
+        Assert.True(World.Find<SystemWinPVPController>().systemButton.activeSelf);
+        Match(500, 5000);
+        GameManager.rankPlayerEnemy = 0;
+        Assert.True(Host.RunUntil(() => World.Find<SystemLosePVPController>() != null, 20));
+        Host.Run(0.2f);
+        Assert.True(World.Find<SystemLosePVPController>().systemButton.activeSelf);
+        World.NoErrors();
+    }
+
+    [Fact]
+    public void MoreArmourLetsLessDamageThrough()
+    {
+        float Lost(int armour)
+        {
+            World.Fresh();
+            GameManager.unitBattle = new[] { -1, -1 };
+            GameManager.HpPlayer = GameManager.HpEnemyPVP = 5000;
+            GameManager.ArmorPlayer = armour;
+            Host.LoadScene("LoadingShop");
+            Host.LoadScene("GamePVP");
+            Host.Step();
+            Pvp.Player.get_hitEnemy(1000, null);
+            Host.Step();
+            return 5000 - float.Parse(Pvp.Player.textMeshHealthProgress.text, CultureInfo.InvariantCulture);
+        }
+        Assert.True(Lost(5001) < Lost(5000));
         World.NoErrors();
     }
 
