@@ -63,10 +63,9 @@ public class BattleTests
         Assert.Single(GameManager.Enemy);
         Assert.Equal("Boss", GameManager.Enemy[0].tag);
         // A unit's skill kills it: its hit goes on over GameManager.Enemy after the boss falls.
-        var unit = (Object.Instantiate(Resources.Load("Unit/0")) as GameObject).GetComponent<UnitController>();
-        unit.transform.position = GameManager.Enemy[0].transform.position - new Vector3(2, 0, 0);
+        var unit = Unit(0, GameManager.Enemy[0].transform.position.x - 2);
         Host.Step();
-        typeof(UnitController).GetMethod("KillEnemy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(unit, new object[] { 7.5f, 10000000 });
+        Call(unit, "KillEnemy", 7.5f, 10000000);
         Assert.True(Battle.Fort.Box.activeSelf);
         Assert.False(GameManager.isWin);
         Host.Step();

@@ -240,10 +240,11 @@ public class PvpTests
         Host.Step();
         var unit = World.Find<UnitPVPEnemyController>();
         var flags = BindingFlags.Instance | BindingFlags.NonPublic;
-        typeof(UnitPVPEnemyController).GetMethod("ActiveSkill", flags).Invoke(unit, new object[] { null, 0, new Spine.Event("skillAttack1") });
+        var skill = typeof(UnitPVPEnemyController).GetMethod("ActiveSkill", flags);
+        skill.Invoke(unit, new object[] { null, 0, new Spine.Event("skillAttack1") });
         Assert.Equal(((int[][])typeof(UnitPVPEnemyController).GetField("damageSkill", flags).GetValue(unit))[0][10 / 2], World.Find<TextmeshBlood>().Blood);
         GameManager.levelUnitEnemyPVP[0] = 40;
-        typeof(UnitPVPEnemyController).GetMethod("ActiveSkill", flags).Invoke(unit, new object[] { null, 0, new Spine.Event("skillAttack1") });
+        skill.Invoke(unit, new object[] { null, 0, new Spine.Event("skillAttack1") });
         Assert.True(Host.RunUntil(() => GameManager.isWin, 20));
         Assert.True(Host.RunUntil(() => World.Find<SystemWinPVPController>() != null, 3));
         Host.Run(0.2f);
