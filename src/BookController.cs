@@ -66,9 +66,9 @@ public class BookController : MonoBehaviour
     {
         int typeNumber = uiitem.gameObject.GetComponent<IndexHeroController>().indexType;
         int randomHero = uiitem.gameObject.GetComponent<IndexHeroController>().indexrandomHero;
-        GameObject infoEndless = (GameObject)Instantiate(Resources.Load("Menu/InfoCharacter"), transform.position, Quaternion.identity);
-        infoEndless.GetComponent<InfoCharacterController>().randomType = typeNumber;
-        infoEndless.GetComponent<InfoCharacterController>().randomHero = randomHero;
+        GameObject infoCharacter = (GameObject)Instantiate(Resources.Load("Menu/InfoCharacter"), transform.position, Quaternion.identity);
+        infoCharacter.GetComponent<InfoCharacterController>().randomType = typeNumber;
+        infoCharacter.GetComponent<InfoCharacterController>().randomHero = randomHero;
     }
 
 }

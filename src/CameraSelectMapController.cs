@@ -57,7 +57,7 @@ public class CameraSelectMapController : MonoBehaviour
     {
         // The zoom goes from 0.6 to 1.2 at the same time as the move. Input is unlocked only in
         // Finish, once the zoom ends.
-        DOTween.To(() => Size, x => Size = x, 1.2f, 1f).SetEase(Ease.OutBack).OnComplete(Finish); ;
+        DOTween.To(() => Size, x => Size = x, 1.2f, 1f).SetEase(Ease.OutBack).OnComplete(Finish);
         transform.DOMove(new Vector3(allMap[idMap].position.x, allMap[idMap].position.y, -10), 1f).SetEase(Ease.OutBack);
     }
 

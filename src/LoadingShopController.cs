@@ -187,8 +187,7 @@ public class LoadingShopController : MonoBehaviour
 		{
 			yield return new WaitForSeconds(0.02f);
 			this.clipBar.ClipRect = new Rect(this.clipBar.ClipRect.x + 0.0165f, 0f, 1f, 1f);
-			int num = i;
-			i = num + 1;
+			i++;
 		}
 		yield return new WaitForSeconds(0.5f);
 		SceneManager.LoadScene("Shop");

@@ -124,10 +124,10 @@ public class MenuShopController : MonoBehaviour
             {
                 Destroy(Loading);
             }
-            GameObject Notifice1 = Instantiate(Resources.Load("Notifice")) as GameObject;
-            Notifice1.transform.parent = pointMid;
-            Notifice1.transform.localPosition = new Vector3(0, 1.5f, 0);
-            Notifice1.GetComponent<NotificeController>().type = 5;
+            GameObject Notifice = Instantiate(Resources.Load("Notifice")) as GameObject;
+            Notifice.transform.parent = pointMid;
+            Notifice.transform.localPosition = new Vector3(0, 1.5f, 0);
+            Notifice.GetComponent<NotificeController>().type = 5;
         }
         else
         {
@@ -240,7 +240,7 @@ public class MenuShopController : MonoBehaviour
     public void Tutorial2()
     {
         tu = Instantiate(Resources.Load("Tutorial")) as GameObject;
-        tu.transform.transform.parent = btnCharacter;
+        tu.transform.parent = btnCharacter;
         tu.transform.position = new Vector3(btnCharacter.position.x, btnCharacter.position.y, -5);
         tu.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         tu.GetComponent<TutorialController>().MenuShop = this.gameObject;
@@ -248,7 +248,7 @@ public class MenuShopController : MonoBehaviour
     public void Tutorial3()
     {
         tu = Instantiate(Resources.Load("Tutorial")) as GameObject;
-        tu.transform.transform.parent = btnUpgrade;
+        tu.transform.parent = btnUpgrade;
         tu.transform.position = new Vector3(btnUpgrade.position.x, btnUpgrade.position.y, -5);
         tu.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         tu.GetComponent<TutorialController>().MenuShop = this.gameObject;
@@ -256,7 +256,7 @@ public class MenuShopController : MonoBehaviour
     public void Tutorial4()
     {
         tu = Instantiate(Resources.Load("Tutorial")) as GameObject;
-        tu.transform.transform.parent = btnBag;
+        tu.transform.parent = btnBag;
         tu.transform.position = new Vector3(btnBag.position.x, btnBag.position.y, -5);
         tu.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         tu.GetComponent<TutorialController>().MenuShop = this.gameObject;
@@ -418,12 +418,12 @@ public class MenuShopController : MonoBehaviour
         crratkPlayer = (int)(attackPlayer + (GameManager.levelPlayer - 1) * 5f + 66f);
         crrarmorPlayer = (int)(armorPlayer + (GameManager.levelPlayer - 1) * 20f + 100f);
         crrcritPlayer = critPlayer + (GameManager.levelPlayer) * 1f;
-        crrIASPlayer = (int)(IASPlayer + 100);
-        crrICDPlayer = (int)(ICDPlayer + 200);
+        crrIASPlayer = IASPlayer + 100;
+        crrICDPlayer = ICDPlayer + 200;
 
         totalHP = crrhpPlayer + hpUplevel + hpUpStar;
-        totalArmor = (int)(crrarmorPlayer + armorUplevel + armorUpStar);
-        totalAtk = (int)(crratkPlayer + atkUplevel + atkUpStar);
+        totalArmor = crrarmorPlayer + armorUplevel + armorUpStar;
+        totalAtk = crratkPlayer + atkUplevel + atkUpStar;
 
         IncreaseArmor = (int)(totalArmor * percentARMOR / 100f);
         IncreaseHP = (int)(totalHP * percentHP / 100f);
@@ -500,9 +500,9 @@ public class MenuShopController : MonoBehaviour
     {
         AudioController.Instance.SoundBtnAll();
         _Gift.SetActive(false);
-        GameObject Setting = Instantiate(Resources.Load("Menu/Gift"), Vector3.zero, Quaternion.identity) as GameObject;
-        Setting.transform.parent = pointMid;
-        Setting.transform.localPosition = Vector3.zero;
+        GameObject Gift = Instantiate(Resources.Load("Menu/Gift"), Vector3.zero, Quaternion.identity) as GameObject;
+        Gift.transform.parent = pointMid;
+        Gift.transform.localPosition = Vector3.zero;
     }
 
     public void ChangeColortextCoin()
@@ -516,22 +516,22 @@ public class MenuShopController : MonoBehaviour
 
     IEnumerator ChangeCoin()
     {
-        textMeshCoin.color = new Color(255f / 255, 0f / 255, 0f / 255, 255f / 255);
+        textMeshCoin.color = Color.red;
         yield return new WaitForSeconds(0.25f);
-        textMeshCoin.color = new Color(255f / 255, 255f / 255, 255f / 255, 255f / 255);
+        textMeshCoin.color = Color.white;
     }
     IEnumerator ChangeGem()
     {
-        textMeshGem.color = new Color(255f / 255, 0f / 255, 0f / 255, 255f / 255);
+        textMeshGem.color = Color.red;
         yield return new WaitForSeconds(0.25f);
-        textMeshGem.color = new Color(255f / 255, 255f / 255, 255f / 255, 255f / 255);
+        textMeshGem.color = Color.white;
     }
 
     public void Showboard()
     {
-        GameObject Login = Instantiate(Resources.Load("Menu/" + 7)) as GameObject;
-        Login.transform.parent = pointMid;
-        Login.transform.localPosition = Vector3.zero;
+        GameObject BoardPVP = Instantiate(Resources.Load("Menu/" + 7)) as GameObject;
+        BoardPVP.transform.parent = pointMid;
+        BoardPVP.transform.localPosition = Vector3.zero;
     }
 
     void ShowLoginBoard()

@@ -214,14 +214,7 @@ public class NotificeController : MonoBehaviour
 		else if (this.type == 20)
 		{
 			// Both languages show textMessage as given, so the caller supplies the localised text.
-			if (Application.systemLanguage == SystemLanguage.Vietnamese)
-			{
-				this.textmesh.text = this.textMessage;
-			}
-			else
-			{
-				this.textmesh.text = this.textMessage;
-			}
+			this.textmesh.text = this.textMessage;
 		}
 		// Commit is needed for the tk2d text mesh to rebuild with the new text before it is shown.
 		this.textmesh.Commit();
@@ -240,7 +233,7 @@ public class NotificeController : MonoBehaviour
 		base.Invoke("displaytextMesh", 0.1f);
 		// The color is forced to red on every call, overriding any color set on the text mesh.
 		this.textmesh.color = new Color(1f, 0f, 0f, this.alpha);
-		if ((double)this.alpha < 0.0)
+		if (this.alpha < 0f)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}

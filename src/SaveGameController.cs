@@ -95,7 +95,7 @@ public class SaveGameController : MonoBehaviour
         {
             SaveString(value, key);
         }
-        return ES2.Load<string>(key); ;
+        return ES2.Load<string>(key);
     }
     void OnApplicationPause(bool statusPause)
     {

@@ -22,16 +22,16 @@ public class SaveServerController : MonoBehaviour
             }
         }
         InfoPVPCharacter info = InfoPVPCharacter.Create(GameManager.levelPlayer, GameManager.idPlayer, GameManager.levelTalent1, GameManager.levelTalent2, GameManager.levelTalent3, GameManager.unitBattle, GameManager.levelUnit, GameManager.skillBattle, GameManager.levelSkill);
-        yield return StartCoroutine(UploadInfoPVP(info, "Info", userID.ToString()));
-        yield return StartCoroutine(UploadItemDataPVP(lists, "items", userID.ToString()));
+        yield return StartCoroutine(UploadInfoPVP(info, "Info", userID));
+        yield return StartCoroutine(UploadItemDataPVP(lists, "items", userID));
     }
 
     public IEnumerator UploadItemDataPVP(List<ItemController> _itemBag, string tag, string myFile)
     {
-        string downloadserver = "http://game-server.example/ES2.php";
-        downloadserver += "?webfilename=" + myFile + "&webusername=YOUR_ES2_USERNAME&webpassword=YOUR_ES2_PASSWORD";
+        string uploadServer = "http://game-server.example/ES2.php";
+        uploadServer += "?webfilename=" + myFile + "&webusername=YOUR_ES2_USERNAME&webpassword=YOUR_ES2_PASSWORD";
 
-        ES2Web web = new ES2Web(downloadserver + "&tag=" + tag);
+        ES2Web web = new ES2Web(uploadServer + "&tag=" + tag);
         yield return StartCoroutine(web.Upload(_itemBag));
 
         // Error checking
@@ -43,10 +43,10 @@ public class SaveServerController : MonoBehaviour
 
     public IEnumerator UploadInfoPVP(InfoPVPCharacter _info, string tag, string myFile)
     {
-        string downloadserver = "http://game-server.example/ES2.php";
-        downloadserver += "?webfilename=" + myFile + "&webusername=YOUR_ES2_USERNAME&webpassword=YOUR_ES2_PASSWORD";
+        string uploadServer = "http://game-server.example/ES2.php";
+        uploadServer += "?webfilename=" + myFile + "&webusername=YOUR_ES2_USERNAME&webpassword=YOUR_ES2_PASSWORD";
 
-        ES2Web web = new ES2Web(downloadserver + "&tag=" + tag);
+        ES2Web web = new ES2Web(uploadServer + "&tag=" + tag);
         yield return StartCoroutine(web.Upload(_info));
 
         // Error checking

@@ -30,8 +30,7 @@ public class SystemMissionController : MonoBehaviour {
     void OnclickBtnAll(tk2dUIItem uiitem)
     {
         AudioController.Instance.SoundBtnAll();
-        GameObject target=uiitem.gameObject;
-        int index=target.GetComponent<IndexController>().index;
+        int index=uiitem.gameObject.GetComponent<IndexController>().index;
         for(int i=0;i<3;i++)
         {
             if(i==index)
