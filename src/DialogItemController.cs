@@ -53,8 +53,7 @@ public class DialogItemController : MonoBehaviour
     {
         textMeshnameItem.text = nameItem[ItemID];
         textMeshnameItem.Commit();
-        int _typeOfItem = typeOfItem;
-        switch (_typeOfItem)
+        switch (typeOfItem)
         {
             //hiển thị tên tương ứng khi kích vào zoom của vật phẩm
             case 0:
@@ -174,7 +173,7 @@ public class DialogItemController : MonoBehaviour
         if (levelUpgrade > 0)
         {
             textMeshLevelUpgrade.gameObject.SetActive(true);
-            textMeshLevelUpgrade.text = "+" + levelUpgrade.ToString() + "";
+            textMeshLevelUpgrade.text = "+" + levelUpgrade.ToString();
             textMeshLevelUpgrade.Commit();
         }
         else

@@ -395,7 +395,7 @@ public class InfoCharacterController : MonoBehaviour
                     textMeshSkillBlackSword.text ="Imitation";
                     textMeshDesBlackSword.text = "Turned into a terrible dark player to attack.";
                 }
-            };
+            }
         }
     }
     /// <summary>

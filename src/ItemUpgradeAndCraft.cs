@@ -83,10 +83,10 @@ public class ItemUpgradeAndCraft : MonoBehaviour {
         }
     }
 
-    private void SetStars(int ST)
+    private void SetStars(int stars)
     {
         // Any value outside 1 to 3 changes no star. starsAll must hold at least three objects.
-        switch (ST)
+        switch (stars)
         {
             case 1:
                 starsAll[0].SetActive(true);

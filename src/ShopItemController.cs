@@ -113,11 +113,10 @@ public class ShopItemController : MonoBehaviour {
             }
         }
     }
-    void checkInfoItem(int idItem) {
-        // Parameter shadows the field, so this shows the given id, not necessarily the selected
-        // one.
-        Items = DataController.GetListItemByID(idItem);
-        textMeshnameItem.text = nameItem[idItem];
+    void checkInfoItem(int id) {
+        // Shows the given id, not necessarily the selected one.
+        Items = DataController.GetListItemByID(id);
+        textMeshnameItem.text = nameItem[id];
         textMeshnameItem.Commit();
         // typeOfItem picks which two stats are shown; 0 and 4 both show Atk and Crit. Any other
         // type keeps the previous labels.

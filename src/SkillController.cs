@@ -87,7 +87,7 @@ public class SkillController : MonoBehaviour
         board.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         // The tutorial pointer is placed only after the opening scale tween ends, so it lands on
         // the buttons' final positions.
-        board.transform.DOScale(new Vector3(1, 1, 1), 0.25f).SetEase(Ease.Linear).OnComplete(TutorialFinish);
+        board.transform.DOScale(Vector3.one, 0.25f).SetEase(Ease.Linear).OnComplete(TutorialFinish);
 
         skeletonPlayer = Player.GetComponent<SkeletonAnimation>();
         skeletonPlayer.initialSkinName = nameskinPlayer[GameManager.idPlayer];
@@ -222,7 +222,7 @@ public class SkillController : MonoBehaviour
         if(e.ToString() == "skillAttackHillMash1" || e.ToString() == "skillAttackHillMash2" || e.ToString() == "skillAttackHillMash3")
         {
             GameObject sk6 = Instantiate(Resources.Load("Menu/skill6YU"), Player.transform.position + new Vector3(0.6f, 0.6f, 0), Quaternion.identity) as GameObject;
-            sk6.GetComponent<Rigidbody2D>().AddForce(new Vector2(1, 0) * 1000);
+            sk6.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 1000);
         }
         else if(e.ToString() =="skillAttackMirrorMaster")
         {

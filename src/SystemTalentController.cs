@@ -11,7 +11,7 @@ public class SystemTalentController : MonoBehaviour {
     /// </summary>
     Vector3[] posSelected = {new Vector3(0f,1.44f,0f),new Vector3(1.25f,0.74f,0f),new Vector3(1.42f,-0.43f,0f),
          new Vector3(0.7f,-1.35f,0f),new Vector3(-0.7f,-1.3f,0f),new Vector3(-1.41f,-0.42f,0f),
-         new Vector3(-1.28f,0.73f,0f),new Vector3(0,0,0)};
+         new Vector3(-1.28f,0.73f,0f),Vector3.zero};
     string[] nameSelected = { "Talent_AttackChosenLight", "Talent_DefChosenLight", "Talent_MentorChosenLight" };
 
     public GameObject[] BtnOn;
@@ -116,7 +116,7 @@ public class SystemTalentController : MonoBehaviour {
                 }
                 else
                     textMeshInfoTalent.text = nameMissionTalent1[talent] + " " + GameManager.InfoTalent1[talent][GameManager.levelTalent1[talent]].ToString() + "s";
-                textMeshInfoTalent.ToString();
+                textMeshInfoTalent.Commit();
                 break;
             case 1:
                 if (talent != 7)
@@ -125,7 +125,7 @@ public class SystemTalentController : MonoBehaviour {
                 }
                 else
                     textMeshInfoTalent.text = nameMissionTalent2[talent] + " " + GameManager.InfoTalent2[talent][GameManager.levelTalent2[talent]].ToString() + "s";
-                textMeshInfoTalent.ToString();
+                textMeshInfoTalent.Commit();
                 break;
             case 2:
                 if (talent != 0 && talent != 3 && talent != 4 && talent != 7)
@@ -139,15 +139,14 @@ public class SystemTalentController : MonoBehaviour {
                 }
                 else
                     textMeshInfoTalent.text = nameMissionTalent3[talent] + " " + GameManager.InfoTalent3[talent][GameManager.levelTalent3[talent]].ToString() + "s";
-                textMeshInfoTalent.ToString();
+                textMeshInfoTalent.Commit();
                 break;
         }
     }
     void OnclickbtnTalent(tk2dUIItem uiitem)
     {
         AudioController.Instance.SoundBtnAll();
-        GameObject target=uiitem.gameObject;
-        idbtnTalent=target.GetComponent<IndexController>().index;
+        idbtnTalent=uiitem.gameObject.GetComponent<IndexController>().index;
         for(int i=0;i<3;i++)
         {
             if(i==idbtnTalent)
@@ -176,24 +175,21 @@ public class SystemTalentController : MonoBehaviour {
     void OnclickTalent1(tk2dUIItem uiitem)
     {
         AudioController.Instance.SoundBtnAll();
-        GameObject target=uiitem.gameObject;
-        talent=target.GetComponent<IndexController>().index;
+        talent=uiitem.gameObject.GetComponent<IndexController>().index;
         SelectedMove(talent);
         SetInfoTalent();
     }
     void OnclickTalent2(tk2dUIItem uiitem)
     {
         AudioController.Instance.SoundBtnAll();
-        GameObject target=uiitem.gameObject;
-        talent=target.GetComponent<IndexController>().index;
+        talent=uiitem.gameObject.GetComponent<IndexController>().index;
         SelectedMove(talent);
         SetInfoTalent();
     }
     void OnclickTalent3(tk2dUIItem uiitem)
     {
         AudioController.Instance.SoundBtnAll();
-        GameObject target=uiitem.gameObject;
-        talent=target.GetComponent<IndexController>().index;
+        talent=uiitem.gameObject.GetComponent<IndexController>().index;
         SelectedMove(talent);
         SetInfoTalent();
     }

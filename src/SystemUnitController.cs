@@ -15,9 +15,8 @@ public class SystemUnitController : MonoBehaviour
 			this.tu.transform.parent = this.btnUpgradeExp;
 			this.tu.transform.position = new Vector3(this.btnUpgradeExp.position.x, this.btnUpgradeExp.position.y, -2f);
 			this.tu.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			TutorialController component = this.tu.GetComponent<TutorialController>();
 			// The pointer keeps a link back to this panel.
-			component.SystemUnitCon = base.gameObject;
+			this.tu.GetComponent<TutorialController>().SystemUnitCon = base.gameObject;
 		}
 	}
 
@@ -64,12 +63,12 @@ public class SystemUnitController : MonoBehaviour
 			this.damageofUnit = this.BaseDmg[id] + (GameManager.levelUnit[id] - 1) * this.IncreaseDamage[id];
 			// The talent percentage is applied after the level scaling and truncated to int, so
 			// 105 with a 10 bonus adds 10, giving 115.
-			this.IncreaseDmg = (float)this.damageofUnit * GameManager.InfoTalent3[1][GameManager.levelTalent3[1]] / 100f;
+			this.IncreaseDmg = this.damageofUnit * GameManager.InfoTalent3[1][GameManager.levelTalent3[1]] / 100f;
 			this.damageofUnit += (int)this.IncreaseDmg;
-			this.healthofUnit = (float)(this.BaseHP[id] + (GameManager.levelUnit[id] - 1) * this.IncreaseHealth[id]);
+			this.healthofUnit = this.BaseHP[id] + (GameManager.levelUnit[id] - 1) * this.IncreaseHealth[id];
 			// The health bonus is truncated to a whole number even though health is kept as a
 			// float.
-			this.IncreaseHP = (float)((int)(this.healthofUnit * GameManager.InfoTalent3[6][GameManager.levelTalent3[6]] / 100f));
+			this.IncreaseHP = (int)(this.healthofUnit * GameManager.InfoTalent3[6][GameManager.levelTalent3[6]] / 100f);
 			this.healthofUnit += this.IncreaseHP;
 			// maxEXPUnit is indexed by level minus one, so a level above its length throws.
 			this.textMeshMaxEXP.text = GameManager.maxEXPUnit[GameManager.levelUnit[id] - 1].ToString();
@@ -96,8 +95,8 @@ public class SystemUnitController : MonoBehaviour
 		{
 			this.IncreaseDmg = this.BaseDmg[id] * GameManager.InfoTalent3[1][GameManager.levelTalent3[1]] / 100f;
 			this.damageofUnit = this.BaseDmg[id] + (int)this.IncreaseDmg;
-			this.IncreaseHP = (float)((int)((float)this.BaseHP[id] * GameManager.InfoTalent3[6][GameManager.levelTalent3[6]] / 100f));
-			this.healthofUnit = (float)this.BaseHP[id] + this.IncreaseHP;
+			this.IncreaseHP = (int)(this.BaseHP[id] * GameManager.InfoTalent3[6][GameManager.levelTalent3[6]] / 100f);
+			this.healthofUnit = this.BaseHP[id] + this.IncreaseHP;
 			this.textMeshMaxEXP.text = GameManager.maxEXPUnit[0].ToString();
 			this.textMeshMaxEXP.Commit();
 			this.textMeshLevel.text = "1";
@@ -124,11 +123,11 @@ public class SystemUnitController : MonoBehaviour
 	public void OnclickUpgradeEXP()
 	{
 		AudioController.Instance.SoundBtnAll();
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Menu/UpgradeEXP")) as GameObject;
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localPosition = Vector3.zero;
+		GameObject upgradeEXP = UnityEngine.Object.Instantiate(Resources.Load("Menu/UpgradeEXP")) as GameObject;
+		upgradeEXP.transform.parent = base.transform;
+		upgradeEXP.transform.localPosition = Vector3.zero;
 		// The upgrade screen gets a link back to this panel.
-		gameObject.GetComponent<UpgradeEXPController>().systemUnit = base.gameObject;
+		upgradeEXP.GetComponent<UpgradeEXPController>().systemUnit = base.gameObject;
 		// Opening the upgrade screen removes the tutorial pointer if one was created.
 		if (this.tu != null)
 		{

@@ -190,10 +190,9 @@ public class SystemUpgradeController : MonoBehaviour
     void SettextUpgradelevel()
     {
         Its = DataController.GetListItemByID(IDItemCraft);
-        int lvup = Its.levelID;
         // This switch is keyed on levelID, not levelUpgrade. Values outside 0..7 fall through and
         // leave numberStoneNeed and hesoGem as they were for the last item shown.
-        switch (lvup)
+        switch (Its.levelID)
         {
             case 0: numberStoneNeed = 5; hesoGem = 1; break;
             case 1: numberStoneNeed = 10; hesoGem = 1; break;
@@ -612,11 +611,11 @@ public class SystemUpgradeController : MonoBehaviour
     }
     void ShowNotifice(int numbertype)
     {
-        GameObject _item1 = Instantiate(Resources.Load("Notifice")) as GameObject;
+        GameObject notifice = Instantiate(Resources.Load("Notifice")) as GameObject;
         // The notice is parented to this screen, so it is destroyed along with the screen.
-        _item1.transform.parent = this.transform;
-        _item1.transform.localPosition = new Vector3(0, 2f, -2f);
-        _item1.GetComponent<NotificeController>().type = numbertype;
+        notifice.transform.parent = this.transform;
+        notifice.transform.localPosition = new Vector3(0, 2f, -2f);
+        notifice.GetComponent<NotificeController>().type = numbertype;
     }
     void OnclickCloseDialog()
     {

@@ -58,8 +58,8 @@ public class UnitCardController : MonoBehaviour
 		// appears.
 		StartCoroutine(CooldownBox());
 		// The unit prefab is loaded by its numeric id from the Unit folder.
-		GameObject gameObject = Object.Instantiate(Resources.Load("Unit/" + GameManager.unitBattle[typeOfCard]), posPlayer.position, Quaternion.identity) as GameObject;
-		GameManager.AllUnit.Add(gameObject);
+		GameObject unit = Object.Instantiate(Resources.Load("Unit/" + GameManager.unitBattle[typeOfCard]), posPlayer.position, Quaternion.identity) as GameObject;
+		GameManager.AllUnit.Add(unit);
 		// Summons of units 0-7 are counted in mission slots 20-27.
 		switch (GameManager.unitBattle[typeOfCard])
 		{
@@ -115,7 +115,7 @@ public class UnitCardController : MonoBehaviour
 		count--;
 		// The mask uncovers one step each second; with a 30-second cooldown and count 15, y is
 		// -0.5.
-		Layermask.GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0f, -(1f - (float)count / timeCooldown), 1f, 1f);
+		Layermask.GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0f, -(1f - count / timeCooldown), 1f, 1f);
 		if (count <= 0)
 		{
 			// The counter resets only here, so the next summon starts a full count.
@@ -131,7 +131,7 @@ public class UnitCardController : MonoBehaviour
 	private void CountTimeStart()
 	{
 		countStart--;
-		Layermask.GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0f, -(1f - (float)countStart / timeCooldownStart), 1f, 1f);
+		Layermask.GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0f, -(1f - countStart / timeCooldownStart), 1f, 1f);
 		if (countStart <= 0)
 		{
 			CancelInvoke("CountTimeStart");

@@ -6,7 +6,6 @@ public class UnitShopAnimController : MonoBehaviour
 {
 	public SkeletonAnimation skeletonUnit;
 	public int typeOfUnit;
-	SkeletonDataAsset SDAWeapon;
 	GameObject _Bear;
 	GameObject _Demon;
 	public Transform PointAttack;
@@ -43,8 +42,7 @@ public class UnitShopAnimController : MonoBehaviour
 			Destroy (_Demon);
 			CancelInvoke ("returnIlidan");
 		}
-		SDAWeapon = Resources.Load (folder+idUnit)as SkeletonDataAsset;
-		skeletonUnit.skeletonDataAsset = SDAWeapon;			
+		skeletonUnit.skeletonDataAsset = Resources.Load (folder+idUnit)as SkeletonDataAsset;
 		skeletonUnit.Reset();
 		DisUnit ();
 		OnUnit ();
