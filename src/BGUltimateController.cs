@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public class BGUltimateController : MonoBehaviour {
-	float Heso;
+	float timeUltimate;
 	public PlayerController _Player;
 	public tk2dClippedSprite clip;
 	int count;
@@ -11,8 +11,8 @@ public class BGUltimateController : MonoBehaviour {
 	public UltimateController ultimate;
 	void OnEnable()
 	{
-		Heso = 8+GameManager.InfoTalent1[7][GameManager.levelTalent1[7]];
-		count = (int)Heso * 20;
+		timeUltimate = 8+GameManager.InfoTalent1[7][GameManager.levelTalent1[7]];
+		count = (int)timeUltimate * 20;
 		countMax = count;
 		CountTime ();
 		StartCoroutine (EndUltimate ());
@@ -20,14 +20,14 @@ public class BGUltimateController : MonoBehaviour {
 	void CountTime()
 	{
 		count--;
-		clip.ClipRect = new Rect (0, -1f+(1f-((float)count / (float)countMax)), 1, 1);
+		clip.ClipRect = new Rect (0, -1f+(1f-((float)count / countMax)), 1, 1);
 		if (count > 0) {
 			Invoke ("CountTime", 0.05f);
 		}
 	}
 	IEnumerator EndUltimate()
 	{
-		yield return new WaitForSeconds (Heso);
+		yield return new WaitForSeconds (timeUltimate);
 		for (int i = 0; i < GameManager.Enemy.Count; i++) {
 			if (GameManager.Enemy [i]) {
 				if (GameManager.Enemy [i].tag == "Enemy" || GameManager.Enemy [i].tag == "Boss") {

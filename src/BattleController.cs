@@ -378,11 +378,11 @@ public class BattleController : MonoBehaviour
 
     void showNoti(int typeNoti)
     {
-        GameObject propLoad = (GameObject)Instantiate(Resources.Load("Notifice"));
+        GameObject notifice = (GameObject)Instantiate(Resources.Load("Notifice"));
         // The notice is placed 1.5 units above this menu, at z -2 so it renders in front of the
         // board.
-        propLoad.transform.position = new Vector3(transform.position.x, transform.position.y + 1.5f, -2f);
-        propLoad.GetComponent<NotificeController>().type = typeNoti;
+        notifice.transform.position = new Vector3(transform.position.x, transform.position.y + 1.5f, -2f);
+        notifice.GetComponent<NotificeController>().type = typeNoti;
     }
 
 }

@@ -13,7 +13,7 @@ public class EggController : MonoBehaviour
     {
         yield return new WaitForSeconds(5);
         // Spawns at the egg's x with y fixed at -2.
-        GameObject enemy = Instantiate(Resources.Load<GameObject>("Enemy/27"), new Vector3(transform.position.x, -2, 0), Quaternion.identity) as GameObject;
+        GameObject enemy = Instantiate(Resources.Load<GameObject>("Enemy/27"), new Vector3(transform.position.x, -2, 0), Quaternion.identity);
         // Registered with GameManager before the egg removes itself.
         GameManager.Enemy.Add(enemy);
         Destroy(gameObject);

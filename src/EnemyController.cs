@@ -473,7 +473,7 @@ public class EnemyController : MonoBehaviour {
         // Rebuilds the bar offset from live and full health for a copy that takes over a boss's
         // numbers. The ratio here is full health over live health, not the fractional offset that
         // get_hit builds up one hit at a time.
-        clipHealthEnemy.ClipRect = new Rect(-1 + (float)HealthMaxEnemy / currentHealthEnemy, 0, 1, 1);
+        clipHealthEnemy.ClipRect = new Rect(-1 + HealthMaxEnemy / currentHealthEnemy, 0, 1, 1);
     }
 
     void ActiveSkill(Spine.AnimationState state, int trackIndex, Spine.Event e)
@@ -1006,7 +1006,7 @@ public class EnemyController : MonoBehaviour {
             // The bar slides left by damage over full health. For example, 300 damage on a
             // 1200-health enemy moves ClipRect.x by 0.25. Moving it by the same fraction each hit
             // keeps the bar in step with health.
-            clipHealthEnemy.ClipRect = new Rect(clipHealthEnemy.ClipRect.x - (float)damage / currentHealthEnemy, 0, 1, 1);  //clip thanh máu giảm đi bằng máu nhận đc
+            clipHealthEnemy.ClipRect = new Rect(clipHealthEnemy.ClipRect.x - damage / currentHealthEnemy, 0, 1, 1);  //clip thanh máu giảm đi bằng máu nhận đc
             if (isDeath == false)
             {
                 GameObject blood = Instantiate(Resources.Load("systemBlood"), transform.position+ new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(1.9f,2.4f), 0), Quaternion.identity) as GameObject;
@@ -1376,7 +1376,7 @@ public class EnemyController : MonoBehaviour {
         // clamped to full and the bar resets to a full rect.
         if (HealthMaxEnemy < currentHealthEnemy)
         {
-            clipHealthEnemy.ClipRect = new Rect(clipHealthEnemy.ClipRect.x + (float)healthBuff / currentHealthEnemy, 0, 1, 1);
+            clipHealthEnemy.ClipRect = new Rect(clipHealthEnemy.ClipRect.x + healthBuff / currentHealthEnemy, 0, 1, 1);
         }
         else
         {

@@ -468,10 +468,10 @@ public class PlayerController : MonoBehaviour
                 AudioController.Instance.SoundPlayerSkillHillmash2();
             }
 
-            GameObject A = Instantiate(Resources.Load("GamePlay/skill6YU"), transform.position + new Vector3(0.6f, 0.6f, 0), Quaternion.identity) as GameObject;
-            A.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 1200);
-            A.GetComponent<BulletController>().damageBl = dmgSkill[5] / 3;
-            A.GetComponent<BulletController>().idPlayer = 1;
+            GameObject skill6 = Instantiate(Resources.Load("GamePlay/skill6YU"), transform.position + new Vector3(0.6f, 0.6f, 0), Quaternion.identity) as GameObject;
+            skill6.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 1200);
+            skill6.GetComponent<BulletController>().damageBl = dmgSkill[5] / 3;
+            skill6.GetComponent<BulletController>().idPlayer = 1;
         }
         else if (e.ToString() == "skillAttackSoulSwallow1")
         {
@@ -945,8 +945,8 @@ public class PlayerController : MonoBehaviour
             if (isDeath == false)
             {
                 healthMaxPlayer -= damageReceive;
-                GameObject A = Instantiate(Resources.Load("systemBlood"), this.transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(1.9f, 2.4f), 0), Quaternion.identity) as GameObject;
-                A.GetComponent<TextmeshBlood>().Blood = (int)damageReceive;
+                GameObject blood = Instantiate(Resources.Load("systemBlood"), this.transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(1.9f, 2.4f), 0), Quaternion.identity) as GameObject;
+                blood.GetComponent<TextmeshBlood>().Blood = damageReceive;
                 Instantiate(Resources.Load("GamePlay/EffHit"), transform.position + new Vector3(0, 0.5f, 0), Quaternion.Euler(0, 0, Random.Range(0, 360)));
                 // The bar moves left by damage/cap: 100 damage with a cap of 1000 shifts it by
                 // 0.1.

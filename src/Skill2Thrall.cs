@@ -66,22 +66,22 @@ public class Skill2Thrall : MonoBehaviour {
         {
             // The aim point is raised 0.3 above the target's pivot, and the same vector sets both
             // the rotation and the push.
-            Vector3 dirr = hit.collider.transform.position + new Vector3(0, 0.3f, 0) - pointAttack.position;
-            float angle = Mathf.Atan2((dirr).y, (dirr).x) * Mathf.Rad2Deg;
+            Vector3 direction = hit.collider.transform.position + new Vector3(0, 0.3f, 0) - pointAttack.position;
+            float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             if (typeOfTower == 0)
             {
-                GameObject bt = Instantiate(Resources.Load("GamePlay/bulletTower"), pointAttack.position, Quaternion.Euler(0, 0, angle)) as GameObject;
+                GameObject bullet = Instantiate(Resources.Load("GamePlay/bulletTower"), pointAttack.position, Quaternion.Euler(0, 0, angle)) as GameObject;
 
-                bt.GetComponent<BulletController>().damageBl = damageTower;
+                bullet.GetComponent<BulletController>().damageBl = damageTower;
                 // The force grows with distance, so farther targets get faster bullets.
-                bt.GetComponent<Rigidbody2D>().AddForce(dirr * 400);
+                bullet.GetComponent<Rigidbody2D>().AddForce(direction * 400);
             }
             else
             {
-                GameObject bt = Instantiate(Resources.Load("GamePlay/bulletTowerEnemy"), pointAttack.position, Quaternion.Euler(0, 0, angle)) as GameObject;
+                GameObject bullet = Instantiate(Resources.Load("GamePlay/bulletTowerEnemy"), pointAttack.position, Quaternion.Euler(0, 0, angle)) as GameObject;
 
-                bt.GetComponent<BulletController>().damageBl = damageTower;
-                bt.GetComponent<Rigidbody2D>().AddForce(dirr * 400);
+                bullet.GetComponent<BulletController>().damageBl = damageTower;
+                bullet.GetComponent<Rigidbody2D>().AddForce(direction * 400);
             }
             current_time = 0;
         }

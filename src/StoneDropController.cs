@@ -69,17 +69,17 @@ public class StoneDropController : MonoBehaviour
     private void ContinueMove()
     {
         transform.DOMoveX(transform.position.x - UnityEngine.Random.Range(3.5f, 5f), 2f).SetEase(Ease.Linear).SetSpeedBased(true).OnComplete(DeleteStone);
-        displaytextMesh();
+        FadeOut();
     }
     float alpha;
     /// <summary>
     /// Reschedules itself every 0.1 s, lowering alpha by 0.05, so it reaches zero after about 2 s;
     /// the object's destruction ends the loop.
     /// </summary>
-    void displaytextMesh()
+    void FadeOut()
     {
         alpha -= 0.05f;
-        Invoke("displaytextMesh", 0.1f);
+        Invoke("FadeOut", 0.1f);
         sprite.color = new Color(1, 1, 1, alpha);
     }
     void DeleteStone()

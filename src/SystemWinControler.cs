@@ -27,8 +27,6 @@ public class SystemWinControler : MonoBehaviour
 
     public SkeletonAnimation skeletonPlayer, skeletonUnit1, skeletonUnit2;
 
-    SkeletonDataAsset SDAWeapon, SDAWeapon2;
-
 
     /// <summary>
     /// The reward tables are indexed by crrstg, so a stage index past a table's end throws.
@@ -73,10 +71,10 @@ public class SystemWinControler : MonoBehaviour
         pointMidR = GameObject.FindGameObjectWithTag("pointMidR");
         if (GameManager.Tutorial==1)
         {
-            GameObject tt = Instantiate(Resources.Load("Tutorial")) as GameObject;
-            tt.transform.parent = btnHome;
-            tt.transform.localPosition = Vector3.zero;
-            tt.GetComponent<TutorialController>().SystemWin = this.gameObject;
+            GameObject tu = Instantiate(Resources.Load("Tutorial")) as GameObject;
+            tu.transform.parent = btnHome;
+            tu.transform.localPosition = Vector3.zero;
+            tu.GetComponent<TutorialController>().SystemWin = this.gameObject;
         }
         // EXP and coin come from GameManager tables, while gem, stone and item EXP come from the
         // local tables.
@@ -278,8 +276,7 @@ public class SystemWinControler : MonoBehaviour
         if (GameManager.unitBattle[0] != -1)
         {
             pointLeft.SetActive(true);
-            SDAWeapon = (SkeletonDataAsset)Resources.Load("UnitSkeleton/" + GameManager.unitBattle[0]);
-            skeletonUnit1.skeletonDataAsset = SDAWeapon;
+            skeletonUnit1.skeletonDataAsset = (SkeletonDataAsset)Resources.Load("UnitSkeleton/" + GameManager.unitBattle[0]);
             skeletonUnit1.Reset();
             // Unit ids below 4 are flipped so they face the same way.
             if (GameManager.unitBattle[0] < 4)
@@ -293,8 +290,7 @@ public class SystemWinControler : MonoBehaviour
         if (GameManager.unitBattle[1] != -1)
         {
             pointRight.SetActive(true);
-            SDAWeapon = (SkeletonDataAsset)Resources.Load("UnitSkeleton/" + GameManager.unitBattle[1]);
-            skeletonUnit2.skeletonDataAsset = SDAWeapon;
+            skeletonUnit2.skeletonDataAsset = (SkeletonDataAsset)Resources.Load("UnitSkeleton/" + GameManager.unitBattle[1]);
             skeletonUnit2.Reset();
             if (GameManager.unitBattle[1] < 4)
             {

@@ -17,7 +17,7 @@ public class TextmeshBlood : MonoBehaviour
 
         if (isCrit == true)
         {
-            texhMeshblood.color = new Vector4(1, 0, 0, 1);
+            texhMeshblood.color = Color.red;
         }
         texhMeshblood.text = Blood.ToString();
         texhMeshblood.Commit();

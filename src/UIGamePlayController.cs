@@ -170,9 +170,9 @@ public class UIGamePlayController : MonoBehaviour
 	private void OnclickPause()
 	{
 		Time.timeScale = 0f;
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("GamePlay/SystemPause")) as GameObject;
-		gameObject.transform.parent = pointMiddle;
-		gameObject.transform.localPosition = Vector3.zero;
+		GameObject pause = UnityEngine.Object.Instantiate(Resources.Load("GamePlay/SystemPause")) as GameObject;
+		pause.transform.parent = pointMiddle;
+		pause.transform.localPosition = Vector3.zero;
 	}
 
 	public void AfterBoss()
@@ -184,9 +184,9 @@ public class UIGamePlayController : MonoBehaviour
 	{
 		// WaitForSeconds uses scaled time, so this waits only while the time scale is above zero.
 		yield return new WaitForSeconds(1f);
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("GamePlay/SystemLose")) as GameObject;
-		gameObject.transform.parent = pointMiddle;
-		gameObject.transform.localPosition = Vector3.zero;
+		GameObject lose = UnityEngine.Object.Instantiate(Resources.Load("GamePlay/SystemLose")) as GameObject;
+		lose.transform.parent = pointMiddle;
+		lose.transform.localPosition = Vector3.zero;
 		CheckshowAdsFull();
 	}
 
@@ -200,13 +200,13 @@ public class UIGamePlayController : MonoBehaviour
 		// MyHouse.check runs before the delay, while the win screen waits two seconds.
 		MyHouse.check();
 		yield return new WaitForSeconds(2f);
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("GamePlay/SystemWin")) as GameObject;
-		gameObject.transform.parent = pointMiddle;
-		gameObject.transform.localPosition = Vector3.zero;
+		GameObject win = UnityEngine.Object.Instantiate(Resources.Load("GamePlay/SystemWin")) as GameObject;
+		win.transform.parent = pointMiddle;
+		win.transform.localPosition = Vector3.zero;
 		// currentStage is captured in Start, so the win screen shows the stage just played even
 		// after GameManager.stage is advanced below.
-		gameObject.GetComponent<SystemWinControler>().crrstg = currentStage;
-		gameObject.GetComponent<SystemWinControler>().stars = Stars;
+		win.GetComponent<SystemWinControler>().crrstg = currentStage;
+		win.GetComponent<SystemWinControler>().stars = Stars;
 		// The stage counter stops at 60 and never advances past it.
 		if (GameManager.stage < 60)
 		{
@@ -253,10 +253,10 @@ public class UIGamePlayController : MonoBehaviour
 	private IEnumerator AfterWinEndLess()
 	{
 		yield return new WaitForSeconds(2f);
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("GamePlay/SystemWinEndless")) as GameObject;
-		gameObject.transform.parent = pointMiddle;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.GetComponent<SystemWinEndlessController>().crrstg = currentStage;
+		GameObject winEndless = UnityEngine.Object.Instantiate(Resources.Load("GamePlay/SystemWinEndless")) as GameObject;
+		winEndless.transform.parent = pointMiddle;
+		winEndless.transform.localPosition = Vector3.zero;
+		winEndless.GetComponent<SystemWinEndlessController>().crrstg = currentStage;
 		if (GameManager.stageEndless < 60)
 		{
 			GameManager.stageEndless++;

@@ -28,7 +28,7 @@ public class UltimateController : MonoBehaviour
 		{
 			// The meter fills over 32 one-second ticks; at count 16 the clip rect's y is -0.5,
 			// half full.
-			clipUltimate.ClipRect = new Rect(0f, -1f + (float)countUltimate / 32f, 1f, 1f);
+			clipUltimate.ClipRect = new Rect(0f, -1f + countUltimate / 32f, 1f, 1f);
 		}
 		if (countUltimate >= 32)
 		{

@@ -121,7 +121,7 @@ public class UnitController : MonoBehaviour
         // which is 144.
         damageofUnit += ((GameManager.levelUnit[typeOfUnit] - 1) * IncreaseofUnit);
         IncreaseDmg = damageofUnit * GameManager.InfoTalent3[1][GameManager.levelTalent3[1]] / 100f;
-        damageofUnit += ((int)IncreaseDmg);
+        damageofUnit += (int)IncreaseDmg;
         healthMaxUnit += ((GameManager.levelUnit[typeOfUnit] - 1) * increaseHealth);
         // The health bonus is truncated to a whole number before it is added. The pool starts
         // full, and the death heal is a talent percentage of that full value.
@@ -134,7 +134,7 @@ public class UnitController : MonoBehaviour
     {
         // healthMaxUnit holds the remaining health and currentHealth holds the cap. The clip x is
         // remaining/cap minus 1, so 300 of 400 gives -0.25 and full health gives 0.
-        ClipHealthBar.ClipRect = new Rect(-1 + (float)healthMaxUnit / currentHealth, 0, 1, 1);
+        ClipHealthBar.ClipRect = new Rect(-1 + healthMaxUnit / currentHealth, 0, 1, 1);
     }
     void AnimationComplete(Spine.AnimationState state, int trackIndex, int count)
     {
