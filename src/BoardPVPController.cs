@@ -139,8 +139,8 @@ public class BoardPVPController : MonoBehaviour
     {
         if (GameManager.numberBattle > 0)
         {
-            GameObject battProBoard = (GameObject)Instantiate(Resources.Load("Menu/SelectTargetPVP"), transform.position, Quaternion.identity);
-            battProBoard.GetComponent<SelectTargetPVPController>().boardPVP = gameObject;
+            GameObject selectTarget = (GameObject)Instantiate(Resources.Load("Menu/SelectTargetPVP"), transform.position, Quaternion.identity);
+            selectTarget.GetComponent<SelectTargetPVPController>().boardPVP = gameObject;
         }
         else
         {

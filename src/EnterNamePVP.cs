@@ -222,9 +222,9 @@ public class EnterNamePVP : MonoBehaviour
             }
             else
             {
-                MytimeZone = (string)N["time_zone"];
+                MytimeZone = N["time_zone"];
             }
-            Mycountry = (string)N["country_code"];
+            Mycountry = N["country_code"];
             GameManager.MyCountry = Mycountry;
             Debug.Log(Mycountry + " -- " + MytimeZone);
             if (Loading != null)

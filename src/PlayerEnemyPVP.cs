@@ -597,10 +597,10 @@ public class PlayerEnemyPVP : MonoBehaviour
 			{
 				AudioController.Instance.SoundPlayerSkillHillmash2();
 			}
-			GameObject gameObject2 = Object.Instantiate(Resources.Load("GamePlay/skill6YUEnemy"), base.transform.position + new Vector3(-0.6f, 0.6f, 0f), Quaternion.identity) as GameObject;
+			GameObject skill6 = Object.Instantiate(Resources.Load("GamePlay/skill6YUEnemy"), base.transform.position + new Vector3(-0.6f, 0.6f, 0f), Quaternion.identity) as GameObject;
 			// The projectile spawns ahead and above and is pushed left, toward the opposing side.
-			gameObject2.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 1200f);
-			gameObject2.GetComponent<BulletController>().damageBl = dmgSkill[5] / 3;
+			skill6.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 1200f);
+			skill6.GetComponent<BulletController>().damageBl = dmgSkill[5] / 3;
 		}
 		else if (e.ToString() == "skillAttackSoulSwallow1")
 		{
@@ -910,7 +910,7 @@ public class PlayerEnemyPVP : MonoBehaviour
 		if (_Player != null)
 		{
 			distance2 = Mathf.Abs(base.transform.position.x - _Player.transform.position.x);
-			if ((double)distance2 < 5.5 && _Player.transform.position.x <= base.transform.position.x)
+			if (distance2 < 5.5 && _Player.transform.position.x <= base.transform.position.x)
 			{
 				_Player.GetComponent<PlayerPVPController>().get_hitEnemy(dmg, base.gameObject);
 			}
@@ -933,7 +933,7 @@ public class PlayerEnemyPVP : MonoBehaviour
 		if (_Player != null)
 		{
 			distance2 = Mathf.Abs(base.transform.position.x - _Player.transform.position.x);
-			if ((double)distance2 < 5.5 && _Player.transform.position.x <= base.transform.position.x)
+			if (distance2 < 5.5 && _Player.transform.position.x <= base.transform.position.x)
 			{
 				_Player.GetComponent<PlayerPVPController>().get_hitEnemy(dmg, base.gameObject);
 			}

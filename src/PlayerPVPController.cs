@@ -76,7 +76,7 @@ public class PlayerPVPController : MonoBehaviour
     {
         typeOfPlayer = GameManager.idPlayer;
         skeletonPlayer = GetComponentInChildren<SkeletonAnimation>();
-        skeletonPlayer.initialSkinName = nameskinPlayer[(int)typeOfPlayer];
+        skeletonPlayer.initialSkinName = nameskinPlayer[typeOfPlayer];
         // The skin is only applied when the skeleton is rebuilt, so Reset must follow
         // initialSkinName.
         skeletonPlayer.Reset();
@@ -625,7 +625,7 @@ public class PlayerPVPController : MonoBehaviour
             GameObject Blood = Instantiate(Resources.Load("systemBlood"), transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(1.9f, 2.4f), 0), Quaternion.identity) as GameObject;
             Blood.GetComponent<TextmeshBlood>().Blood = damageReceive;
             Blood.GetComponent<TextmeshBlood>().isCrit = isCrit;
-            Instantiate(Resources.Load("GamePlay/EffHit"), transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.Euler(0f, 0f, (float)Random.Range(0, 360)));
+            Instantiate(Resources.Load("GamePlay/EffHit"), transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.Euler(0f, 0f, Random.Range(0, 360)));
             // The health bar moves left by damage over maximum. A 100 hit on a max of 1000 moves
             // it 0.1.
             clipHealth.ClipRect = new Rect(clipHealth.ClipRect.x - damageReceive / currentHealth, 0, 1, 1);

@@ -33,8 +33,8 @@ public class RankingPVPController : MonoBehaviour {
 	}
 
 	System.Collections.IEnumerator GetTop(){
-		string ip = "http://game-server.example/UserLogin.php?Top";
-		WWW w = new WWW (ip);
+		string url = "http://game-server.example/UserLogin.php?Top";
+		WWW w = new WWW (url);
 		yield return w;
 
 		if (w.error != null) {
@@ -74,8 +74,8 @@ public class RankingPVPController : MonoBehaviour {
 	}
 
 	System.Collections.IEnumerator GetMyRankHistory(){
-		string ip ="http://game-server.example/UserLogin.php?RankUser&userID="+GameManager.UserID;
-		WWW w = new WWW (ip);
+		string url ="http://game-server.example/UserLogin.php?RankUser&userID="+GameManager.UserID;
+		WWW w = new WWW (url);
 		yield return w;
 		if (w.error != null) {
 			Notifice (15, "default");
@@ -110,7 +110,7 @@ public class RankingPVPController : MonoBehaviour {
 	void SetTop(){
 		Debug.Log(listCompetitors.Count);
 		for (int i = 0; i < listCompetitors.Count; i++) {
-			textMeshnameTop [i].text = listCompetitors[i].Usename.ToString();
+			textMeshnameTop [i].text = listCompetitors[i].Usename;
 			textmeshLevel [i].text = "LV "+listCompetitors [i].Level.ToString();
 			textmeshLevel [i].Commit ();
 			Flag [i].GetComponent<FlagPVPController> ().GetFlag (listCompetitors [i].Avartar,"Layer2",30,new Vector3(0.3f,0.3f,0.3f));  
@@ -175,8 +175,8 @@ public class RankingPVPController : MonoBehaviour {
 		WWWForm form = new WWWForm ();
 		form.AddField ("postRankReward", "");
 		form.AddField ("userID", userID);
-		string ip = "http://game-server.example/UserLogin.php";
-		WWW w = new WWW (ip, form);
+		string url = "http://game-server.example/UserLogin.php";
+		WWW w = new WWW (url, form);
 		yield return w;
 		Debug.Log (w.text);
 		if (w.error != null) {

@@ -33,8 +33,8 @@ public class SelectTargetPVPController : MonoBehaviour {
 	}
 	#region BATTLE PVP
 	System.Collections.IEnumerator GetMyCompetitor(string userID){
-		string ip = "http://game-server.example/UserLogin.php?FindCompetitor&"+"userID="+userID;
-		WWW w = new WWW (ip);
+		string url = "http://game-server.example/UserLogin.php?FindCompetitor&"+"userID="+userID;
+		WWW w = new WWW (url);
 		yield return w;
 		if (w.error != null) {
 			Notifice (15, "default");
@@ -87,8 +87,8 @@ public class SelectTargetPVPController : MonoBehaviour {
 		WWWForm form = new WWWForm ();
 		form.AddField ("ChoiceBattle", "");
 		form.AddField ("userID", userID);
-		string ip = "http://game-server.example/UserLogin.php";
-		WWW w = new WWW (ip, form);
+		string url = "http://game-server.example/UserLogin.php";
+		WWW w = new WWW (url, form);
 		yield return w;
 		if (w.error != null) {
 			Notifice(5,"default");
@@ -107,9 +107,9 @@ public class SelectTargetPVPController : MonoBehaviour {
 		}
 	}
 	public System.Collections.IEnumerator DownloadItemData(Action<List<ItemController>> callback, string tag, string fileName){
-		string _storageData = "http://game-server.example/ES2.php";
-		_storageData+="?webfilename="+fileName+"&webusername=YOUR_ES2_USERNAME&webpassword=YOUR_ES2_PASSWORD";
-		var web = new ES2Web (_storageData+"&tag="+tag);
+		string downloadServer = "http://game-server.example/ES2.php";
+		downloadServer+="?webfilename="+fileName+"&webusername=YOUR_ES2_USERNAME&webpassword=YOUR_ES2_PASSWORD";
+		var web = new ES2Web (downloadServer+"&tag="+tag);
 		yield return StartCoroutine(web.Download());
 		if(web.isError == true){
 			Debug.Log (web.error);
@@ -122,9 +122,9 @@ public class SelectTargetPVPController : MonoBehaviour {
 		}
 	}
 	public System.Collections.IEnumerator DownloadInfoChaPVP(Action<InfoPVPCharacter> callback, string tag, string fileName){
-		string _storageData = "http://game-server.example/ES2.php";
-		_storageData+="?webfilename="+fileName+"&webusername=YOUR_ES2_USERNAME&webpassword=YOUR_ES2_PASSWORD";
-		var web = new ES2Web (_storageData+"&tag="+tag);
+		string downloadServer = "http://game-server.example/ES2.php";
+		downloadServer+="?webfilename="+fileName+"&webusername=YOUR_ES2_USERNAME&webpassword=YOUR_ES2_PASSWORD";
+		var web = new ES2Web (downloadServer+"&tag="+tag);
 		yield return StartCoroutine(web.Download());
 		if(web.isError == true){
 			Debug.Log (web.error);

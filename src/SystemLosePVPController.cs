@@ -11,8 +11,6 @@ public class SystemLosePVPController : MonoBehaviour {
 	public SkeletonAnimation skeletonPlayer;
 	public SkeletonAnimation skeletonUnit1;
 	public SkeletonAnimation skeletonUnit2;
-	SkeletonDataAsset SDAWeapon;
-	SkeletonDataAsset SDAWeapon2;
 	public tk2dTextMesh[] textMeshLevel;
 	public GameObject MyFlag;
 	public TextMesh textMeshmyName;
@@ -25,8 +23,6 @@ public class SystemLosePVPController : MonoBehaviour {
 	public SkeletonAnimation skeletonPlayerEnemy;
 	public SkeletonAnimation skeletonUnit1Enemy;
 	public SkeletonAnimation skeletonUnit2Enemy;
-	SkeletonDataAsset SDAWeaponEnemy;
-	SkeletonDataAsset SDAWeapon2Enemy;
 	public tk2dTextMesh[] textMeshLevelEnemy;
 	public GameObject FlagEnemy;
 	public TextMesh textMeshEnemyName;
@@ -65,8 +61,7 @@ public class SystemLosePVPController : MonoBehaviour {
 	void CheckUnit(){
 		if (GameManager.unitBattle [0] != -1) {
 			pointLeft.SetActive (true);
-			SDAWeapon = Resources.Load ("UnitSkeleton/" + GameManager.unitBattle [0]) as SkeletonDataAsset;
-			skeletonUnit1.skeletonDataAsset = SDAWeapon;
+			skeletonUnit1.skeletonDataAsset = Resources.Load ("UnitSkeleton/" + GameManager.unitBattle [0]) as SkeletonDataAsset;
 			skeletonUnit1.Reset ();
 			if (GameManager.unitBattle [0] < 4) {
 				skeletonUnit1.skeleton.flipX = true;
@@ -78,8 +73,7 @@ public class SystemLosePVPController : MonoBehaviour {
 		}
 		if (GameManager.unitBattle [1] != -1) {
 			pointRight.SetActive (true);
-			SDAWeapon = Resources.Load ("UnitSkeleton/" + GameManager.unitBattle [1])as SkeletonDataAsset;
-			skeletonUnit2.skeletonDataAsset = SDAWeapon;
+			skeletonUnit2.skeletonDataAsset = Resources.Load ("UnitSkeleton/" + GameManager.unitBattle [1])as SkeletonDataAsset;
 			skeletonUnit2.Reset ();
 			if (GameManager.unitBattle [1] < 4) {
 				skeletonUnit2.skeleton.flipX = true;
@@ -92,8 +86,7 @@ public class SystemLosePVPController : MonoBehaviour {
 
 		if (GameManager.unitBattleEnemyPVP [0] != -1) {
 			pointLeftEnemy.SetActive (true);
-			SDAWeaponEnemy = Resources.Load ("UnitSkeleton/" + GameManager.unitBattleEnemyPVP [0]) as SkeletonDataAsset;
-			skeletonUnit1Enemy.skeletonDataAsset = SDAWeaponEnemy;
+			skeletonUnit1Enemy.skeletonDataAsset = Resources.Load ("UnitSkeleton/" + GameManager.unitBattleEnemyPVP [0]) as SkeletonDataAsset;
 			skeletonUnit1Enemy.Reset ();
 			if (GameManager.unitBattleEnemyPVP [0] < 4) {
 				skeletonUnit1Enemy.skeleton.flipX = true;
@@ -105,8 +98,7 @@ public class SystemLosePVPController : MonoBehaviour {
 		}
 		if (GameManager.unitBattleEnemyPVP [1] != -1) {
 			pointRightEnemy.SetActive (true);
-			SDAWeapon2Enemy = Resources.Load ("UnitSkeleton/" + GameManager.unitBattleEnemyPVP [1])as SkeletonDataAsset;
-			skeletonUnit2Enemy.skeletonDataAsset = SDAWeapon2Enemy;
+			skeletonUnit2Enemy.skeletonDataAsset = Resources.Load ("UnitSkeleton/" + GameManager.unitBattleEnemyPVP [1])as SkeletonDataAsset;
 			skeletonUnit2Enemy.Reset ();
 			if (GameManager.unitBattleEnemyPVP [1] < 4) {
 				skeletonUnit2Enemy.skeleton.flipX = true;

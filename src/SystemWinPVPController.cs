@@ -10,8 +10,6 @@ public class SystemWinPVPController : MonoBehaviour {
 	public SkeletonAnimation skeletonPlayer;
 	public SkeletonAnimation skeletonUnit1;
 	public SkeletonAnimation skeletonUnit2;
-	SkeletonDataAsset SDAWeapon;
-	SkeletonDataAsset SDAWeapon2;
 	public tk2dTextMesh[] textMeshLevel;
 	public GameObject MyFlag;
 	public TextMesh textMeshmyName;
@@ -24,8 +22,6 @@ public class SystemWinPVPController : MonoBehaviour {
 	public SkeletonAnimation skeletonPlayerEnemy;
 	public SkeletonAnimation skeletonUnit1Enemy;
 	public SkeletonAnimation skeletonUnit2Enemy;
-	SkeletonDataAsset SDAWeaponEnemy;
-	SkeletonDataAsset SDAWeapon2Enemy;
 	public tk2dTextMesh[] textMeshLevelEnemy;
 	public GameObject FlagEnemy;
 	public TextMesh textMeshEnemyName;
@@ -63,8 +59,7 @@ public class SystemWinPVPController : MonoBehaviour {
 	void CheckUnit(){
 		if (GameManager.unitBattle [0] != -1) {
 			pointLeft.SetActive (true);
-			SDAWeapon = Resources.Load ("UnitSkeleton/" + GameManager.unitBattle [0]) as SkeletonDataAsset;
-			skeletonUnit1.skeletonDataAsset = SDAWeapon;
+			skeletonUnit1.skeletonDataAsset = Resources.Load ("UnitSkeleton/" + GameManager.unitBattle [0]) as SkeletonDataAsset;
 			skeletonUnit1.Reset ();
 			if (GameManager.unitBattle [0] < 4) {
 				skeletonUnit1.skeleton.flipX = true;
@@ -76,8 +71,7 @@ public class SystemWinPVPController : MonoBehaviour {
 		}
 		if (GameManager.unitBattle [1] != -1) {
 			pointRight.SetActive (true);
-			SDAWeapon2 = Resources.Load ("UnitSkeleton/" + GameManager.unitBattle [1])as SkeletonDataAsset;
-			skeletonUnit2.skeletonDataAsset = SDAWeapon2;
+			skeletonUnit2.skeletonDataAsset = Resources.Load ("UnitSkeleton/" + GameManager.unitBattle [1])as SkeletonDataAsset;
 			skeletonUnit2.Reset ();
 			if (GameManager.unitBattle [1] < 4) {
 				skeletonUnit2.skeleton.flipX = true;
@@ -90,8 +84,7 @@ public class SystemWinPVPController : MonoBehaviour {
 
 		if (GameManager.unitBattleEnemyPVP [0] != -1) {
 			pointLeftEnemy.SetActive (true);
-			SDAWeaponEnemy = Resources.Load ("UnitSkeleton/" + GameManager.unitBattleEnemyPVP [0]) as SkeletonDataAsset;
-			skeletonUnit1Enemy.skeletonDataAsset = SDAWeaponEnemy;
+			skeletonUnit1Enemy.skeletonDataAsset = Resources.Load ("UnitSkeleton/" + GameManager.unitBattleEnemyPVP [0]) as SkeletonDataAsset;
 			skeletonUnit1Enemy.Reset ();
 			if (GameManager.unitBattleEnemyPVP [0] < 4) {
 				skeletonUnit1Enemy.skeleton.flipX = true;
@@ -103,8 +96,7 @@ public class SystemWinPVPController : MonoBehaviour {
 		}
 		if (GameManager.unitBattleEnemyPVP [1] != -1) {
 			pointRightEnemy.SetActive (true);
-			SDAWeapon2Enemy = Resources.Load ("UnitSkeleton/" + GameManager.unitBattleEnemyPVP [1])as SkeletonDataAsset;
-			skeletonUnit2Enemy.skeletonDataAsset = SDAWeapon2Enemy;
+			skeletonUnit2Enemy.skeletonDataAsset = Resources.Load ("UnitSkeleton/" + GameManager.unitBattleEnemyPVP [1])as SkeletonDataAsset;
 			skeletonUnit2Enemy.Reset ();
 			if (GameManager.unitBattleEnemyPVP [1] < 4) {
 				skeletonUnit2Enemy.skeleton.flipX = true;

@@ -135,9 +135,9 @@ public class UIPVPController : MonoBehaviour {
 
 	IEnumerator AfterWinPVP(){
 		yield return new WaitForSeconds (2);
-		GameObject systemLose = Instantiate(Resources.Load("GamePlay/SystemWinPVP")) as GameObject;
-		systemLose.transform.parent = pointMiddle;
-		systemLose.transform.localPosition = Vector3.zero;
+		GameObject systemWin = Instantiate(Resources.Load("GamePlay/SystemWinPVP")) as GameObject;
+		systemWin.transform.parent = pointMiddle;
+		systemWin.transform.localPosition = Vector3.zero;
 		CheckshowAdsFull ();
 	}
 

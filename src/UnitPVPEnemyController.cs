@@ -595,10 +595,10 @@ public class UnitPVPEnemyController : MonoBehaviour
 
         if (!isDeath)
         {
-            GameObject get_Blood = Instantiate(Resources.Load("systemBlood"), transform.position + new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(1.9f, 2.4f), 0), Quaternion.identity) as GameObject;
-            get_Blood.GetComponent<TextmeshBlood>().Blood = damage;
+            GameObject blood = Instantiate(Resources.Load("systemBlood"), transform.position + new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(1.9f, 2.4f), 0), Quaternion.identity) as GameObject;
+            blood.GetComponent<TextmeshBlood>().Blood = damage;
 
-            GameObject _Hit = Instantiate(Resources.Load("GamePlay/EffHit"), transform.position + new Vector3(0, 0.5f, 0), Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 360))) as GameObject;
+            Instantiate(Resources.Load("GamePlay/EffHit"), transform.position + new Vector3(0, 0.5f, 0), Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 360)));
 
             // The bar is shifted left by the fraction of the cap lost. For example, a cap of 1000
             // and a hit of 250 move ClipRect.x from 0 to -0.25.
