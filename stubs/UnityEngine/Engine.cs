@@ -64,6 +64,7 @@ namespace UnityEngine
             if (m == null) return false;
             try { m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null); }
             catch (TargetInvocationException e) { Report(e.InnerException); }
+            catch (ArgumentException e) { Report(e); }
             return true;
         }
 
