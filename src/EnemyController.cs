@@ -633,8 +633,8 @@ public class EnemyController : MonoBehaviour {
                     break;
                 case 16: KillTarget(4, damageEnemy * 5 / 2); break;
                 case 17:
-                    GameObject unit = Instantiate(Resources.Load("Enemy/8"), transform.position + new Vector3(-5, 0, 0), Quaternion.identity) as GameObject;
-                    GameManager.Enemy.Add(unit);
+                    GameObject enemy = Instantiate(Resources.Load("Enemy/8"), transform.position + new Vector3(-5, 0, 0), Quaternion.identity) as GameObject;
+                    GameManager.Enemy.Add(enemy);
                     break;
                 case 18:
                     isruoi = true;
